@@ -1,0 +1,9 @@
+// Stand-in for the maker's SDK namespaces the game imports; nothing in them is used.
+
+namespace YourCommonTools
+{
+}
+
+namespace PriroVexGamesSetup
+{
+}
