@@ -2,6 +2,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -28,7 +29,17 @@ public abstract class GameTest
 			// Stand-ins with read-only statics reset themselves in Host.Reset.
 			if (fields.Length == 0 || fields.Any(f => f.IsInitOnly)) continue;
 			foreach (FieldInfo f in fields) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			if (t.TypeInitializer != null) t.TypeInitializer.Invoke(null, null);
+			if (t.TypeInitializer != null) Rerun(t.TypeInitializer);
 		}
+	}
+
+	// Reflection's Invoke does not run a type initializer twice; a call from emitted code does.
+	static void Rerun(ConstructorInfo init)
+	{
+		DynamicMethod m = new DynamicMethod("rerun", typeof(void), Type.EmptyTypes, init.DeclaringType.Module, true);
+		ILGenerator il = m.GetILGenerator();
+		il.Emit(OpCodes.Call, init);
+		il.Emit(OpCodes.Ret);
+		((Action)m.CreateDelegate(typeof(Action)))();
 	}
 }

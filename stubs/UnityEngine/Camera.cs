@@ -82,10 +82,10 @@ namespace UnityEngine
 		public static GUISkin skin = new GUISkin();
 		public static int depth;
 		public static bool enabled = true;
-		internal static List<string> drawn = new List<string>(), lastDrawn = new List<string>();
+		internal static List<string> drawn = new List<string>();
 
-		internal static void Reset() { color = backgroundColor = contentColor = Color.white; drawn.Clear(); lastDrawn.Clear(); enabled = true; }
-		internal static void BeginFrame() { lastDrawn = drawn; drawn = new List<string>(); }
+		internal static void Reset() { color = backgroundColor = contentColor = Color.white; drawn.Clear(); enabled = true; }
+		internal static void BeginFrame() { drawn = new List<string>(); }
 
 		// GUI rects count y from the top of the screen.
 		static bool Pressed(Rect r, bool repeat)

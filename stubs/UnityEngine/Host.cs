@@ -46,7 +46,7 @@ namespace UnityEngine
 		}
 		public static IEnumerable<string> Errors { get { lock (Log) return Log.Where(l => l.StartsWith("Error: ") || l.StartsWith("Exception: ")).ToList(); } }
 		public static IList<string> OpenedUrls { get { return Application.openedUrls; } }
-		public static IList<string> Drawn { get { return GUI.lastDrawn; } }
+		public static IList<string> Drawn { get { return GUI.drawn; } }
 		public static bool QuitCalled { get { return Application.quit; } }
 
 		// ---- asynchronous answers of stand-ins, delivered at the start of the next frame ----
