@@ -415,12 +415,12 @@ namespace UnityEngine
 			{
 				if (!Runs(b) || b.started) continue;
 				b.started = true;
+				Message(b, "Start");
 				if (!b.gameObject.visibleSent && b.gameObject.GetComponent<Renderer>() != null)
 				{
 					b.gameObject.visibleSent = true;
 					b.gameObject.SendMessage("OnBecameVisible");
 				}
-				Message(b, "Start");
 			}
 			fixedAccum += Time.deltaTime;
 			while (fixedAccum >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0)
