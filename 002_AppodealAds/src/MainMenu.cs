@@ -833,8 +833,8 @@ public class MainMenu : MonoBehaviour {
     }
 
     /// <summary>
-    /// The first call with friend data builds the cells and shows the popup. Later calls only clear
-    /// earlier selections and show it again.
+    /// The first call with friend data builds the cells and shows the popup. Later calls select the
+    /// shown cells afresh and show it again.
     /// </summary>
     public void OpenPopup()
     {
@@ -871,6 +871,8 @@ public class MainMenu : MonoBehaviour {
             OpenPopupOnLoggedIn = false;
             InvitionIds.Clear();
             AskLifeIds.Clear();
+            // The shown cells are selected again, as SelectAllFriends shows after PopupEvent.
+            MakeListSelected();
             if (PopupEvent != null)
                 PopupEvent();
         }
@@ -962,6 +964,8 @@ public class MainMenu : MonoBehaviour {
     /// </summary>
     public void ShowRequests()
     {
+        // A new popup opens on its first tab.
+        ActiveRequestsList = 0;
         SendLifeIds = new List<string>();
         SendRequestIds = new List<string> ();
         AcceptLifeIds = new List<string> ();
@@ -1171,8 +1175,8 @@ public class MainMenu : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Only a reply with a "request" id counts as sent. That refreshes the requests and destroys
-    /// the request popup, and a cancelled dialog leaves it open.
+    /// Close listeners always run first, so the request popup closes either way. Only a reply with
+    /// a "request" id counts as sent, and that refreshes the requests.
     /// </summary>
     void lifeSentCallback(FBResult result)
     {
