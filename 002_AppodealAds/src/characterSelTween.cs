@@ -212,6 +212,10 @@ public class characterSelTween : MonoBehaviourGUI
 		}
 		if (Input.GetMouseButtonUp (0)) {
 			print ("Mouse YPos" + Input.mousePosition.y + "Limit" + Screen.height / 8);
+			secondPressPos = new Vector2(Input.mousePosition.x,Input.mousePosition.y);
+			// Without a button's fake swipe, the drag from the press point is the swipe.
+			if (currentSwipe == Vector2.zero)
+				currentSwipe = (secondPressPos - firstPressPos).normalized;
 			print ("currentSwipe" + currentSwipe);
 			// The y > -0.5 checks let both fake button swipes through, since each sets y to 5.
 			if (currentSwipe.x <  0 && currentSwipe.y > -0.5f) {

@@ -68,6 +68,16 @@ public class storeTween : MonoBehaviour {
 				
 	}
 	
+	// The events outlive the scene: a store left behind would take each purchase again.
+	void OnDisable()
+	{
+		GoogleIABManager.purchaseSucceededEvent -= purchaseSucceededEvent;
+		GoogleIABManager.purchaseFailedEvent -= purchaseFailedEvent;
+		GoogleIABManager.queryInventorySucceededEvent -= queryInventorySucceededEvent;
+		GoogleIABManager.queryInventoryFailedEvent -= queryInventoryFailedEvent;
+		GoogleIABManager.consumePurchaseSucceededEvent -= consumePurchaseSucceededEvent;
+	}
+	
 	void consumePurchaseSucceededEvent( GooglePurchase obj )
 	{
 		checkWithProductId(obj.productId);		
