@@ -99,7 +99,6 @@ public class DemoTests : GameTest
 	[Fact]
 	public void TheWallTheWaterAndTheCamerasRunFromTheirStart()
 	{
-		CFX_Demo_RotateCamera.rotating = true; // its first value (GameTest's reset leaves it false)
 		Transform center = null, orbit = null, look = null;
 		Renderer water = null;
 		Host.Build(() =>

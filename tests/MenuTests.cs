@@ -6,15 +6,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-	// Support's reset leaves statics that have initializers at null (their initializers do not run
-	// again): put back the ones these scenes read before setting them.
-	public MenuTests()
-	{
-		GameConfigs2015.ResetStandIn();
-		Wait.NextScene = "MainMenu";
-		MironoMultiManager.currentTempPlayer = new GPGMultiplayerParticipant();
-	}
-
 	static GameObject Find(string name) { return GameObject.Find(name); }
 	static string Level { get { return Application.loadedLevelName; } }
 

@@ -8,14 +8,6 @@ using Xunit;
 
 public class SocialTests : GameTest
 {
-	public SocialTests()
-	{
-		// Support's reset leaves statics with initialisers null (TypeInitializer.Invoke does not run
-		// a static constructor again on .NET): put MainMenu's caches back to their first values.
-		MainMenu.friendImages = new Dictionary<string, Texture>();
-		MainMenu.PlayerNames = new Dictionary<string, string>();
-	}
-
 	static void TapAndWait(string name)
 	{
 		Host.Tap(GameObject.Find(name));
