@@ -189,8 +189,6 @@ public class GPGSMultiplayerEventListener : MonoBehaviour {
 		}
 		Debug.Log ("balamulti onRoomCreatedEvent. room: " + room + ", statusCode: " + statusCode);
 		
-		// The literal must match exactly; GSConfig compares against "quickrace", a different
-		// spelling, so the two checks do not share a value.
 		if (MultiSetup.myWorkIs == "quickRun") {
 			// if 10 sec passed and still only one player , AI bot is active 
 			print ("balutm started Time for 10 sec only.. bcoz quick race");

@@ -620,6 +620,7 @@ public class MironoMultiManager : MonoBehaviour {
 	{
  	gameConfigs.mee.runActions (gameConfigs.LEVELFAIL_page);
  	gameConfigs.mee.setPoupPos(0.78f, 0.8f, 11);
+ 	PopupManager.mee.rematchPrefab.SetActive(true);
 	printMy.printMyResult("balatmn add is cominggggggggggggggggggggg");
 	
 	
@@ -643,7 +644,7 @@ public class MironoMultiManager : MonoBehaviour {
 	private void onPeerConnectedEvent (string participantId) 
 	{
 		
-		if(MultiSetup.myWorkIs == "quickrace") 
+		if(MultiSetup.myWorkIs == "quickRun") 
 		{
 		   levelNoMulti = 3;
 		   currentThemename = levelNoMulti.ToString();
@@ -692,7 +693,7 @@ public class MironoMultiManager : MonoBehaviour {
 		  else
 		  {
 				   printMy.printMyResult("balafinal creatorId" + GPGMultiplayer.getRoom().creatorId + "==" + GPGMultiplayer.getCurrentPlayerParticipantId());
-				   if(MultiSetup.myWorkIs != "quickrace")
+				   if(MultiSetup.myWorkIs != "quickRun")
 				   {
 					  levelNoMulti = UnityEngine.Random.Range(1, 5);
 					  currentThemename = levelNoMulti.ToString();

@@ -7,7 +7,7 @@ public class PopupManager : MonoBehaviour {
 	
 	public static int LastSceneIndex = 0;
 		
-	GameObject rematchPrefab;
+	public GameObject rematchPrefab;
 	GUITexture rematchBox;
 	public GUITexture rematchPopYes , rematchPopNo;
 	public GUIText playerName;
