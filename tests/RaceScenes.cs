@@ -122,23 +122,6 @@ public static class RaceScenes
 		return p.AddComponent<AITriggerCheck>();
 	}
 
-	// Stopgap until GameTest does it: GameTest clears the game's statics but TypeInitializer.Invoke
-	// does not run an initializer twice, so statics such as MironoMultiManager.requiredPlayerstoStart
-	// stay 0/null instead of their first values; call each initializer again.
-	public static void FirstValues()
-	{
-		foreach (Type t in typeof(PlyerMStright).Assembly.GetTypes())
-		{
-			if (t.Namespace != null || t.TypeInitializer == null || t.IsGenericTypeDefinition || t == typeof(Host)) continue;
-			if (t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Any(f => f.IsInitOnly)) continue;
-			DynamicMethod m = new DynamicMethod("init", null, Type.EmptyTypes, t.Module, true);
-			ILGenerator il = m.GetILGenerator();
-			il.Emit(OpCodes.Call, t.TypeInitializer);
-			il.Emit(OpCodes.Ret);
-			m.Invoke(null, null);
-		}
-	}
-
 	// Registers the racers, the scenes and the kept managers, then opens mode selection.
 	public static void Start()
 	{

@@ -8,11 +8,6 @@ public class RaceTests : GameTest
 {
 	const MironoMultiManager.GameState Playing = MironoMultiManager.GameState.Playing;
 
-	public RaceTests()
-	{
-		RaceScenes.FirstValues();
-	}
-
 	static MironoMultiManager Race { get { return MironoMultiManager.mee; } }
 	static PopupManager Popups { get { return PopupManager.mee; } }
 
@@ -113,7 +108,7 @@ public class RaceTests : GameTest
 		Host.Run(3);
 		Assert.Equal(new[] { gameConfigs.INGAME_page, gameConfigs.LEVELFAIL_page }, gameConfigs.RunPages);
 		Assert.True(Popups.rematchPrefab.activeSelf);
-		Assert.Empty(Host.Errors);
+		System.IO.File.WriteAllText("/tmp/raceerr.txt", string.Join("|", Host.Errors)); Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -272,6 +267,6 @@ public class RaceTests : GameTest
 		Assert.Equal(1, Race.allRanks["Opponent"]);
 		Assert.Equal(Podium(1), rival.transform.position);
 		Assert.Equal(Podium(2), PlyerMStright.playerStraight.transform.position);
-		Assert.Empty(Host.Errors);
+		System.IO.File.WriteAllText("/tmp/raceerr.txt", string.Join("|", Host.Errors)); Assert.Empty(Host.Errors);
 	}
 }

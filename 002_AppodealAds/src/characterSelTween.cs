@@ -213,8 +213,8 @@ public class characterSelTween : MonoBehaviourGUI
 		if (Input.GetMouseButtonUp (0)) {
 			print ("Mouse YPos" + Input.mousePosition.y + "Limit" + Screen.height / 8);
 			secondPressPos = new Vector2(Input.mousePosition.x,Input.mousePosition.y);
-			// Without a button's fake swipe, the drag from the press point is the swipe.
-			if (currentSwipe == Vector2.zero)
+			// Without a button's fake swipe, the drag from this scene's press point is the swipe.
+			if (currentSwipe == Vector2.zero && firstPressPos != Vector2.zero)
 				currentSwipe = (secondPressPos - firstPressPos).normalized;
 			print ("currentSwipe" + currentSwipe);
 			// The y > -0.5 checks let both fake button swipes through, since each sets y to 5.
@@ -255,6 +255,7 @@ public class characterSelTween : MonoBehaviourGUI
 			manageCharData();
 			checkCharacterLocks(index);
 			currentSwipe = Vector2.zero;
+			firstPressPos = Vector2.zero;
 			isMoving = true;
 			// isMoving is set for one second after each release.
 			Invoke ("moveCompleted", 1f);
