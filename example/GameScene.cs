@@ -118,8 +118,12 @@ public static class GameScene
 	{
 		group = Obj(name, null, new Vector3(0, 0, z));
 		GameObject ground = Obj("Ground", group.transform, Vector3.zero, "Ground");
-		BoxCollider b = Box(ground, new Vector3(36, 1, TrackLength), false);
-		b.center = new Vector3(0, -0.5f, TrackLength / 2);
+		// Deep enough that a runner sunk into it, put back at root y 1 (Restart2) or lowered to root y -2
+		// for a booster flight, is pushed out upwards.
+		BoxCollider b = Box(ground, new Vector3(36, 20, TrackLength), false);
+		b.center = new Vector3(0, -10, TrackLength / 2);
+		// A checkpoint across the lanes at the group's start: where a continue puts the runner back.
+		Box(Obj("startPoint", group.transform, new Vector3(0, 1, 10), "startPoint"), new Vector3(36, 4, 2), true);
 		LoopTrackCs.Tracks tracks = new LoopTrackCs.Tracks();
 		tracks.themes = new GameObject[Themes];
 		for (int i = 0; i < Themes; i++) tracks.themes[i] = Obj("theme" + i, group.transform);
@@ -248,7 +252,8 @@ public static class GameScene
 		Gui("miniMapBorder", null);
 		Gui("miniMapPlayer", null, 20, 20);
 		Obj("PlayerStartPos", null, new Vector3(0, 3.5f, 5));
-		Obj("PlayerPos2", null, new Vector3(0, 3.5f, 5));
+		// Later runs start here: SmoothFollowCs counts their distance as z / 10 - 40.
+		Obj("PlayerPos2", null, new Vector3(0, 3.5f, 405));
 		Obj("AJ");
 
 		GameObject loop = Obj("LoopTrack");
@@ -277,7 +282,9 @@ public static class GameScene
 	// loads the game.
 	public static void Start()
 	{
-		Host.Prefab("Player1", () => PlayerPrefab("Player1"));
+		// A character's prefab has no computer rival: a disabled AIPlayerController still gets the
+		// runner's trigger messages, and its Fall would put the runner back at its own checkpoint.
+		Host.Prefab("Player1", () => { GameObject p = PlayerPrefab("Player1"); UnityEngine.Object.DestroyImmediate(p.GetComponent<AIPlayerController>()); return p; });
 		Host.Scene("Game_Single", GameSingle);
 		Host.Scene("TryAgain", () => { });
 		Host.Scene("Menu", () => { });

@@ -1417,8 +1417,7 @@ public class PlyerMStright : BasePlayerForMulti
 			                                   "isLocal",true));
 			
 			
-			// This mission check has no missionsEnabled guard.
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == cold.tag)
+			if(missionsScript.missionsEnabled && missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == cold.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}

@@ -1,5 +1,6 @@
 // Stand-in for the iTween tweening script: a component on the tweened object that changes its
-// position, scale, rotation, colour or a value over time (linear), then sends oncomplete.
+// position, scale, rotation, colour or a value over time (linear, or easing out as iTween's default
+// easeOutExpo when no easetype is given), then sends oncomplete.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -15,7 +16,7 @@ public class iTween : MonoBehaviour
 	bool isLocal;
 	LoopType loopType;
 	float time, delay, waited, elapsed;
-	bool started, stopped, valueIsInt;
+	bool started, stopped, valueIsInt, easeOut;
 	// x, y, z, w (w is alpha for colours); only the axes in mask are changed.
 	float[] start = new float[4], end = new float[4], target = new float[4];
 	bool[] mask = new bool[4];
@@ -76,6 +77,7 @@ public class iTween : MonoBehaviour
 		time = args.ContainsKey("time") ? ToFloat(args["time"]) : 1f;
 		delay = args.ContainsKey("delay") ? ToFloat(args["delay"]) : 0f;
 		isLocal = args.ContainsKey("islocal") && (bool)args["islocal"];
+		easeOut = !args.ContainsKey("easetype");
 		if (args.ContainsKey("looptype")) {
 			string loop = args["looptype"].ToString().ToLowerInvariant();
 			loopType = loop == "loop" ? LoopType.loop : loop == "pingpong" ? LoopType.pingPong : LoopType.none;
@@ -205,6 +207,9 @@ public class iTween : MonoBehaviour
 
 	void Apply(float percent)
 	{
+		if (easeOut && percent < 1f) {
+			percent = 1f - Mathf.Pow(2f, -10f * percent);
+		}
 		if (kind == Kind.RotateBy) {
 			Vector3 total = new Vector3(target[0], target[1], target[2]) * 360f * percent;
 			transform.Rotate(total - rotated);
