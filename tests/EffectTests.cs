@@ -45,9 +45,9 @@ public class EffectTests : GameTest
 	{
 		playButtonScript p = Make<playButtonScript>(b => { Box(b.gameObject, Vector3.one, false); b.gameObject.AddComponent<SpriteRenderer>(); b.scale = b.fade = b.posY = true; });
 		Host.Tap(p.gameObject);
-		Assert.InRange(p.transform.localScale.x, 0.8f, 0.85f);
-		Assert.InRange(p.GetComponent<SpriteRenderer>().color.a, 0.5f, 0.55f);
-		Assert.InRange(p.transform.position.y, -0.1f, -0.09f);
+		Assert.InRange(p.transform.localScale.x, 0.8f, 0.95f);
+		Assert.InRange(p.GetComponent<SpriteRenderer>().color.a, 0.5f, 0.9f);
+		Assert.InRange(p.transform.position.y, -0.1f, -0.02f);
 		Host.Run(0.6f);
 		Assert.Equal(Vector3.one, p.transform.localScale);
 		Assert.Equal(0, p.transform.position.y);

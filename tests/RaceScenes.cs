@@ -64,7 +64,7 @@ public static class RaceScenes
 	public static void Race()
 	{
 		GameScene.GameSingle();
-		foreach (GameObject g in GameObject.FindGameObjectsWithTag("Ground")) g.GetComponent<BoxCollider>().size = new Vector3(60, 1, GameScene.TrackLength);
+		foreach (GameObject g in GameObject.FindGameObjectsWithTag("Ground")) g.GetComponent<BoxCollider>().size += new Vector3(24, 0, 0);
 		SmoothFollowCs follow = Object.FindObjectOfType<SmoothFollowCs>();
 		follow.rankspos = Enumerable.Range(0, 4).Select(i => GameScene.Obj("rankpos" + i, null, new Vector3(i * 5, 5, 900)).transform).ToArray();
 		GameObject end = GameScene.Obj("TheEnd", null, new Vector3(0, 2, EndZ), "TheEnd");

@@ -108,7 +108,7 @@ public class RaceTests : GameTest
 		Host.Run(3);
 		Assert.Equal(new[] { gameConfigs.INGAME_page, gameConfigs.LEVELFAIL_page }, gameConfigs.RunPages);
 		Assert.True(Popups.rematchPrefab.activeSelf);
-		System.IO.File.WriteAllText("/tmp/raceerr.txt", string.Join("|", Host.Errors)); Assert.Empty(Host.Errors);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -267,6 +267,6 @@ public class RaceTests : GameTest
 		Assert.Equal(1, Race.allRanks["Opponent"]);
 		Assert.Equal(Podium(1), rival.transform.position);
 		Assert.Equal(Podium(2), PlyerMStright.playerStraight.transform.position);
-		System.IO.File.WriteAllText("/tmp/raceerr.txt", string.Join("|", Host.Errors)); Assert.Empty(Host.Errors);
+		Assert.Empty(Host.Errors);
 	}
 }

@@ -8,23 +8,6 @@ using UnityEngine;
 
 public static class SinglePlayerScenes
 {
-	// Stop-gap until GameTest does it: on .NET 10 TypeInitializer.Invoke does not run a static
-	// constructor again, so the statics GameTest clears lose their initial values (isStart,
-	// missionNumber, canShowRight, LB_1...). This runs each game type's static constructor again.
-	public static void RerunStaticInitializers()
-	{
-		foreach (Type t in typeof(PlyerMStright).Assembly.GetTypes())
-		{
-			if (t.Namespace != null || t.IsGenericTypeDefinition || t.TypeInitializer == null || t == typeof(Host)) continue;
-			if (t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Any(f => f.IsInitOnly)) continue;
-			DynamicMethod m = new DynamicMethod("init", null, Type.EmptyTypes, t, true);
-			ILGenerator il = m.GetILGenerator();
-			il.Emit(OpCodes.Call, t.TypeInitializer);
-			il.Emit(OpCodes.Ret);
-			((Action)m.CreateDelegate(typeof(Action)))();
-		}
-	}
-
 	// Starts the game with the extra objects built into its scene and returns the runner.
 	public static PlyerMStright Start(Action extra = null)
 	{

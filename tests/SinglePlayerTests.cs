@@ -5,11 +5,6 @@ using Xunit;
 
 public class SinglePlayerTests : GameTest
 {
-	public SinglePlayerTests()
-	{
-		SinglePlayerScenes.RerunStaticInitializers();
-	}
-
 	static Vector3 Lane1(float z) { return new Vector3(0, 1, z); }
 
 	[Fact]
