@@ -2,8 +2,6 @@
 // game-over scene ("TryAgain", levelFail) and the loading scene its buttons go through.
 using System;
 using System.Linq;
-using System.Reflection;
-using System.Reflection.Emit;
 using UnityEngine;
 
 public static class SinglePlayerScenes
