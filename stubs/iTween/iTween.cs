@@ -15,7 +15,7 @@ public class iTween : MonoBehaviour
 	bool isLocal;
 	LoopType loopType;
 	float time, delay, waited, elapsed;
-	bool started, stopped, valueIsInt;
+	bool started, stopped, valueIsInt, from;
 	// x, y, z, w (w is alpha for colours); only the axes in mask are changed.
 	float[] start = new float[4], end = new float[4], target = new float[4];
 	bool[] mask = new bool[4];
@@ -73,6 +73,7 @@ public class iTween : MonoBehaviour
 			args[entry.Key.ToString().ToLowerInvariant()] = entry.Value;
 		}
 		this.kind = kind;
+		this.from = from;
 		time = args.ContainsKey("time") ? ToFloat(args["time"]) : 1f;
 		delay = args.ContainsKey("delay") ? ToFloat(args["delay"]) : 0f;
 		isLocal = args.ContainsKey("islocal") && (bool)args["islocal"];
@@ -126,6 +127,15 @@ public class iTween : MonoBehaviour
 		}
 		if (started && delay <= 0) {
 			Step();
+		}
+	}
+
+	// A tween begun at the call takes its start values again on its first frame, as the caller may
+	// have changed them after the call.
+	void Start()
+	{
+		if (started && !from && delay <= 0) {
+			Begin();
 		}
 	}
 
