@@ -85,7 +85,7 @@ public class LoopTrackCs : MonoBehaviour {
 	bool canDecrease = false;
    public bool test1 = false;
    public int starsToGive = 0;
-   int timesMissionObjsShowing = 0, collectObjsCountForStars=0;
+   public int timesMissionObjsShowing = 0, collectObjsCountForStars=0;
     #region MINIMAPROTATEVALIABLE
    float xval,xdashval,ydashval,zval;
      #endregion

@@ -236,6 +236,7 @@ public class missionsScript : MonoBehaviour
 		print("NextMission word "+LoopTrackCs.looptrackCs.word+"totlaitems"+LoopTrackCs.looptrackCs.totlaitems+ " missionNumber "+missionNumber+" word in array " +collectWordsArray[missionNumber]);
 		wordTxt.text = string.Empty;
 		LoopTrackCs.looptrackCs.test1 = false;
+		LoopTrackCs.looptrackCs.timesMissionObjsShowing = 0;
 
 		nextMissionEffect ();
 		nextMissionEffectNew ();
