@@ -85,6 +85,11 @@ public class LevelScript : MonoBehaviour {
 					LevelsManager.mee.PopupStarObjs[1].SetActive(false);
 					LevelsManager.mee.PopupStarObjs[2].SetActive(false);
 					
+				}else if(starsToShow==3)
+				{
+					LevelsManager.mee.PopupStarObjs[0].SetActive(true);
+					LevelsManager.mee.PopupStarObjs[1].SetActive(true);
+					LevelsManager.mee.PopupStarObjs[2].SetActive(true);
 				}
 			}
 
