@@ -552,6 +552,8 @@ public class MainMenu : MonoBehaviour {
 				else {
 						OpenPopup (false); // PrePopulating the friends pop
 				}
+		AppFriendIds = PlayingFriends.ConvertAll (friend => friend.ID);
+		parseScoreLoaderScript.SetAppFriendsArray ();
 
 		checkIfUserDataReady ();
 	}

@@ -38,7 +38,7 @@ public class parseScoreLoaderScript : MonoBehaviour
 		}
 	}
 	
-	public void SetAppFriendsArray ()
+	public static void SetAppFriendsArray ()
 	{
 		
 		#if !NIT_BUILD
