@@ -7,17 +7,6 @@ using Xunit;
 
 public class CloudTests : GameTest, System.IDisposable
 {
-	// GameTest's reset leaves statics that have initializers at null or 0 (the initializers do not
-	// run again), stand-ins included: put back the ones these jobs read.
-	public CloudTests()
-	{
-		Host.Reset();
-		missionsScript.missionNumber = 1;
-		MainMenu.PlayerNames = new Dictionary<string, string>();
-		MainMenu.friendImages = new Dictionary<string, Texture>();
-		PushNotificationsAndroid.myPushTag = string.Empty;
-	}
-
 	// Lets the game's last off-thread answers finish before the next test resets.
 	public void Dispose()
 	{
