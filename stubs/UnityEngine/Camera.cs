@@ -11,7 +11,6 @@ namespace UnityEngine
 		public float orthographicSize = 5, fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth;
 		public bool orthographic;
 		public Color backgroundColor;
-		public int cullingMask = -1;
 		public Rect rect = new Rect(0, 0, 1, 1);
 
 		public static Camera main
@@ -22,7 +21,6 @@ namespace UnityEngine
 					.Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 			}
 		}
-		public static Camera[] allCameras { get { return Object.FindObjectsOfType<Camera>(); } }
 
 		float UnitsPerPixel { get { return orthographicSize * 2 / Screen.height; } }
 
@@ -34,7 +32,6 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 s) { return new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, 0)), transform.forward); }
 		public Vector3 ViewportToWorldPoint(Vector3 v) { return ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z)); }
 		public Vector3 ViewportToScreenPoint(Vector3 v) { return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
-		public Ray ViewportPointToRay(Vector3 v) { return ScreenPointToRay(ViewportToScreenPoint(v)); }
 		public Vector3 WorldToScreenPoint(Vector3 p)
 		{
 			Vector3 d = p - transform.position;
@@ -49,7 +46,6 @@ namespace UnityEngine
 	}
 
 	public class GUIStyleState { public Color textColor = Color.white; public Texture2D background; }
-	public class RectOffset { public int left, right, top, bottom; }
 
 	public class GUIStyle
 	{
@@ -58,28 +54,15 @@ namespace UnityEngine
 		public FontStyle fontStyle;
 		public TextAnchor alignment;
 		public Font font;
-		public bool wordWrap;
-		public RectOffset padding = new RectOffset(), margin = new RectOffset(), border = new RectOffset();
 		public GUIStyle() { }
 		public GUIStyle(GUIStyle other) { if (other != null) { fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment; font = other.font; normal.textColor = other.normal.textColor; normal.background = other.normal.background; } }
 	}
 
-	public class GUIContent
-	{
-		public string text; public Texture image;
-		public GUIContent(string t) { text = t; }
-		public GUIContent(Texture i) { image = i; text = ""; }
-	}
 
-	public class GUISkin : Object
-	{
-		public GUIStyle label = new GUIStyle(), button = new GUIStyle(), box = new GUIStyle();
-	}
 
 	public static class GUI
 	{
 		public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
-		public static GUISkin skin = new GUISkin();
 		public static int depth;
 		public static bool enabled = true;
 		internal static List<string> drawn = new List<string>();
@@ -99,7 +82,6 @@ namespace UnityEngine
 		public static bool Button(Rect r, string text, GUIStyle s) { Record("Button", text); return Pressed(r, false); }
 		public static bool Button(Rect r, Texture t) { Record("Button", t == null ? "" : t.name); return Pressed(r, false); }
 		public static bool Button(Rect r, Texture t, GUIStyle s) { Record("Button", t == null ? "" : t.name); return Pressed(r, false); }
-		public static bool Button(Rect r, GUIContent c, GUIStyle s) { Record("Button", c.text); return Pressed(r, false); }
 		public static bool RepeatButton(Rect r, string text) { Record("RepeatButton", text); return Pressed(r, true); }
 		public static bool RepeatButton(Rect r, string text, GUIStyle s) { Record("RepeatButton", text); return Pressed(r, true); }
 		public static void Label(Rect r, string text) { Record("Label", text); }
@@ -109,11 +91,9 @@ namespace UnityEngine
 		public static void Box(Rect r, string text) { Record("Box", text); }
 		public static void Box(Rect r, string text, GUIStyle s) { Record("Box", text); }
 		public static void DrawTexture(Rect r, Texture t) { Record("Texture", t == null ? "" : t.name); }
-		public static void DrawTexture(Rect r, Texture t, ScaleMode m) { Record("Texture", t == null ? "" : t.name); }
 		public static string TextField(Rect r, string text) { Record("TextField", text); return text; }
 		public static string TextField(Rect r, string text, GUIStyle s) { Record("TextField", text); return text; }
 		public static float HorizontalSlider(Rect r, float v, float min, float max) { Record("Slider", v.ToString()); return v; }
 		public static bool Toggle(Rect r, bool v, string text) { Record("Toggle", text); return Pressed(r, false) ? !v : v; }
 	}
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 }

@@ -8,18 +8,12 @@ namespace UnityEngine
 	public class Texture : Object
 	{
 		public int width = 2, height = 2;
-		public FilterMode filterMode;
-		public TextureWrapMode wrapMode;
 	}
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
-	public enum TextureFormat { ARGB32 = 5, RGB24 = 3, RGBA32 = 4 }
 
 	public class Texture2D : Texture
 	{
 		internal byte[] encoded;
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public Texture2D(int width, int height, TextureFormat f, bool mip) : this(width, height) { }
 		// Reads the size of a PNG; the pixels are kept as they came (no decoding is needed here).
 		public bool LoadImage(byte[] data)
 		{
@@ -29,40 +23,28 @@ namespace UnityEngine
 			height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
 			return true;
 		}
-		public byte[] EncodeToPNG() { return encoded; }
-		public void SetPixel(int x, int y, Color c) { }
-		public Color GetPixel(int x, int y) { return Color.white; }
 		public void Apply() { }
 	}
 
-	public class Shader : Object
-	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
-	}
 
 	public class Material : Object
 	{
 		public Texture mainTexture;
 		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
 		public Color color = Color.white;
-		public Shader shader;
 		internal Dictionary<string, object> props = new Dictionary<string, object>();
 		public Material() { }
-		public Material(Shader s) { shader = s; }
 		public Material(Material m)
 		{
 			name = m.name; mainTexture = m.mainTexture; mainTextureOffset = m.mainTextureOffset;
-			mainTextureScale = m.mainTextureScale; color = m.color; shader = m.shader;
+			mainTextureScale = m.mainTextureScale; color = m.color;
 			props = new Dictionary<string, object>(m.props);
 		}
 		public void SetFloat(string n, float v) { props[n] = v; }
 		public float GetFloat(string n) { object v; return props.TryGetValue(n, out v) ? (float)v : 0; }
-		public void SetColor(string n, Color c) { if (n == "_Color") color = c; else props[n] = c; }
-		public Color GetColor(string n) { object v; return n == "_Color" ? color : props.TryGetValue(n, out v) ? (Color)v : Color.white; }
 		public void SetTexture(string n, Texture t) { if (n == "_MainTex") mainTexture = t; else props[n] = t; }
 		public void SetTextureOffset(string n, Vector2 o) { if (n == "_MainTex") mainTextureOffset = o; else props[n + "_Offset"] = o; }
 		public Vector2 GetTextureOffset(string n) { object v; return n == "_MainTex" ? mainTextureOffset : props.TryGetValue(n + "_Offset", out v) ? (Vector2)v : Vector2.zero; }
-		public bool HasProperty(string n) { return true; }
 	}
 
 	public class Renderer : Component
@@ -71,17 +53,9 @@ namespace UnityEngine
 		public Material[] materials = { new Material() };
 		public Material material { get { return materials[0]; } set { materials[0] = value; } }
 		public Material sharedMaterial { get { return materials[0]; } set { materials[0] = value; } }
-		public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-		public int sortingOrder;
-		public string sortingLayerName;
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
-	public class LineRenderer : Renderer { }
-	public class TrailRenderer : Renderer { }
-	public class ParticleRenderer : Renderer { }
 
 	public class Sprite : Object
 	{
@@ -97,12 +71,9 @@ namespace UnityEngine
 	public class Mesh : Object
 	{
 		public Vector3[] vertices = new Vector3[0];
-		public Vector3[] normals = new Vector3[0];
 		public Vector2[] uv = new Vector2[0];
 		public int[] triangles = new int[0];
 		public Bounds bounds;
-		public void RecalculateNormals() { }
-		public void RecalculateBounds() { }
 		public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; }
 	}
 	public class MeshFilter : Component
@@ -140,20 +111,16 @@ namespace UnityEngine
 		public Vector2 pixelOffset;
 		internal Rect pixelOffsetRect { get { return new Rect(pixelOffset.x, pixelOffset.y, 0, 0); } }
 		public TextAnchor anchor;
-		public TextAlignment alignment;
 	}
-	public enum TextAlignment { Left, Center, Right }
 
 	public class TextMesh : Component
 	{
 		public string text = "";
 		public Color color = Color.white;
 		public int fontSize;
-		public float characterSize = 1;
 		public Font font;
 		public FontStyle fontStyle;
 		public TextAnchor anchor;
-		public TextAlignment alignment;
 	}
 
 	public class Font : Object { public Material material = new Material(); }
@@ -176,7 +143,6 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip c) { lastOneShot = c; }
 		public void PlayOneShot(AudioClip c, float v) { lastOneShot = c; }
 		public AudioClip lastOneShot;
-		public static void PlayClipAtPoint(AudioClip c, Vector3 p) { }
 	}
 	public class AudioListener : Behaviour
 	{
@@ -192,8 +158,6 @@ namespace UnityEngine
 		public bool GetBool(string n) { object v; return parameters.TryGetValue(n, out v) && v is bool && (bool)v; }
 		public void SetFloat(string n, float v) { parameters[n] = v; }
 		public float GetFloat(string n) { object v; return parameters.TryGetValue(n, out v) && v is float ? (float)v : 0; }
-		public void SetInteger(string n, int v) { parameters[n] = v; }
-		public void SetTrigger(string n) { parameters[n] = true; }
 		public void Play(string state) { parameters["state"] = state; }
 	}
 	public class Animation : Behaviour
@@ -209,8 +173,6 @@ namespace UnityEngine
 		internal bool playing;
 		public bool isPlaying { get { return playing; } }
 		public bool loop = true;
-		public float emissionRate = 10;
-		public bool enableEmission = true;
 		public void Play() { playing = true; }
 		public void Stop() { playing = false; }
 		public void Clear() { }
@@ -219,32 +181,19 @@ namespace UnityEngine
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
-		public float minEmission, maxEmission;
-		public void ClearParticles() { }
 	}
-	public class ParticleAnimator : Component { public bool autodestruct; }
 
-	public enum LightType { Spot, Directional, Point }
 	public class Light : Behaviour
 	{
 		public Color color = Color.white;
-		public float intensity = 1, range = 10, spotAngle = 30;
-		public LightType type;
 	}
 
-	public struct JointMotor { public float targetVelocity, force; public bool freeSpin; }
-	public struct JointSpring { public float spring, damper, targetPosition; }
 	public class Joint : Component
 	{
-		public Rigidbody connectedBody;
 		public Vector3 anchor, axis;
-		public float breakForce = float.PositiveInfinity;
 	}
 	public class HingeJoint : Joint
 	{
-		public JointMotor motor;
-		public JointSpring spring;
-		public bool useMotor, useSpring, useLimits;
 		public float angle, velocity;
 	}
 
@@ -252,11 +201,5 @@ namespace UnityEngine
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string t) { } }
 	[AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
 }

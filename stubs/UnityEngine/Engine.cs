@@ -10,8 +10,6 @@ namespace UnityEngine
 {
 	public class YieldInstruction { }
 	public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float s) { seconds = s; } }
-	public class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForFixedUpdate : YieldInstruction { }
 
 	public sealed class Coroutine : YieldInstruction
 	{
@@ -37,6 +35,7 @@ namespace UnityEngine
 		internal static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		internal static List<string> levels = new List<string>();
 		static Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+		static readonly MethodInfo MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
 		internal static void Reset()
 		{
@@ -263,8 +262,7 @@ namespace UnityEngine
 				return original is GameObject ? (Object)copy : (Object)map[original];
 			}
 			if (original is Material) return new Material((Material)original);
-			MethodInfo mc = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-			Object o = (Object)mc.Invoke(original, null);
+			Object o = (Object)MemberwiseClone.Invoke(original, null);
 			o.name = original.name + "(Clone)";
 			return o;
 		}
@@ -278,11 +276,10 @@ namespace UnityEngine
 			map[st] = gt;
 			if (parent != null) { gt.parentValue = parent; parent.children.Add(gt); }
 			gt.localPosition = st.localPosition; gt.localRotation = st.localRotation; gt.localScale = st.localScale;
-			MethodInfo mc = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 			foreach (Component c in src.components)
 			{
 				if (c is Transform || c.destroyed) continue;
-				Component n = (Component)mc.Invoke(c, null);
+				Component n = (Component)MemberwiseClone.Invoke(c, null);
 				n.gameObjectValue = g;
 				MonoBehaviour b = n as MonoBehaviour;
 				if (b != null)

@@ -25,7 +25,7 @@ namespace UnityEngine
 			Physics.Reset();
 			Random.Reset();
 			Application.loadedLevelName = ""; Application.loadedLevel = -1;
-			Application.openedUrls.Clear(); Application.quit = false;
+			Application.openedUrls.Clear();
 			AudioListener.volume = 1;
 			UnityEngine.Screen.width = 1280; UnityEngine.Screen.height = 720;
 			lock (later) later.Clear();
@@ -47,7 +47,6 @@ namespace UnityEngine
 		public static IEnumerable<string> Errors { get { lock (Log) return Log.Where(l => l.StartsWith("Error: ") || l.StartsWith("Exception: ")).ToList(); } }
 		public static IList<string> OpenedUrls { get { return Application.openedUrls; } }
 		public static IList<string> Drawn { get { return GUI.drawn; } }
-		public static bool QuitCalled { get { return Application.quit; } }
 
 		// ---- asynchronous answers of stand-ins, delivered at the start of the next frame ----
 		public static void Later(Action a) { lock (later) later.Add(a); }
@@ -67,7 +66,6 @@ namespace UnityEngine
 			Engine.scenes[name] = build;
 			if (!Engine.levels.Contains(name)) Engine.levels.Add(name);
 		}
-		public static void Levels(params string[] names) { Engine.levels.Clear(); Engine.levels.AddRange(names); }
 		public static void LoadScene(string name) { Engine.LoadNow(name); }
 		public static void Build(Action build)
 		{
@@ -82,7 +80,6 @@ namespace UnityEngine
 			if (resourcePath != null) Resources.registered[resourcePath] = g;
 			return g;
 		}
-		public static void Resource(string path, Object o) { Resources.registered[path] = o; }
 
 		// ---- time ----
 		public static void Step() { Engine.Frame(FrameTime); }
@@ -123,7 +120,7 @@ namespace UnityEngine
 			Step();
 		}
 		public static void KeyDown(KeyCode k) { Input.keys.Add(k); Input.keysDown.Add(k); }
-		public static void KeyUp(KeyCode k) { Input.keys.Remove(k); Input.keysUp.Add(k); }
+		public static void KeyUp(KeyCode k) { Input.keys.Remove(k); }
 		public static void Key(KeyCode k) { KeyDown(k); Step(); KeyUp(k); Step(); }
 		public static void Tilt(Vector3 acceleration) { Input.acceleration = acceleration; }
 	}

@@ -7,16 +7,13 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52 }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public class Object
 	{
 		internal bool destroyed;
 		string _name = "";
 		public virtual string name { get { return _name; } set { _name = value; } }
-		public HideFlags hideFlags;
 
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 		internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
@@ -30,7 +27,6 @@ namespace UnityEngine
 		public override bool Equals(object o) { return o is Object ? this == (Object)o : o == null && destroyed; }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-		public int GetInstanceID() { return GetHashCode(); }
 
 		public static void Destroy(Object o) { Destroy(o, 0); }
 		public static void Destroy(Object o, float t) { if (!IsNull(o)) Engine.ScheduleDestroy(o, t); }
@@ -70,7 +66,6 @@ namespace UnityEngine
 		internal bool visibleSent;
 		public string tag = "Untagged";
 		public int layer;
-		public bool isStatic;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, new Type[0]) { }
@@ -152,7 +147,6 @@ namespace UnityEngine
 		public void SendMessage(string method, SendMessageOptions o) { Engine.Send(this, method, null, false); }
 		public void BroadcastMessage(string method) { foreach (Transform t in transform.AllInTree()) t.gameObject.SendMessage(method); }
 		public void BroadcastMessage(string method, object value) { foreach (Transform t in transform.AllInTree()) t.gameObject.SendMessage(method, value); }
-		public void SendMessageUpwards(string method, object value) { for (Transform t = transform; t != null; t = t.parent) t.gameObject.SendMessage(method, value); }
 
 		public static GameObject Find(string name)
 		{
@@ -172,14 +166,6 @@ namespace UnityEngine
 		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject FindWithTag(string tag) { return Engine.SceneObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
-		public static GameObject CreatePrimitive(PrimitiveType t)
-		{
-			GameObject g = new GameObject(t.ToString());
-			g.AddComponent<MeshFilter>();
-			g.AddComponent<MeshRenderer>();
-			g.AddComponent<BoxCollider>();
-			return g;
-		}
 	}
 
 	public class Component : Object
@@ -231,7 +217,6 @@ namespace UnityEngine
 				Engine.EnabledChanged(this, value);
 			}
 		}
-		public bool isActiveAndEnabled { get { return enabledValue && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -239,7 +224,6 @@ namespace UnityEngine
 		internal bool awoken, started, startQueued;
 		internal List<Coroutine> coroutines = new List<Coroutine>();
 		internal List<Engine.Invocation> invokes = new List<Engine.Invocation>();
-		public bool useGUILayout = true;
 
 		public static void print(object message) { Debug.Log(message); }
 
@@ -257,7 +241,6 @@ namespace UnityEngine
 		public void StopCoroutine(string method) { foreach (Coroutine c in coroutines) if (c.method == method) c.done = true; }
 		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in coroutines) if (c.routine == routine) c.done = true; }
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-		public void StopAllCoroutines() { foreach (Coroutine c in coroutines) c.done = true; }
 
 		public void Invoke(string method, float time) { invokes.Add(new Engine.Invocation { method = method, at = Time.time + time, repeat = -1 }); }
 		public void InvokeRepeating(string method, float time, float repeat)

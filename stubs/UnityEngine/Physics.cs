@@ -32,12 +32,8 @@ namespace UnityEngine
 		}
 		public void AddForceAtPosition(Vector3 f, Vector3 position) { AddForce(f); }
 		public void AddForceAtPosition(Vector3 f, Vector3 position, ForceMode mode) { AddForce(f, mode); }
-		public void AddRelativeForce(Vector3 f) { AddForce(transform.rotation * f); }
-		public void AddTorque(Vector3 t) { }
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public void MovePosition(Vector3 p) { transform.position = p; }
 		public void Sleep() { velocity = Vector3.zero; }
-		public void WakeUp() { }
 	}
 
 	public class Collider : Component
@@ -64,22 +60,15 @@ namespace UnityEngine
 			return new Bounds(transform.TransformPoint(center), Abs(Vector3.Scale(size, transform.lossyScale)));
 		}
 	}
-	public class SphereCollider : Collider { public float radius = 0.5f; public Vector3 center; }
-	public class CapsuleCollider : Collider { public float radius = 0.5f, height = 2; public Vector3 center; }
-	public class MeshCollider : Collider { public bool convex; }
 
-	public struct ContactPoint { public Vector3 point, normal; }
 
 	public class Collision
 	{
 		internal Collider other;
-		internal Vector3 relative;
 		public Collider collider { get { return other; } }
 		public GameObject gameObject { get { return other.gameObject; } }
 		public Transform transform { get { return other.transform; } }
 		public Rigidbody rigidbody { get { return other.attachedRigidbody; } }
-		public Vector3 relativeVelocity { get { return relative; } }
-		public ContactPoint[] contacts = new ContactPoint[0];
 	}
 
 	public struct RaycastHit
@@ -131,6 +120,7 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			List<Collider> all = Colliders();
+			Dictionary<Collider, Rigidbody> owner = all.ToDictionary(c => c, c => c.attachedRigidbody);
 			List<Rigidbody> bodies = Engine.SceneObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()).Where(r => r != null).ToList();
 			foreach (Rigidbody rb in bodies)
 			{
@@ -143,20 +133,18 @@ namespace UnityEngine
 				if ((rb.constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
 				rb.velocity = v;
 				rb.transform.position += v * dt;
-				Resolve(rb, all);
+				Resolve(rb, all, owner);
 			}
-			SendPairs(all, bodies);
+			SendPairs(all, owner);
 		}
 
-		static IEnumerable<Collider> Own(Rigidbody rb, List<Collider> all) { return all.Where(c => c.attachedRigidbody == rb); }
-
-		static void Resolve(Rigidbody rb, List<Collider> all)
+		static void Resolve(Rigidbody rb, List<Collider> all, Dictionary<Collider, Rigidbody> owner)
 		{
-			foreach (Collider mine in Own(rb, all).Where(c => !c.isTrigger).ToList())
+			foreach (Collider mine in all.Where(c => owner[c] == rb && !c.isTrigger).ToList())
 			{
 				foreach (Collider other in all)
 				{
-					if (other.isTrigger || other.attachedRigidbody == rb || Ignored(mine, other)) continue;
+					if (other.isTrigger || owner[other] == rb || Ignored(mine, other)) continue;
 					Bounds a = mine.Box(), b = other.Box();
 					if (!Overlap(a, b, 0)) continue;
 					Vector3 d = a.center - b.center, e = a.extents + b.extents;
@@ -172,11 +160,10 @@ namespace UnityEngine
 			}
 		}
 
-		static void SendPairs(List<Collider> all, List<Rigidbody> bodies)
+		static void SendPairs(List<Collider> all, Dictionary<Collider, Rigidbody> owner)
 		{
 			HashSet<Tuple<Collider, Collider>> triggers = new HashSet<Tuple<Collider, Collider>>();
 			HashSet<Tuple<Collider, Collider>> contacts = new HashSet<Tuple<Collider, Collider>>();
-			Dictionary<Collider, Rigidbody> owner = all.ToDictionary(c => c, c => c.attachedRigidbody);
 			foreach (Collider a in all)
 			{
 				if (owner[a] == null) continue;
@@ -197,9 +184,8 @@ namespace UnityEngine
 			foreach (Tuple<Collider, Collider> p in triggerPairs.Where(p => !triggers.Contains(p)).ToList()) Trigger(p, "OnTriggerExit");
 			foreach (Tuple<Collider, Collider> p in contacts.Where(p => !contactPairs.Contains(p)).ToList())
 			{
-				Vector3 rel = (p.Item1.attachedRigidbody != null ? p.Item1.attachedRigidbody.velocity : Vector3.zero) - (p.Item2.attachedRigidbody != null ? p.Item2.attachedRigidbody.velocity : Vector3.zero);
-				Tell(p.Item1, p.Item2, "OnCollisionEnter", new Collision { other = p.Item2, relative = rel });
-				Tell(p.Item2, p.Item1, "OnCollisionEnter", new Collision { other = p.Item1, relative = -rel });
+				Tell(p.Item1, p.Item2, "OnCollisionEnter", new Collision { other = p.Item2 });
+				Tell(p.Item2, p.Item1, "OnCollisionEnter", new Collision { other = p.Item1 });
 			}
 			triggerPairs = triggers;
 			contactPairs = contacts;
@@ -264,16 +250,6 @@ namespace UnityEngine
 				hit = new RaycastHit { collider = c, distance = dist, point = ray.GetPoint(dist), normal = n };
 			}
 			return found;
-		}
-		public static RaycastHit[] RaycastAll(Ray ray, float max)
-		{
-			List<RaycastHit> hits = new List<RaycastHit>();
-			foreach (Collider c in Colliders())
-			{
-				float dist; Vector3 n;
-				if (Slab(ray, c.Box(), out dist, out n) && dist <= max) hits.Add(new RaycastHit { collider = c, distance = dist, point = ray.GetPoint(dist), normal = n });
-			}
-			return hits.OrderBy(h => h.distance).ToArray();
 		}
 		public static Collider[] OverlapSphere(Vector3 p, float r)
 		{

@@ -20,7 +20,6 @@ namespace UnityEngine
 		public static int frameCount { get; private set; }
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : scaledDelta; } }
 		public static float time { get { return scaledTime; } }
-		public static float timeSinceLevelLoad { get { return scaledTime; } }
 		internal static void Advance(float dt)
 		{
 			unscaledDeltaTime = dt;
@@ -36,23 +35,19 @@ namespace UnityEngine
 		}
 	}
 
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
 	public static class Screen
 	{
 		public static int width = 1280, height = 720;
 		public static int sleepTimeout = -2;
-		public static float dpi = 160;
-		public static ScreenOrientation orientation;
 	}
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
 
 	public enum KeyCode { None, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Space = 32, Return = 13, Escape = 27, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276 }
 
 	public static class Input
 	{
 		internal static bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
 		public static Vector3 mousePosition;
 		public static Vector3 acceleration;
 		public static bool multiTouchEnabled = true;
@@ -63,20 +58,17 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int b) { return up[b]; }
 		public static bool GetKey(KeyCode k) { return keys.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return keysDown.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return keysUp.Contains(k); }
-		public static bool anyKeyDown { get { return keysDown.Count > 0 || down.Any(x => x); } }
-		public static int touchCount { get { return held[0] ? 1 : 0; } }
 
 		internal static void Reset()
 		{
 			held = new bool[3]; down = new bool[3]; up = new bool[3];
-			keys.Clear(); keysDown.Clear(); keysUp.Clear();
+			keys.Clear(); keysDown.Clear();
 			mousePosition = Vector3.zero; acceleration = Vector3.zero; multiTouchEnabled = true; mouseTarget = null;
 		}
 		internal static void EndFrame()
 		{
 			down = new bool[3]; up = new bool[3];
-			keysDown.Clear(); keysUp.Clear();
+			keysDown.Clear();
 		}
 		internal static GameObject UnderPointer()
 		{
@@ -115,9 +107,6 @@ namespace UnityEngine
 		public static void SetFloat(string k, float v) { values[k] = v; }
 		public static void SetString(string k, string v) { values[k] = v; }
 		public static bool HasKey(string k) { return values.ContainsKey(k); }
-		public static void DeleteKey(string k) { object v; values.TryRemove(k, out v); }
-		public static void DeleteAll() { values.Clear(); }
-		public static void Save() { }
 		// Host side: what the game has saved.
 		public static IDictionary<string, object> All() { return new Dictionary<string, object>(values); }
 	}
@@ -125,15 +114,12 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string deviceUniqueIdentifier = "3f2a9c7e5b1d4068a9e2c7b5d3f1e0a4";
-		public static string deviceModel = "Host";
-		public static string operatingSystem = "Linux";
 	}
 
 	public enum LogType { Error, Assert, Warning, Log, Exception }
 
 	public static class Debug
 	{
-		public static bool isDebugBuild = true;
 		public static void Log(object m) { Host.Write(LogType.Log, m); }
 		public static void Log(object m, Object context) { Log(m); }
 		public static void LogWarning(object m) { Host.Write(LogType.Warning, m); }
@@ -146,7 +132,6 @@ namespace UnityEngine
 		public static void DrawRay(Vector3 start, Vector3 dir, Color c, float d) { }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void Break() { }
 	}
 
 	public static class Gizmos
@@ -154,18 +139,14 @@ namespace UnityEngine
 		public static Color color;
 		public static void DrawSphere(Vector3 c, float r) { }
 		public static void DrawLine(Vector3 a, Vector3 b) { }
-		public static void DrawWireSphere(Vector3 c, float r) { }
 	}
 
 	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone;
 		public float progress;
-		public bool allowSceneActivation = true;
-		public int priority;
 	}
 
 	public static class Application
@@ -173,18 +154,8 @@ namespace UnityEngine
 		public static string loadedLevelName = "";
 		public static int loadedLevel = -1;
 		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static bool isEditor;
 		public static bool isPlaying = true;
-		public static bool isMobilePlatform = true;
-		public static int targetFrameRate = -1;
-		public static bool runInBackground;
-		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static string persistentDataPath { get { return Path.GetTempPath(); } }
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static bool isLoadingLevel { get { return Engine.pendingLevel != null; } }
-		public static int levelCount { get { return Engine.levels.Count; } }
 		internal static List<string> openedUrls = new List<string>();
-		internal static bool quit;
 
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
 		public static void LoadLevel(int index) { Engine.pendingLevel = index >= 0 && index < Engine.levels.Count ? Engine.levels[index] : index.ToString(); }
@@ -193,8 +164,6 @@ namespace UnityEngine
 		public static float GetStreamProgressForLevel(string name) { return 1; }
 		public static float GetStreamProgressForLevel(int index) { return 1; }
 		public static void OpenURL(string url) { openedUrls.Add(url); Host.Write(LogType.Log, "OpenURL " + url); }
-		public static void Quit() { quit = true; }
-		public static void CaptureScreenshot(string file) { }
 	}
 
 	public static class Resources
@@ -225,7 +194,6 @@ namespace UnityEngine
 		{
 			return registered.Where(kv => kv.Key.StartsWith(path)).Select(kv => kv.Value).OfType<T>().ToArray();
 		}
-		public static void UnloadUnusedAssets() { }
 	}
 
 	public class TextAsset : Object
@@ -248,8 +216,7 @@ namespace UnityEngine
 		string err;
 		Texture2D tex;
 
-		public WWW(string url) : this(url, (WWWForm)null) { }
-		public WWW(string url, WWWForm form)
+		public WWW(string url)
 		{
 			address = url;
 			Uri uri;
@@ -269,7 +236,7 @@ namespace UnityEngine
 			{
 				try
 				{
-					HttpResponseMessage r = form == null ? await client.GetAsync(uri) : await client.PostAsync(uri, new FormUrlEncodedContent(form.fields));
+					HttpResponseMessage r = await client.GetAsync(uri);
 					data = await r.Content.ReadAsByteArrayAsync();
 					if (!r.IsSuccessStatusCode) err = (int)r.StatusCode + " " + r.ReasonPhrase;
 				}
@@ -292,32 +259,15 @@ namespace UnityEngine
 				return tex;
 			}
 		}
-		public void LoadImageIntoTexture(Texture2D t) { if (done && data != null) t.LoadImage(data); }
 		public void Dispose() { }
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
 	}
 
-	public class WWWForm
-	{
-		internal List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-		public void AddField(string name, string value) { fields.Add(new KeyValuePair<string, string>(name, value)); }
-		public void AddField(string name, int value) { AddField(name, value.ToString()); }
-	}
 
 	// The device bridge: calls do nothing and return the default (an empty string for string).
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaClass
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
-		public void Call(string method, params object[] args) { }
-		public T Call<T>(string method, params object[] args) { return Default<T>(); }
-		public T CallStatic<T>(string method, params object[] args) { return Default<T>(); }
+		public AndroidJavaClass(string className) { }
 		public void CallStatic(string method, params object[] args) { }
-		public T GetStatic<T>(string field) { return Default<T>(); }
-		public void Dispose() { }
-		static T Default<T>() { return typeof(T) == typeof(string) ? (T)(object)"" : default(T); }
-	}
-	public class AndroidJavaClass : AndroidJavaObject
-	{
-		public AndroidJavaClass(string className) : base(className) { }
+		public T CallStatic<T>(string method, params object[] args) { return typeof(T) == typeof(string) ? (T)(object)"" : default(T); }
 	}
 }
