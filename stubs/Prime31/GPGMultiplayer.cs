@@ -153,11 +153,6 @@ public static class GPGMultiplayer
 		GPGMultiplayerManager.raiseInvitationReceived(invitationId);
 	}
 
-	public static int HostPendingInvitations()
-	{
-		return invitations.Count;
-	}
-
 	// A peer joins the current room and connects.
 	public static void HostAddPeer(string participantId, string displayName)
 	{
