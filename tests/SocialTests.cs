@@ -100,6 +100,26 @@ public class SocialTests : GameTest
 		Assert.False(MainMenu.IsFBPopupOpened);
 	}
 
+	// Reopened while its second tab is hidden, the popup selects that tab's cells again too.
+	[Fact]
+	public void AReopenedFriendsPopupAsksTheTickedFriendsOfTheTabHiddenAtTheReopen()
+	{
+		SocialScenes.Menu();
+		TapAndWait("Connect");
+		TapAndWait("GetKeys");
+		Host.Tap(GameObject.Find("FriendsPopup/Tab1"));
+		Host.Tap(GameObject.Find("FriendsPopup/Tab0"));
+		Host.Tap(GameObject.Find("FriendsPopup/Close"));
+		TapAndWait("GetKeys");
+		Host.Tap(GameObject.Find("FriendsPopup/Tab1"));
+		Host.Tap(Friend("Area1", "Noah"));
+		TapAndWait("FriendsPopup/AskLives");
+		Assert.Equal(new[] { "100001" }, From("100002", "Life"));
+		Assert.Equal(new[] { "100001" }, From("100004", "Life"));
+		Assert.Empty(From("100003", "Life"));
+		Assert.False(MainMenu.IsFBPopupOpened);
+	}
+
 	[Fact]
 	public void MessagesAcceptTheGiftsThenSendKeysBackAndDeleteWhatWasHandled()
 	{
@@ -139,6 +159,24 @@ public class SocialTests : GameTest
 		Assert.False(MainMenu.IsFBPopupOpened);
 		Assert.Equal("1", SocialScenes.Text("Messages"));
 		Assert.Empty(Host.Errors);
+	}
+
+	// With no gift ticked the popup stays, and stays the only one.
+	[Fact]
+	public void AcceptingNoGiftKeepsTheRequestsPopupOpenAndSingle()
+	{
+		SocialScenes.Menu();
+		FBGraph.AddRequestToMe("100003", "Accept Life", OGActionType.Send);
+		TapAndWait("Connect");
+		TapAndWait("Messages");
+		Host.Tap(GameObject.Find("RequestPopup(Clone)/Tab1"));
+		Host.Tap(GameObject.Find("RequestPopup(Clone)/Area1").GetComponentInChildren<Request>().gameObject);
+		int keys = PlayerPrefs.GetInt(GameEnums.Keys);
+		TapAndWait("RequestPopup(Clone)/SendKeys");
+		Assert.True(MainMenu.IsFBPopupOpened);
+		TapAndWait("Messages");
+		Assert.Single(Object.FindObjectsOfType<ClosePopup>(), c => c.IsRequestPopup);
+		Assert.Equal(keys, PlayerPrefs.GetInt(GameEnums.Keys));
 	}
 
 	[Fact]

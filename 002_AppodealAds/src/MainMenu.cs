@@ -954,7 +954,6 @@ public class MainMenu : MonoBehaviour {
     /// </summary>
     void AcceptLives()
     {
-        IsFBPopupOpened = false;
         acceptLife(AcceptLifeIds.Count);
         DeleteRequest(AcceptRequestIds.ToArray());
     }
@@ -1125,6 +1124,7 @@ public class MainMenu : MonoBehaviour {
             if (InitializeParseUser.mee)
                 InitializeParseUser.mee.saveUserDataToParse(GameEnums.Keys, PlayerPrefs.GetInt(GameEnums.Keys));
 
+            IsFBPopupOpened = false;
             RequestPopup.GetComponentInChildren<ClosePopup> ().DestroyThis ();
         }
     }

@@ -17,24 +17,23 @@ public class SelectThis : MonoBehaviour
     void Start()
     {
         SelectFriendEventHandler(true);
+        MainMenu.SelectFriendEvent += SelectFriendEventHandler;
     }
 
     void OnEnable()
     {
-        MainMenu.SelectFriendEvent += SelectFriendEventHandler;
         SelectAllFriends.SelectFriendsEvent += SelectFriendsEventHandler;
         
     }
 
     void OnDisable()
     {
-        MainMenu.SelectFriendEvent -= SelectFriendEventHandler;
         SelectAllFriends.SelectFriendsEvent -= SelectFriendsEventHandler;
     }
 
     /// <summary>
-    /// Repeats the unsubscription from OnDisable. Removing a handler that is no longer attached
-    /// leaves a C# event unchanged.
+    /// Ends the MainMenu subscription that Start made, which stays while the entry's tab is hidden,
+    /// and repeats OnDisable's; removing a handler that is no longer attached leaves a C# event unchanged.
     /// </summary>
     void OnDestroy()
     {
