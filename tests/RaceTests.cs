@@ -223,11 +223,18 @@ public class RaceTests : GameTest
 		Host.Step();
 		Assert.False(Popups.rematchPrefab.activeSelf);
 		Assert.Equal(Playing, MironoMultiManager.MyGameState);
+		Assert.Contains(GPGMultiplayer.SentMessages, m => m.SequenceEqual(new byte[] { 74 }));
 		BasePlayerForMulti me = Race.allPlayersDict["player1"], bob = Race.allPlayersDict["bob"];
 		Assert.True(me.StopRun && bob.StopRun);
-		Host.RunUntil(() => !me.StopRun, 6);
+		Countdown("bob");
 		Assert.False(bob.StopRun);
 
+		// The second race ends and ranks on its own results: bob, behind this time, is awaited.
+		Host.RunUntil(() => MironoMultiManager.MyGameState != Playing, 6);
+		Assert.Equal("end_" + me.transform.position, Last());
+		Say("bob", "end_(0.0, 3.5, 100.0)");
+		Assert.Equal("rank_1", Last());
+		Assert.Equal(Podium(1), me.transform.position);
 		Host.RunUntil(() => Popups.rematchPrefab.activeSelf, 10);
 		Host.Tap(Popups.rematchPopNo.gameObject);
 		Assert.False(Popups.rematchPrefab.activeSelf);

@@ -813,7 +813,7 @@ public class MironoMultiManager : MonoBehaviour {
     /// Replays with the same peers. It clears per-race state, reloads the race and sends the single
     /// byte 74 so that peers clear their state too.
     /// </summary>
-    private void restartSameMatchClick()
+    public void restartSameMatchClick()
 	{
 	 isInRankingPage = false;
 	  

@@ -220,10 +220,9 @@ public class PopupManager : MonoBehaviour {
 		if (rematchPopYes.GetScreenRect().Contains(position) && rematchPopYes.gameObject.activeInHierarchy == true)
 		{
 			print("balatmfi Yes button");
-			// Yes clears the player dictionary before gotoInGame, so players register again for
-			// the rematch.
-			MironoMultiManager.mee.allPlayersDict = new System.Collections.Generic.Dictionary<string, BasePlayerForMulti>();
-			MironoMultiManager.mee.gotoInGame();
+			// Yes clears the last race's players and results and tells the peers to clear theirs,
+			// so players register again for the rematch.
+			MironoMultiManager.mee.restartSameMatchClick();
 			print("this is syncing players Now 3");
 			// The local player is held until the countdown releases all players.
 			PlyerMStright.playerStraight.StopRun = true;
