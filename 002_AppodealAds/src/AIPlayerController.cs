@@ -153,10 +153,9 @@ public class AIPlayerController : BasePlayerForMulti {
 				}
 			}
 			if(!isGround){
-				// A fall is detected only while airborne and below y=-4. Fall calls Restart2 right
-				// away, so the racer is already back at its checkpoint before the delayed FallDown
-				// coroutine runs.
-				if (transform.position.y < - 4) {
+				// A fall is detected only while airborne and below y=-4, once until Restart2
+				// brings the racer back.
+				if (transform.position.y < - 4 && !feltDown) {
 					StartCoroutine(FallDown());			
 					fallPos = myplayer.transform.position -  new Vector3(0, 2, 0);
 					feltDown = true;
@@ -182,6 +181,7 @@ public class AIPlayerController : BasePlayerForMulti {
 	private IEnumerator FallDown() {
 			yield return new WaitForSeconds(0.1f);
 			audio.clip = fallClip;
+			audio.Play();
 			Fall();
 	}
 	
@@ -258,6 +258,7 @@ public class AIPlayerController : BasePlayerForMulti {
 	}
 	
 	public void Restart2() {
+		feltDown = false;
 		
 		// StopRun is cleared before the delayed comeDown so that comeDown's !StopRun check passes
 		// and the animation flags reset.
@@ -354,6 +355,7 @@ public class AIPlayerController : BasePlayerForMulti {
 		
 		if(cols.gameObject.name == "Box005" &&!boosterEnabled){	
 			audio.clip = fallClip;	
+			audio.Play();
 			Fall();
 		}
 		

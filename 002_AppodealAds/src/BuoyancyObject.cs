@@ -33,8 +33,9 @@ public class BuoyancyObject : MonoBehaviour {
 		// later.
 		rigidbody.velocity = Vector3.up;
 		myTransform = transform;
-		// Physics starts off, and the velocity saved here is restored when the object first
-		// becomes visible.
+		// With DeactiveUponInvisibiltiy, physics starts off, and the velocity saved here is
+		// restored when the object first becomes visible.
+		if(DeactiveUponInvisibiltiy == true)
 		SetPhysics(false);
 	}
 	

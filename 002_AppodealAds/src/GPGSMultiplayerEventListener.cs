@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Routes Play Game Services multiplayer callbacks to the menus, popups and race manager.
-/// Subscriptions are made in Start; OnDisableNoUse is not a Unity message, so the handlers stay
-/// attached after this object is disabled.
+/// Subscriptions are made in Start and removed in OnDestroy, so the handlers stay attached while
+/// this object is disabled.
 /// </summary>
 public class GPGSMultiplayerEventListener : MonoBehaviour {
 	/// <summary>
@@ -49,10 +49,9 @@ public class GPGSMultiplayerEventListener : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Unity never calls this name, so the removals below only run if something calls it
-	/// explicitly.
+	/// A destroyed listener stops hearing the static multiplayer events.
 	/// </summary>
-	void OnDisableNoUse() {
+	void OnDestroy() {
 		Debug.Log ("balamulti OnDisable");
 		// Remove all of the event listeners.
 		GPGMultiplayerManager.onInvitationReceivedEvent -= onInvitationReceivedEvent;
@@ -176,7 +175,7 @@ public class GPGSMultiplayerEventListener : MonoBehaviour {
 	
 	/// <summary>
 	/// Any earlier AI timer is cancelled first so only one countdown runs per created room.
-	/// iamCreator is set even when creation failed.
+	/// iamCreator is set even when creation failed, but a failed room starts no AI timer.
 	/// </summary>
 	private void onRoomCreatedEvent (GPGRoom room,  GPGRoomUpdateStatus statusCode)
 	{
@@ -186,6 +185,7 @@ public class GPGSMultiplayerEventListener : MonoBehaviour {
 			PopupManager.mee.hideAllPopups ();
 			PopupManager.mee.ErrorYouLeft (true);
 			print ("balatm RooM Errrorrrr=" + statusCode);
+			return;
 		}
 		Debug.Log ("balamulti onRoomCreatedEvent. room: " + room + ", statusCode: " + statusCode);
 		

@@ -16,13 +16,15 @@ public class GetImage : MonoBehaviour
 
 		/// <summary>
 		/// Shows the shortened name first, then waits for the download and applies the result as
-		/// the friend picture.
+		/// the friend picture; a failed download keeps the picture there.
 		/// </summary>
 		public IEnumerator LoadPictureEnumerator ()
 		{ SetDefaults();
-				var www = new WWW (ImageURL);
-				yield return www;
-				FriendImg.material.mainTexture = www.texture;
+				using (var www = new WWW (ImageURL)) {
+					yield return www;
+					if (www.error == null)
+						FriendImg.material.mainTexture = www.texture;
+				}
 		}
 
 		public void SetDefaults ()

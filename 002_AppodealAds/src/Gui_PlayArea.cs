@@ -125,8 +125,9 @@ public class Gui_PlayArea : MonoBehaviour {
 			if (Input.GetMouseButtonDown(0)) {
 				ray = UICamera.ScreenPointToRay(Input.mousePosition);
 				if (Physics.Raycast(ray, out hit)) {                   
-					if (hit.transform.name == "Lifesbg") {
-						// The half-second delay lets the tap finish before the run restarts.
+					if (hit.transform.name == "Lifesbg" && !IsInvoking("saveMeFun")) {
+						// The half-second delay lets the tap finish before the run restarts; a
+						// second tap meanwhile spends no second key.
 						Invoke("saveMeFun",0.5f);
 					}
 				}

@@ -39,19 +39,22 @@ public class InitializeParseUser :MonoBehaviour {
 			userId = SystemInfo.deviceUniqueIdentifier;
 			string tmpName = String.Concat( "T", userId).Substring(0,15);
 			PlayerPrefs.SetString("userID", tmpName+"outherdata");
+			// A new account gets a random password; one made before keeps its id as password.
+			PlayerPrefs.SetString("userPass", Guid.NewGuid().ToString());
 		}
 		
 		userId = PlayerPrefs.GetString ("userID");
+		string password = PlayerPrefs.GetString ("userPass", userId);
 		
 		user = new ParseUser()
 		{
 			Username = userId,
-			Password = userId
+			Password = password
 		};
 		
 		user.SignUpAsync().ContinueWith(t =>
 		                                {
-			ParseUser.LogInAsync(userId,userId).ContinueWith(tt=>
+			ParseUser.LogInAsync(userId,password).ContinueWith(tt=>
 			                                                 {
 				if(!ParseUser.CurrentUser.ContainsKey("myname"))
 				{
@@ -59,9 +62,6 @@ public class InitializeParseUser :MonoBehaviour {
 				}
 				SetParseDataToLocal=true;
 				ParseUser.CurrentUser.SaveAsync();
-
-				saveReferrer(GameConfigs2015.myrefff);
-				saveGeoLocation(MironoLocation.myGeoPoint);
 			});
 
 		});
@@ -108,10 +108,13 @@ public class InitializeParseUser :MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
+		// Saving also writes PlayerPrefs, so it waits here for the main thread after the login.
 		if(SetParseDataToLocal)
 		{
 			SetParseDataToLocal=false;
 			SetUnlockedLevels();
+			saveReferrer(GameConfigs2015.myrefff);
+			saveGeoLocation(MironoLocation.myGeoPoint);
 		}
 		
 	}

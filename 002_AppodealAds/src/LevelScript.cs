@@ -118,5 +118,6 @@ public class LevelScript : MonoBehaviour {
 
 
 		}
+		isDowned=false;
 	}
 }

@@ -358,14 +358,14 @@ public SpriteRenderer dummyLetter;
 							{
 								randomTheme = UnityEngine.Random.Range(MinRandomRange,MaxRandomRange);
 								printMy.printMyResult("Lanlelix while RANDOMISING "+randomTheme);
-								// A roll equal to the previous pick is pushed up by one; a roll
-								// past the last index is pulled back by two, e.g. 17 becomes 15
-								// when totalTracks is 17.
+								// A roll equal to the previous pick is pushed up by one; a roll,
+								// or a pushed-up roll, past the last index is pulled back by two,
+								// e.g. 17 becomes 15 when totalTracks is 17.
 								if(randomTheme == R)
 								{
 									randomTheme ++;
 								}
-								else if(randomTheme > totalTracks - 1)
+								if(randomTheme > totalTracks - 1)
 								{
 									randomTheme -=2;
 								}
@@ -374,10 +374,9 @@ public SpriteRenderer dummyLetter;
 							else
 							{
 								MonoBehaviour.print("dont RANDOM IT is "+randomTheme);
-								// Stepping up from an index one below totalTracks gives
-								// totalTracks itself, which is outside the theme array;
-								// ManagePowerUps returns early for such values.
-								if(randomTheme < totalTracks)
+								// The last index steps back by four instead of up past the
+								// theme array.
+								if(randomTheme < totalTracks - 1)
 								{
 									randomTheme ++;
 								}
@@ -395,6 +394,10 @@ public SpriteRenderer dummyLetter;
 						if(GameConfigs2015.isAIActivated)
 						{
 							randomTheme = UnityEngine.Random.Range(MinRandomRange,MaxRandomRange);
+							if(randomTheme > totalTracks - 1)
+							{
+								randomTheme -=2;
+							}
 						}
 						else
 						{

@@ -942,12 +942,11 @@ public class MainMenu : MonoBehaviour {
             AcceptLives();
     }
     /// <summary>
-    /// Sends to the listed senders and then deletes their requests.
+    /// Sends to the listed senders; lifeSentCallback deletes their requests once the dialog sends.
     /// </summary>
     void SendLives()
     {
         sendLife(SendLifeIds.ToArray());
-        DeleteRequest(SendRequestIds.ToArray());
     }
     /// <summary>
     /// Each listed gift counts as one key.
@@ -1178,7 +1177,7 @@ public class MainMenu : MonoBehaviour {
     }
     /// <summary>
     /// Close listeners always run first, so the request popup closes either way. Only a reply with
-    /// a "request" id counts as sent, and that refreshes the requests.
+    /// a "request" id counts as sent, and that deletes the answered requests and refreshes them.
     /// </summary>
     void lifeSentCallback(FBResult result)
     {
@@ -1193,7 +1192,7 @@ public class MainMenu : MonoBehaviour {
             }
             else if (responseObject.TryGetValue("request", out obj))
             {
-                RefreshRequests();
+                DeleteRequest(SendRequestIds.ToArray());
                 RequestPopup.GetComponentInChildren<ClosePopup>().DestroyThis();
                 Util.Log("Life sent");
             }

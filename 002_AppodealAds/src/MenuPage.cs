@@ -66,6 +66,7 @@ public class MenuPage : Prime31.MonoBehaviourGUI {
         // Zero-time fades hide the settings parts at once, so show(true) can fade them back in.
         iTween.FadeTo(settingsPatch.gameObject, iTween.Hash("a", 0,"time",0,"delay", 0,"easetype", "easeincubic"));
 		iTween.FadeTo(SettingsPop.gameObject,iTween.Hash("alpha",0,"time",0,"delay", 0));
+        showSettings = false;
         settingsPatch.SetActive(false);
 		iTween.FadeTo(audioBtn.gameObject,iTween.Hash("alpha",0,"time",0,"delay", 0));
 		iTween.FadeTo(MgBtn.gameObject,iTween.Hash("alpha",0,"time",0,"delay", 0));
@@ -128,8 +129,7 @@ public class MenuPage : Prime31.MonoBehaviourGUI {
         	{}
             if(hit.transform.name == "Settings")
             {
-                // The Settings button toggles the popup; showSettings is static, so its state
-                // carries over between menu visits.
+                // The Settings button toggles the popup; each menu visit starts with it hidden.
                 if (!showSettings)
                    {
 						show(true);

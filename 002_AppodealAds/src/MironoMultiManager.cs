@@ -425,25 +425,25 @@ public class MironoMultiManager : MonoBehaviour {
    
    /// <summary>
    /// A first byte of 49 turns the sender's racer left, 50 turns it right, 51 makes it jump and 52
-   /// makes it roll; other bytes do nothing.
+   /// makes it roll; other bytes, or a sender with no racer yet, do nothing.
    /// </summary>
    private void controllOpponents(string sender, byte[] message)
 	{
 		if(message[0] == 49)
 		{
-			if(allPlayersDict[sender] != null) allPlayersDict[sender].LeftTurn();
+			if(allPlayersDict.ContainsKey(sender) && allPlayersDict[sender] != null) allPlayersDict[sender].LeftTurn();
 		}
 		else if(message[0] == 50)
 		{
-			if(allPlayersDict[sender] != null) allPlayersDict[sender].RightTurn();
+			if(allPlayersDict.ContainsKey(sender) && allPlayersDict[sender] != null) allPlayersDict[sender].RightTurn();
 		}
 		else if(message[0] == 51)
 		{
-			if(allPlayersDict[sender]!= null) allPlayersDict[sender].Jump();
+			if(allPlayersDict.ContainsKey(sender) && allPlayersDict[sender]!= null) allPlayersDict[sender].Jump();
 		}
 		else if(message[0] == 52)
 		{
-			if(allPlayersDict[sender]!= null) allPlayersDict[sender].Roll();
+			if(allPlayersDict.ContainsKey(sender) && allPlayersDict[sender]!= null) allPlayersDict[sender].Roll();
 		}
 	}
 

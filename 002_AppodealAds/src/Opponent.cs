@@ -163,14 +163,13 @@ public class Opponent : BasePlayerForMulti {
 	
 	void groundCode() {
 		if (!isGround) {
-			// Below y -6 with no ground counts as falling into water; this repeats each frame
-			// until StopRun is set.
-			if (transform.position.y < -6) {
+			// Below y -6 with no ground counts as falling into water, once until Restart2
+			// runs.
+			if (transform.position.y < -6 && !feltDown) {
 				StartCoroutine(FallDown());
-				// The particles are placed at the previous fallPos before it is updated, so they
-				// lag one frame.
-				waterPartcls.transform.position = fallPos;
+				// The particles are placed just below where the opponent fell.
 				fallPos = myplayer.transform.position - new Vector3(0, 2f, 0);
+				waterPartcls.transform.position = fallPos;
 				feltDown = true;
 			}
 		}
@@ -277,6 +276,7 @@ public class Opponent : BasePlayerForMulti {
 	
 	
 	public void Restart2() {
+		feltDown = false;
 		// Within 200 units of the hero it returns to the last checkpoint and lane; farther away it
 		// stays in place at y -10.
 		if (Vector3.Distance(transform.position, LoopTrackCs.MyHeroTransform.position) < 200) {

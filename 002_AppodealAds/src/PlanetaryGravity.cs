@@ -32,7 +32,8 @@ public class PlanetaryGravity : MonoBehaviour {
 	
 		foreach(Collider col in neighbours)
 		{
-			if(col.rigidbody)
+			// Its own body, when its collider lies in the mask, is not pulled toward itself.
+			if(col.rigidbody && col.rigidbody != rigidbody)
 			{
 				Rigidbody otherRigidBody = col.rigidbody;
 				Transform plannetTrans = col.transform;

@@ -581,19 +581,19 @@ public class PlyerMStright : BasePlayerForMulti
 				
 				
 				
-				// Below y = -6 without ground underneath counts as falling off the track.
-				if(transform.position.y <-6)
+				// Below y = -6 without ground underneath counts as falling off the track, once
+				// until Restart2 brings the runner back.
+				if(transform.position.y <-6 && !feltDown)
 				{
 					
 					
 					StartCoroutine(FallDown());
 					
 					
-					// The splash is placed at fallPos before fallPos is updated, so it uses the
-					// position stored the previous time this branch ran.
+					// The splash is placed just below where the runner fell.
+					fallPos=myplayer.transform.position-new Vector3(0,2,0);
 					waterPartcls.transform.position=fallPos;
 					waterPartcls.emit=true;
-					fallPos=myplayer.transform.position-new Vector3(0,2,0);
 					feltDown=true;
 					
 					
@@ -799,6 +799,7 @@ public class PlyerMStright : BasePlayerForMulti
 	{
 		
 		StopRun=false;
+		feltDown=false;
 		IsStarted = false;
 		magnetEnabled = false;
 		

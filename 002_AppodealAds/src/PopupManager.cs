@@ -93,7 +93,7 @@ public class PopupManager : MonoBehaviour {
 		// Every popup starts hidden; Start has to have set mee first.
 		hideAllPopups();
 	}
-	void OnEnabled()
+	void OnEnable()
 	{
 		Debug.Log("popupManager Start");
 	}
@@ -146,6 +146,7 @@ public class PopupManager : MonoBehaviour {
 	{
 		numb = 0;
 		numb2 = 0;
+		timerPop.guiTexture.texture = timerTexts[0];
 			timerPop.SetActive (true);
 				iTween.FadeTo(timerPop.gameObject,iTween.Hash("alpha",1,"time",0.5,"delay",0,"easetype","easeincubic","onComplete","ShakeComplete","onCompleteTarget",gameObject));
 		iTween.FadeTo(timerPop.gameObject,iTween.Hash("alpha",1,"time",0.5,"delay",1,"easetype","easeincubic","onComplete","ShakeComplete","onCompleteTarget",gameObject));

@@ -56,9 +56,9 @@ public class Projectile  {
 		
 		//calculate the angle between our new points
 		float yAngle = Mathf.Atan((d.z - s.z) / (d.x - s.x))*Mathf.Rad2Deg;
-		// When d.x equals s.x the division gives infinity and Atan returns ±90, which still maps
-		// to a heading.
-		if((d.x > s.x))
+		// When d.x equals s.x the division gives infinity and Atan returns ±90, which the first
+		// branch maps to a heading of 0 or 180.
+		if((d.x >= s.x))
 			yAngle = 90 -yAngle;
 		else 
 			yAngle = 270-yAngle;
@@ -112,7 +112,7 @@ public class Projectile  {
 		
 		//calculate the angle between our new points
 		float yAngle = Mathf.Atan((d.z - s.z) / (d.x - s.x))*Mathf.Rad2Deg;
-		if((d.x > s.x))
+		if((d.x >= s.x))
 			yAngle = 90 -yAngle;
 		else 
 			yAngle = 270-yAngle;
@@ -122,8 +122,8 @@ public class Projectile  {
 		projectileInfo.EulerAngles = eulers;
 		// Flight time is 2v·sinθ/g, e.g. v 10 and θ 30 give about 1.02 s with g 9.81.
 		projectileInfo.FlightTime = 2*maximumProjectileSpeed*Mathf.Sin(( angleInDegrees ) * Mathf.Deg2Rad)/-Physics.gravity.y;
-		// The peak uses (v·sinθ)²/g, so v 10 and θ 30 give about 2.55.
-		projectileInfo.MaximumHeightReached = Mathf.Pow(maximumProjectileSpeed*Mathf.Sin(angleInDegrees * Mathf.Deg2Rad),2)/-Physics.gravity.y;
+		// The peak uses (v·sinθ)²/2g, so v 10 and θ 30 give about 1.27.
+		projectileInfo.MaximumHeightReached = Mathf.Pow(maximumProjectileSpeed*Mathf.Sin(angleInDegrees * Mathf.Deg2Rad),2)/(2*-Physics.gravity.y);
 		Debug.Log(projectileInfo.FlightTime+"s");
 		return true;
 	}

@@ -4,7 +4,7 @@
  * reports the target reachable, a prefab is spawned at this object's position, rotated to those
  * angles and given velocity along its forward. OnGUI edits the speed, toggles loadAngleMoreThan45
  * and ShowInfo, and shows the time since the last launch. isInsideOfRange is shared with OnGUI, so
- * the out-of-range message stays up until a later shot is in range.
+ * the out-of-range message, hidden until a first shot, stays up until a later shot is in range.
  */
 using UnityEngine;
 
@@ -14,7 +14,7 @@ public class ProjectileController : MonoBehaviour {
 	public float MaxSpeed = 50;
 	private float velocity = 10;
 	private string info;
-	private bool isInsideOfRange;
+	private bool isInsideOfRange = true;
 	private bool loadAngleMoreThan45;
 	private bool ShowInfo;
 	private float TimeShooted;
@@ -90,8 +90,8 @@ public class ProjectileController : MonoBehaviour {
 	void OnGUI(){
 		GUI.Label (new Rect(10,10,50,20), "Speed :");
 		// The field is re-read and parsed every GUI pass, so a new speed applies to the next
-		// click.
-		MaxSpeed = float.Parse(GUI.TextField(new Rect(60,10,200,20), MaxSpeed.ToString()));
+		// click; text that is not a number reads as 0.
+		float.TryParse(GUI.TextField(new Rect(60,10,200,20), MaxSpeed.ToString()), out MaxSpeed);
 		GUI.Label(new Rect(600,10,210,20), "Timer : " + (Time.time - TimeShooted));
 		if(GUI.Button(new Rect(300,10,210,20),"Load Angle more than 45 : " + loadAngleMoreThan45)){
 			loadAngleMoreThan45 = !loadAngleMoreThan45;

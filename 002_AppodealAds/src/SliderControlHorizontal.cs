@@ -112,10 +112,9 @@ public class SliderControlHorizontal : MonoBehaviour
 				directclick = false;
 			}else{
 				sliderpos = sliderpage.transform.position;
-				// After release, the last step is multiplied by 5 and applied every frame. Any
-				// nonzero speed therefore carries the strip to the limit in that direction, and a
-				// zero speed leaves it still.
-				outspeed = outspeed*5;
+				// After release, the last step is halved and applied every frame, so the strip
+				// glides on about as far again and comes to rest.
+				outspeed = outspeed*0.5f;
 				sliderpos.x = sliderpos.x + outspeed;
 				if(sliderpos.x < minXLimit)
 					sliderpos.x = minXLimit;

@@ -1,6 +1,6 @@
 /*
  * Lets the mouse pick up and drag objects using this object's camera. A click selects any object
- * it hits that is not tagged Fluid, records its distance from the camera and freezes its
+ * with a rigidbody it hits that is not tagged Fluid, records its distance from the camera and freezes its
  * rigidbody. While the button is held, the object is placed on the mouse ray at that same
  * distance. Releasing the button unfreezes it.
  */
@@ -40,11 +40,11 @@ public class TouchAndDrag : MonoBehaviour {
 			RaycastHit hit;
 			if(Physics.Raycast(ray, out hit, 1000)){
 				GameObject go = hit.collider.gameObject;
-				if(go.tag != "Fluid"){
+				if(go.tag != "Fluid" && go.rigidbody){
 					SelectedGameObject = go.transform;
 					distance = (SelectedGameObject.position - camera.transform.position).magnitude;
 					// Freezing position and rotation stops gravity and collisions from fighting
-					// the direct position writes, and the hit object must have a rigidbody.
+					// the direct position writes; objects without a rigidbody are not picked.
 					SelectedGameObject.rigidbody.constraints = RigidbodyConstraints.FreezeRotationX | 
 						RigidbodyConstraints.FreezeRotationY |
 						RigidbodyConstraints.FreezeRotationZ |

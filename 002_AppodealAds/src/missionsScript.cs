@@ -223,6 +223,11 @@ public class missionsScript : MonoBehaviour
 			missionsUnlocked++;
 			PlayerPrefs.SetInt (GameEnums.missionsUnlocked,missionsUnlocked);
 		}
+		// The last mission has no next one: its count is done and missions stop updating.
+		if (missionNumber >= totalLEVELS) {
+			CancelInvoke ("updateMissions");
+			return;
+		}
 
         missionNumber++;
 		currentCount = achievmentsNumber [missionNumber - 1];
@@ -309,7 +314,9 @@ public class missionsScript : MonoBehaviour
 	void removeNextMissEffect ()
 	{
 		nextMissionImg.SetActive (false);
-		nextMissionParticleEffect.SetActive (false);
+		if (nextMissionParticleEffect != null) {
+			nextMissionParticleEffect.SetActive (false);
+		}
 	}
 	
 	void restoreGame ()

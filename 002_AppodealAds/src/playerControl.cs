@@ -96,10 +96,10 @@ public class playerControl : MonoBehaviour {
 		float max = Camera.main.ViewportToWorldPoint(new Vector3(1, 0, rig.position.z - Camera.main.transform.position.z)).x;
 		
 		if(pos.x < min + clampBorderOffset) {
-			rig.velocity = new Vector3(0, rig.position.y, rig.position.z);
+			rig.velocity = new Vector3(0, rig.velocity.y, rig.velocity.z);
 			rig.position = new Vector3(min + clampBorderOffset, rig.position.y, rig.position.z);
 		} else if (pos.x > max - clampBorderOffset) {
-			rig.velocity = new Vector3(0, rig.position.y, rig.position.z);
+			rig.velocity = new Vector3(0, rig.velocity.y, rig.velocity.z);
 			rig.position = new Vector3(max - clampBorderOffset, rig.position.y, rig.position.z);
 		}		
 	}

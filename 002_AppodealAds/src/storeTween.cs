@@ -110,9 +110,10 @@ public class storeTween : MonoBehaviour {
 			if (Physics.Raycast(_ray1, out hit))
 			{				
 				
-					if(hit.transform.name == "Recommend")
+					if(hit.transform.name == "Recommend" && PlayerPrefs.GetInt("RecommendDone")==0)
 					{
 						print("isclicked on google............");
+						PlayerPrefs.SetInt("RecommendDone",1);
 						PlayerPrefs.SetInt(GameEnums.Coins,PlayerPrefs.GetInt(GameEnums.Coins) +2000);
 					}
 					if(hit.transform.name == "Share")

@@ -1,7 +1,8 @@
 /*
  * Steps through a list of uppercase words one letter at a time: each press of the A key appends
  * the current letter to str and swaps the shown letter prefab for the next one. When a word runs
- * out, str is cleared and the next word from strArray is loaded. Awake must run first, since it
+ * out, str is cleared and the next word from strArray is loaded, the first again after the last.
+ * Awake must run first, since it
  * loads the first word and shows its first letter.
  */
 using UnityEngine;
@@ -90,7 +91,7 @@ public class testwordbse : MonoBehaviour {
 			print("mission over");
 			print("start new  mission");
 			
-				count++;
+				count = (count + 1) % strArray.Length;
 			word=strArray[count];
 		
 		totlaitems=word.Length;
