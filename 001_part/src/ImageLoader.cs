@@ -126,7 +126,9 @@ public class ImageLoader : MonoBehaviour
 	
 	void Update ()
 	{
-		if (Input.GetMouseButtonUp(0))
+		// A release on the close button is the close, which OnGUI handles after this.
+		Rect close = new Rect(Screen.width - (Screen.width / 12), 10f, Screen.width / 15, Screen.width / 15);
+		if (Input.GetMouseButtonUp(0) && !close.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 		{
 			MovementControl(Input.mousePosition);
 		}

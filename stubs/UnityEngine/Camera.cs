@@ -70,12 +70,14 @@ namespace UnityEngine
 		internal static void Reset() { color = backgroundColor = contentColor = Color.white; drawn.Clear(); enabled = true; }
 		internal static void BeginFrame() { drawn = new List<string>(); }
 
-		// GUI rects count y from the top of the screen.
+		// GUI rects count y from the top of the screen. A button fires on the release of a press
+		// that began on it; a repeat button fires while held on it.
 		static bool Pressed(Rect r, bool repeat)
 		{
-			bool now = repeat ? Input.held[0] : Input.down[0];
-			return enabled && now && r.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y));
+			bool now = repeat ? Input.held[0] : Input.up[0] && r.Contains(InGui(Input.pressPosition));
+			return enabled && now && r.Contains(InGui(Input.mousePosition));
 		}
+		static Vector2 InGui(Vector3 p) { return new Vector2(p.x, Screen.height - p.y); }
 		static void Record(string kind, string text) { drawn.Add(kind + ":" + (text ?? "")); }
 
 		public static bool Button(Rect r, string text) { Record("Button", text); return Pressed(r, false); }

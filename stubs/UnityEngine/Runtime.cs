@@ -49,6 +49,7 @@ namespace UnityEngine
 		internal static bool[] held = new bool[3], down = new bool[3], up = new bool[3];
 		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
 		public static Vector3 mousePosition;
+		internal static Vector3 pressPosition;
 		public static Vector3 acceleration;
 		public static bool multiTouchEnabled = true;
 		static GameObject mouseTarget;
@@ -81,6 +82,7 @@ namespace UnityEngine
 		{
 			if (down[0])
 			{
+				pressPosition = mousePosition;
 				mouseTarget = UnderPointer();
 				if (mouseTarget != null) mouseTarget.SendMessage("OnMouseDown");
 			}
