@@ -1,4 +1,5 @@
 // Job 23: the physics demos.
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -44,6 +45,13 @@ public class DemoTests : GameTest
 		Host.RunUntil(() => !planet.activeSelf, 3);
 		Assert.False(planet.activeSelf);
 		Assert.InRange(planet.transform.position.x, 0.9f, 1.5f);
+
+		// A black hole with a body on the planets' layer is not pulled by itself.
+		GameObject hole = GameObject.Find("Blackhole");
+		hole.layer = DemoScenes.PlanetLayer;
+		hole.AddComponent<Rigidbody>().useGravity = false;
+		Host.Run(0.5f);
+		Assert.Equal(Vector3.zero, hole.transform.position);
 	}
 
 	[Fact]
@@ -68,6 +76,16 @@ public class DemoTests : GameTest
 		Assert.False(p.collider.enabled);
 		Host.Run(5.1f);
 		Assert.False(p);
+
+		// Show Info reports the peak the next projectile reaches above the launcher.
+		Host.TapGui(400, 40);
+		Host.Tap(s.x, s.y);
+		p = GameObject.Find("Projectile(Clone)");
+		float peak = 0;
+		Host.RunUntil(() => { peak = Mathf.Max(peak, p.transform.position.y - 0.2f); return p.rigidbody.isKinematic; }, 4);
+		string info = Host.Drawn.First(d => d.Contains("Maximum Height Reached"));
+		float reported = float.Parse(info.Substring(info.LastIndexOf(": ") + 2).Replace(" m", ""));
+		Assert.InRange(reported, peak * 0.95f, peak * 1.05f);
 	}
 
 	[Fact]
@@ -80,6 +98,11 @@ public class DemoTests : GameTest
 		Assert.True(body.position.y < -1);
 		Host.RunUntil(() => body.position.y > -0.2f, 5);
 		Assert.True(body.position.y > -0.2f);
+
+		// The floor has no body to drag: a click on it picks nothing.
+		Vector3 floor = Camera.main.WorldToScreenPoint(At("Floor") + new Vector3(1.5f, 0, 0));
+		Host.Tap(floor.x, floor.y);
+		Assert.Empty(Host.Errors);
 
 		GameObject crate = GameObject.Find("Crate");
 		Vector3 s = Camera.main.WorldToScreenPoint(crate.transform.position);
@@ -94,6 +117,18 @@ public class DemoTests : GameTest
 		Host.Run(1);
 		Assert.Equal(RigidbodyConstraints.None, crate.rigidbody.constraints);
 		Assert.InRange(crate.transform.position.y, -0.01f, 0.01f);
+	}
+
+	[Fact]
+	public void ABodyKeptActiveWhileUnseenFallsFromTheStart()
+	{
+		DemoScenes.Demos();
+		Host.TapGui(200, 80);
+		Transform body = GameObject.Find("Body").transform;
+		body.GetComponent<BuoyancyObject>().DeactiveUponInvisibiltiy = false;
+		Host.Run(0.5f);
+		Assert.False(body.rigidbody.isKinematic);
+		Assert.True(body.position.y < 1.5f);
 	}
 
 	[Fact]
