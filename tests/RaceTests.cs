@@ -211,6 +211,20 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
+	public void AFallInTheRaceRestartsOnceAtTheCheckpoint()
+	{
+		RaceScenes.Start();
+		ToRace("runWithFriends", "bob");
+		Countdown("bob");
+		Host.Run(0.5f);
+		PlyerMStright me = PlyerMStright.playerStraight;
+		me.transform.position = new Vector3(0, -10, me.transform.position.z);
+		Host.Run(0.5f);
+		Assert.Equal(new[] { "pos_(0.0, 1.0, 10.0)_1" }, GPGMultiplayer.SentMessages.Select(Encoding.UTF8.GetString).Where(m => m.StartsWith("pos_")));
+		Assert.True(me.transform.position.z > 20);
+	}
+
+	[Fact]
 	public void RematchYesRacesAgainAndNoLeavesTheRoom()
 	{
 		RaceScenes.Start();

@@ -97,7 +97,7 @@ public class SinglePlayerTests : GameTest
 	public void AFallSpendsAKeyOnATapAndRestartsAtTheCheckpointWithAShield()
 	{
 		PlayerPrefsX.SetBool(GameEnums.canShowHelp, false);
-		PlayerPrefs.SetInt(GameEnums.Keys, 1);
+		PlayerPrefs.SetInt(GameEnums.Keys, 2);
 		PlyerMStright p = SinglePlayerScenes.Start();
 		Gui_PlayArea gui = Gui_PlayArea.gui;
 		Host.RunUntil(() => p.StopRun, 8);
@@ -105,13 +105,15 @@ public class SinglePlayerTests : GameTest
 		Host.Step();
 		Assert.True(gui.LifesPop.activeSelf);
 		Assert.Equal("5", gui.keysTimeTxt.text);
-		Assert.Equal("1", gui.keysTxt.text);
+		Assert.Equal("2", gui.keysTxt.text);
 		Host.Run(1.1f);
 		Assert.Equal("4", gui.keysTimeTxt.text);
 
+		// A second tap before the restart spends no second key.
+		SinglePlayerScenes.TapUi("Lifesbg");
 		SinglePlayerScenes.TapUi("Lifesbg");
 		Host.Run(0.6f);
-		Assert.Equal(0, PlayerPrefs.GetInt(GameEnums.Keys));
+		Assert.Equal(1, PlayerPrefs.GetInt(GameEnums.Keys));
 		Assert.False(gui.LifesPop.activeSelf);
 		// The checkpoint at the start of the second track group.
 		Assert.Equal(0, p.myplayer.transform.position.x);
