@@ -74,6 +74,16 @@ public class SinglePlayerTests : GameTest
 	}
 
 	[Fact]
+	public void TheLastRandomThemeStepsBackInsideTheRandomThemes()
+	{
+		PlayerPrefsX.SetBool(GameEnums.canShowHelp, false);
+		SinglePlayerScenes.Start();
+		LoopTrackCs.randomTheme = 16;
+		Host.RunUntil(() => LoopTrackCs.randomTheme != 16, 10);
+		Assert.Equal(12, LoopTrackCs.randomTheme);
+	}
+
+	[Fact]
 	public void CollectiblesAreCountedWhileMissionsAreOn()
 	{
 		PlayerPrefsX.SetBool(GameEnums.canShowHelp, false);
