@@ -147,7 +147,14 @@ public class SocialTests : GameTest
 		Assert.Null(GameObject.Find("RequestPopup(Clone)"));
 		Assert.Equal("2", SocialScenes.Text("Messages"));
 
-		// Opened again, the popup shows the asked-for tab and its button sends keys back.
+		// Opened again, the popup shows the asked-for tab and its button sends keys back; a
+		// cancelled dialog sends none and keeps the requests.
+		TapAndWait("Messages");
+		Host.Tap(GameObject.Find("RequestPopup(Clone)/Area0").GetComponentsInChildren<Request>()[1].gameObject);
+		FBGraph.CancelDialogs = true;
+		TapAndWait("RequestPopup(Clone)/SendKeys");
+		Assert.Equal("2", SocialScenes.Text("Messages"));
+		FBGraph.CancelDialogs = false;
 		TapAndWait("Messages");
 		Host.Tap(GameObject.Find("RequestPopup(Clone)/Area0").GetComponentsInChildren<Request>()[1].gameObject);
 		TapAndWait("RequestPopup(Clone)/SendKeys");

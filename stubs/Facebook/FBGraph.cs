@@ -25,6 +25,11 @@ namespace Facebook
 		public static string MeId { get { EnsureLoaded(); return meId; } }
 
 		/// <summary>
+		/// While set, the user cancels every request dialog.
+		/// </summary>
+		public static bool CancelDialogs;
+
+		/// <summary>
 		/// Replaces the graph with the one in the file; requests and posts start empty.
 		/// </summary>
 		public static void LoadFile(string path)
@@ -82,6 +87,7 @@ namespace Facebook
 		public static void ResetStandIn()
 		{
 			loaded = false;
+			CancelDialogs = false;
 			meId = null;
 			users = null;
 			requests = null;

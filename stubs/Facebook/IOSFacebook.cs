@@ -80,7 +80,7 @@ namespace Facebook
 				{
 					result = FBGraph.NotLoggedIn();
 				}
-				else if (to == null || to.Length == 0)
+				else if (to == null || to.Length == 0 || FBGraph.CancelDialogs)
 				{
 					Dictionary<string, object> answer = new Dictionary<string, object>();
 					answer["cancelled"] = true;
