@@ -168,6 +168,10 @@ public class EffectTests : GameTest
 		Assert.Equal("RAT", w.word);
 		Assert.NotNull(GameObject.Find("R(Clone)"));
 		Assert.Single(Object.FindObjectsOfType<GameObject>(), g => g.name.EndsWith("(Clone)"));
+		// After the last word the first comes again.
+		for (int i = 0; i < 31; i++) Host.Key(KeyCode.A);
+		Assert.Equal("BHASSU", w.word);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]

@@ -193,6 +193,7 @@ public class MenuTests : GameTest
 		Assert.Equal(100, PlayerPrefs.GetInt(GameEnums.Coins));
 
 		Tap("Recommend", 0);
+		Tap("Recommend", 0);
 		Assert.Equal(2100, PlayerPrefs.GetInt(GameEnums.Coins));
 		Tap("Share", 2.1f);
 		Tap("Share", 2.1f);

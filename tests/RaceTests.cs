@@ -135,6 +135,18 @@ public class RaceTests : GameTest
 	}
 
 	[Fact]
+	public void ADestroyedListenerNoLongerAnswersInvitations()
+	{
+		RaceScenes.Start();
+		PlayGameServices.authenticate();
+		Object.Destroy(GPGSMultiplayerEventListener.mee);
+		Host.Step();
+		GPGMultiplayer.HostAddInvitation("inv1", "ann", "Ann");
+		Host.Step(2);
+		Assert.NotEqual("characterSelection", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void AnAcceptedInvitationJoinsTheInvitersRace()
 	{
 		RaceScenes.Start();
