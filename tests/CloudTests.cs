@@ -107,6 +107,16 @@ public class CloudTests : GameTest, System.IDisposable
 		Assert.Equal(5 - 7 * 5, strip.transform.position.x, 3);
 		CloudScenes.DragStrip(500);
 		Assert.Equal(-25, strip.transform.position.x, 3);
+		// Let go while still moving, the strip glides on a little and comes to rest.
+		Vector3 p = strip.ScrollCamera.WorldToScreenPoint(strip.transform.position);
+		Host.Press(p.x, p.y);
+		Host.Step();
+		Host.Drag(p.x + 100, p.y);
+		Host.Step();
+		Host.Drag(p.x + 200, p.y);
+		Host.Release();
+		Host.Run(1);
+		Assert.Equal(-22, strip.transform.position.x, 2);
 		CloudScenes.DragStrip(4000);
 		Assert.Equal(5.5f, strip.transform.position.x, 3);
 
