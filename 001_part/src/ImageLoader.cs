@@ -101,13 +101,18 @@ public class ImageLoader : MonoBehaviour
 		}
 	}
 	
+	// The close button's place, y from the top. The size uses integer division of the width: at
+	// width 1200 the button sits at x 1100, y 10, and is 80 by 80.
+	Rect closeRect
+	{
+		get { return new Rect(Screen.width - (Screen.width / 12), 10f, Screen.width / 15, Screen.width / 15); }
+	}
+
 	void OnGUI()
 	{
 		if (menuImg != null)
 		{
-			// The size uses integer division of the width: at width 1200 the button sits at x
-			// 1100, y 10, and is 80 by 80.
-			if (GUI.Button(new Rect(Screen.width - (Screen.width / 12), 10f, Screen.width / 15, Screen.width / 15), "", closeBtn))
+			if (GUI.Button(closeRect, "", closeBtn))
 			{
 				Destroy(menuImg);
 				enabled = false;
@@ -127,8 +132,7 @@ public class ImageLoader : MonoBehaviour
 	void Update ()
 	{
 		// A release on the close button is the close, which OnGUI handles after this.
-		Rect close = new Rect(Screen.width - (Screen.width / 12), 10f, Screen.width / 15, Screen.width / 15);
-		if (Input.GetMouseButtonUp(0) && !close.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
+		if (Input.GetMouseButtonUp(0) && !closeRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 		{
 			MovementControl(Input.mousePosition);
 		}

@@ -429,21 +429,22 @@ public class MironoMultiManager : MonoBehaviour {
    /// </summary>
    private void controllOpponents(string sender, byte[] message)
 	{
+		if(!allPlayersDict.ContainsKey(sender)) return;
 		if(message[0] == 49)
 		{
-			if(allPlayersDict.ContainsKey(sender) && allPlayersDict[sender] != null) allPlayersDict[sender].LeftTurn();
+			if(allPlayersDict[sender] != null) allPlayersDict[sender].LeftTurn();
 		}
 		else if(message[0] == 50)
 		{
-			if(allPlayersDict.ContainsKey(sender) && allPlayersDict[sender] != null) allPlayersDict[sender].RightTurn();
+			if(allPlayersDict[sender] != null) allPlayersDict[sender].RightTurn();
 		}
 		else if(message[0] == 51)
 		{
-			if(allPlayersDict.ContainsKey(sender) && allPlayersDict[sender]!= null) allPlayersDict[sender].Jump();
+			if(allPlayersDict[sender]!= null) allPlayersDict[sender].Jump();
 		}
 		else if(message[0] == 52)
 		{
-			if(allPlayersDict.ContainsKey(sender) && allPlayersDict[sender]!= null) allPlayersDict[sender].Roll();
+			if(allPlayersDict[sender]!= null) allPlayersDict[sender].Roll();
 		}
 	}
 

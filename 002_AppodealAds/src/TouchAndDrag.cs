@@ -1,8 +1,8 @@
 /*
  * Lets the mouse pick up and drag objects using this object's camera. A click selects any object
- * with a rigidbody it hits that is not tagged Fluid, records its distance from the camera and freezes its
- * rigidbody. While the button is held, the object is placed on the mouse ray at that same
- * distance. Releasing the button unfreezes it.
+ * with a rigidbody it hits that is not tagged Fluid, records its distance from the camera and
+ * freezes its rigidbody. While the button is held, the object is placed on the mouse ray at that
+ * same distance. Releasing the button unfreezes it.
  */
 using UnityEngine;
 

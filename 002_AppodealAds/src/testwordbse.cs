@@ -2,8 +2,7 @@
  * Steps through a list of uppercase words one letter at a time: each press of the A key appends
  * the current letter to str and swaps the shown letter prefab for the next one. When a word runs
  * out, str is cleared and the next word from strArray is loaded, the first again after the last.
- * Awake must run first, since it
- * loads the first word and shows its first letter.
+ * Awake must run first, since it loads the first word and shows its first letter.
  */
 using UnityEngine;
 
