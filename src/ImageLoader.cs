@@ -66,9 +66,9 @@ public class ImageLoader : MonoBehaviour
 		Application.LoadLevel(menuLevelName);
 	}
 	
-	IEnumerator LoadImage(string imgg)
+	IEnumerator LoadImage(string url)
 	{
-		var www = new WWW(imgg);
+		var www = new WWW(url);
 		yield return www;
 		
 		if (www.error == null)
@@ -86,7 +86,7 @@ public class ImageLoader : MonoBehaviour
 		else
 		{
 			Application.LoadLevel(menuLevelName);
-			print("devtag pic png NOT loaded IO=" + imgg);
+			print("devtag pic png NOT loaded IO=" + url);
 		}
 	}
 	
@@ -140,9 +140,8 @@ public class ImageLoader : MonoBehaviour
 	
 	void MovementControl(Vector2 position)
 	{
-		// The bool casts use Unity's object truth check, which turns false once the image object
-		// is destroyed.
-		if ((bool)menuImg && (bool)menuImg.guiTexture)
+		// Unity's object truth check turns false once the image object is destroyed.
+		if (menuImg && menuImg.guiTexture)
 		{
 			if (menuImg.guiTexture.GetScreenRect().Contains(position))
 			{
