@@ -26,7 +26,7 @@ public class LoopTrackCs : MonoBehaviour {
 	
 	public Light directionLight; 
 	public static Transform MyHeroTransform;
-	private bool bool1 ,bool2,bool3,track3Bool,track4Bool;	
+	private bool firstCheckDone ,secondCheckDue,bool3,track3Bool,track4Bool;	
 	
 	[System.Serializable]
 	public class Tracks
@@ -48,7 +48,7 @@ public class LoopTrackCs : MonoBehaviour {
 	// Local variables
 	private int tnum0 = 0;
 	private int tnum1 = 1;
-	private float tempLength = 247f;
+	private float trackGroupLength = 247f;
 	
 	private int buildDistance =100;
 	
@@ -77,9 +77,9 @@ public class LoopTrackCs : MonoBehaviour {
 	
 	public float PlayerXpos;
 	public static int randomTheme;
-	int R =7, totalTracks = 17;
+	int lastRandomTheme =7, totalTracks = 17;
 	public bool isSpecialTheme = false;
-	int checkTheneNumber = 0;
+	int themeTableIndex = 0;
 	float playerMiniMapPosition;
 	float opponentMiniMapPosition;
 	bool canDecrease = false;
@@ -241,7 +241,7 @@ public SpriteRenderer dummyLetter;
 		
 		restOfThemes(track2.themes); 
 		restOfThemes(track1.themes);   	
-		checkTheneNumber ++;                       
+		themeTableIndex ++;                       
 		
 		directionLight = GameObject.Find("Directional light").GetComponent<Light>();	
 		
@@ -258,13 +258,13 @@ public SpriteRenderer dummyLetter;
 	/// <summary>
 	/// This loops forever once every value in the range is in usedValues.
 	/// </summary>
-	int RandNoRepeat(int num1,int num2)
+	int RandNoRepeat(int min,int max)
 	{      
-		int returnInteger = Random.Range(num1,num2);
+		int returnInteger = Random.Range(min,max);
 		
 		while( usedValues.Contains( returnInteger ) )
 		{
-			returnInteger = Random.Range(num1,num2);
+			returnInteger = Random.Range(min,max);
 		}
 		return returnInteger;
 	}
@@ -316,23 +316,24 @@ public SpriteRenderer dummyLetter;
 		
 		miniMapPlayer.transform.position =new Vector3(0.01f,playerMiniMapPosition/miniMapBorder.pixelInset.height,0); 
 		
-		if(bool1 == false)
+		if(firstCheckDone == false)
 		{	
 				// When the player, offset back by limitToCreatTrack, passes the start of group
-				// tnum0, group tnum1 is moved one tempLength ahead of it; bool1 and bool2 then
-				// hand control to the second check, so each group is moved only once per pass.
+				// tnum0, group tnum1 is moved one trackGroupLength ahead of it; firstCheckDone and
+				// secondCheckDue then hand control to the second check, so each group is moved only
+				// once per pass.
 				if(PlayerXpos >= TrackGroup2[tnum0].transform.position.z)
 				{
 					
 					TrackGroup2[tnum1].transform.position = new Vector3(TrackGroup2[tnum0].transform.position.x, 
 					                                            TrackGroup2[tnum0].transform.position.y,
-					                                            TrackGroup2[tnum0].transform.position.z  + tempLength);
+					                                            TrackGroup2[tnum0].transform.position.z  + trackGroupLength);
 					
 					
 					
 					
-					bool1 = true;
-					bool2 = true;
+					firstCheckDone = true;
+					secondCheckDue = true;
 				
 					if((PlyerMStright.playerStraight != null) && MenuPage.isSinglePlayer==true){
 						// The single-player pace rises by 0.25 per track jump, with the animation
@@ -352,8 +353,8 @@ public SpriteRenderer dummyLetter;
 						{
 							printMy.printMyResult("Lanlelix theme BEFORE Randomize "+randomTheme);
 							// An odd theme triggers a fresh random pick; an even one just steps up
-							// by one. The result is written to R so the same value is bumped past
-							// next time.
+							// by one. The result is written to lastRandomTheme so the same value is
+							// bumped past next time.
 							if(randomTheme % 2 != 0)
 							{
 								randomTheme = UnityEngine.Random.Range(MinRandomRange,MaxRandomRange);
@@ -361,7 +362,7 @@ public SpriteRenderer dummyLetter;
 								// A roll equal to the previous pick is pushed up by one; a roll,
 								// or a pushed-up roll, past the last index is pulled back by two,
 								// e.g. 17 becomes 15 when totalTracks is 17.
-								if(randomTheme == R)
+								if(randomTheme == lastRandomTheme)
 								{
 									randomTheme ++;
 								}
@@ -369,7 +370,7 @@ public SpriteRenderer dummyLetter;
 								{
 									randomTheme -=2;
 								}
-								R = randomTheme;
+								lastRandomTheme = randomTheme;
 							}
 							else
 							{
@@ -401,12 +402,12 @@ public SpriteRenderer dummyLetter;
 						}
 						else
 						{
-							// checkTheneNumber wraps at 8 because each Themearry table holds eight
+							// themeTableIndex wraps at 8 because each Themearry table holds eight
 							// entries; Start has already moved it to 1, so the first jump reads
 							// index 1.
-							if(checkTheneNumber>=8)
+							if(themeTableIndex>=8)
 							{     
-								checkTheneNumber =0;
+								themeTableIndex =0;
 							}
 							printMy.printMyResult("mirono you my current theme  : "+MironoMultiManager.currentThemename);
 
@@ -414,22 +415,22 @@ public SpriteRenderer dummyLetter;
 							// player meets the same scenery order. Any other name keeps the
 							// previous theme.
 							if(MironoMultiManager.currentThemename=="1"){
-								randomTheme = Themearry1[checkTheneNumber];
+								randomTheme = Themearry1[themeTableIndex];
 							}
 							else if(MironoMultiManager.currentThemename=="2"){
-								randomTheme = Themearry2[checkTheneNumber];
+								randomTheme = Themearry2[themeTableIndex];
 							}
 							else if(MironoMultiManager.currentThemename=="3"){
-								randomTheme = Themearry3[checkTheneNumber];
+								randomTheme = Themearry3[themeTableIndex];
 							}
 							else if(MironoMultiManager.currentThemename=="4"){   
-								randomTheme = Themearry4[checkTheneNumber];
+								randomTheme = Themearry4[themeTableIndex];
 							}	
 							else if(MironoMultiManager.currentThemename=="5"){
-								randomTheme = Themearry5[checkTheneNumber];
+								randomTheme = Themearry5[themeTableIndex];
 							}
 							
-							checkTheneNumber ++;
+							themeTableIndex ++;
 						}
 					}
 					
@@ -454,24 +455,24 @@ public SpriteRenderer dummyLetter;
 				}
 						
 		}
-		if(bool2 == true)
+		if(secondCheckDue == true)
 		{		
 			
 			
 			// Mirror of the first check: once the player passes group tnum1, group tnum0 jumps
-			// ahead of it, so the two groups alternate forever with a fixed spacing of tempLength
-			// (247 units).
+			// ahead of it, so the two groups alternate forever with a fixed spacing of
+			// trackGroupLength (247 units).
 			if(PlayerXpos >= TrackGroup2[ tnum1 ].transform.position.z)
 			{
 				
 				TrackGroup2[tnum0].transform.position = new Vector3(TrackGroup2[tnum1].transform.position.x, 
 				                                            TrackGroup2[tnum1].transform.position.y,
-				                                            TrackGroup2[tnum1].transform.position.z + tempLength);
+				                                            TrackGroup2[tnum1].transform.position.z + trackGroupLength);
 					
 				
 				printMy.printMyResult("TrackGroup2[tnum0] Rotation After"+TrackGroup2[tnum0].transform.rotation);
-				bool2 = false;
-				bool1 = false;
+				secondCheckDue = false;
+				firstCheckDone = false;
 				
 				TempIncNumb2++;
 				TempIncNumb2 = 0;
@@ -653,19 +654,19 @@ public SpriteRenderer dummyLetter;
     }
     #endregion
 	//used to change the personnel themes(Sahara,Desert,Snow)
-	void restOfThemes(GameObject [] gm)
+	void restOfThemes(GameObject [] themes)
 	{
 		printMy.printMyResult("change theme to"+randomTheme);
-            for (int i = 0; i < gm.Length; i++)
+            for (int i = 0; i < themes.Length; i++)
             {
-                if (gm[i].activeInHierarchy == true)
+                if (themes[i].activeInHierarchy == true)
                 {
-                    gm[i].SetActive(false);
+                    themes[i].SetActive(false);
                 }
                 
             }
-            print("Activate randomTheme " + randomTheme + "  now In " + gm[randomTheme].gameObject.name);
-			gm[randomTheme].SetActive(true); 
+            print("Activate randomTheme " + randomTheme + "  now In " + themes[randomTheme].gameObject.name);
+			themes[randomTheme].SetActive(true); 
 
 	}		
 	
