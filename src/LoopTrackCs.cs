@@ -623,22 +623,22 @@ public SpriteRenderer dummyLetter;
    
     void xfun(float buttonwidth,float buttonheight)
     {
-        xval=((float)buttonwidth/(float)buttonheight);
+        xval=(buttonwidth/buttonheight);
     }
 
     void xdashfun(float buttonwidth,float pageres,float minscreen)
     {
-        xdashval=(buttonwidth * (float)minscreen)/pageres;
+        xdashval=(buttonwidth * minscreen)/pageres;
     }
 
     void ydashfun(float minscreen,float xdashval)
     {
-        ydashval=(float)minscreen/xdashval;
+        ydashval=minscreen/xdashval;
     }
 
     void zfun()
     {
-        zval=(float)(xval*ydashval);
+        zval=(xval*ydashval);
     }
 
     /// <summary>
