@@ -34,8 +34,8 @@ public class PopupManager : MonoBehaviour {
 	Ray				ray;
 
 	public Texture2D[] timerTexts;
-	int numb;
-	int numb2;
+	int timerTextIndex;
+	int fadesDone;
 	bool needAnim;
 	void Start () {
 		// mee is set first because later calls in Start, such as hideAllPopups, go through mee.
@@ -113,10 +113,10 @@ public class PopupManager : MonoBehaviour {
 		}
 	}
 	
-	public void ErrorSomeBodyLef(string idd)
+	public void ErrorSomeBodyLef(string participantId)
 	{
 		// A single player leaving does not stop the race; only that player's character is lost.
-		Debug.Log("balatm somebody  left=="+idd); // here we wont stop game, we just loose that character only
+		Debug.Log("balatm somebody  left=="+participantId); // here we wont stop game, we just loose that character only
 	}
 	
 	void OnGUI()
@@ -144,8 +144,8 @@ public class PopupManager : MonoBehaviour {
 	/// </summary>
 	public void run123AnimNowFun ()
 	{
-		numb = 0;
-		numb2 = 0;
+		timerTextIndex = 0;
+		fadesDone = 0;
 		timerPop.guiTexture.texture = timerTexts[0];
 			timerPop.SetActive (true);
 				iTween.FadeTo(timerPop.gameObject,iTween.Hash("alpha",1,"time",0.5,"delay",0,"easetype","easeincubic","onComplete","ShakeComplete","onCompleteTarget",gameObject));
@@ -160,24 +160,24 @@ public class PopupManager : MonoBehaviour {
 	void ShakeCompleteOne ()
 	{
 		// Stepping the texture stops at index 3, so timerTexts needs at least four entries.
-		if(numb < 3)
+		if(timerTextIndex < 3)
 		{
-			print ("numb : "+numb);
-			numb++;
+			print ("numb : "+timerTextIndex);
+			timerTextIndex++;
 			
-			timerPop.guiTexture.texture = timerTexts[numb];
+			timerPop.guiTexture.texture = timerTexts[timerTextIndex];
 		}
-		numb2++;
+		fadesDone++;
 		
-		print ("balatm 123 is done...?"+numb2);
-		// The fourth completion (numb2 = 4) ends the countdown and lets every player run.
-		if(numb2 > 3)
+		print ("balatm 123 is done...?"+fadesDone);
+		// The fourth completion (fadesDone = 4) ends the countdown and lets every player run.
+		if(fadesDone > 3)
 		{
 			print ("balatm 123 is done..IS AI?? "+GameConfigs2015.isAIActivated);
-			foreach (string findMultiPlayes in MironoMultiManager.mee.allPlayersDict.Keys)
+			foreach (string participantId in MironoMultiManager.mee.allPlayersDict.Keys)
 			{
-				MironoMultiManager.mee.allPlayersDict[findMultiPlayes].StopRun = false;
-				MironoMultiManager.mee.allPlayersDict[findMultiPlayes].runAnimation();
+				MironoMultiManager.mee.allPlayersDict[participantId].StopRun = false;
+				MironoMultiManager.mee.allPlayersDict[participantId].runAnimation();
 			}
 		}
 	}
