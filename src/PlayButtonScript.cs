@@ -13,7 +13,7 @@ public class playButtonScript : MonoBehaviour
 	public float tweenDuration = 3;
 	public Color col1, col2;
 	private Hashtable tweenParams;
-	private Hashtable args,args2;
+	private Hashtable scaleArgs,colorArgs;
 	public bool scale,fade,posY;
 
 	void Start ()
@@ -23,31 +23,31 @@ public class playButtonScript : MonoBehaviour
 		
 	void Awake ()
 	{
-		args = new Hashtable ();
+		scaleArgs = new Hashtable ();
 		// The 1.1 factor applies to the scale read at Awake, so a scale set later is not the pulse
 		// base.
-		args.Add ("x", this.gameObject.transform.localScale.x * 1.1f);
-		args.Add ("y",  this.gameObject.transform.localScale.y * 1.1f);
-		args.Add ("z", this.gameObject.transform.localScale.z * 1.1f);
+		scaleArgs.Add ("x", this.gameObject.transform.localScale.x * 1.1f);
+		scaleArgs.Add ("y",  this.gameObject.transform.localScale.y * 1.1f);
+		scaleArgs.Add ("z", this.gameObject.transform.localScale.z * 1.1f);
 		
-		args.Add ("time", 1);
-		args.Add ("loopType", "pingPong");
-		args.Add ("delay", .1f);
-		args.Add ("easetype", "linear");
+		scaleArgs.Add ("time", 1);
+		scaleArgs.Add ("loopType", "pingPong");
+		scaleArgs.Add ("delay", .1f);
+		scaleArgs.Add ("easetype", "linear");
 		
-		args2 = new Hashtable ();
-		args2.Add ("color", col1);
-		args2.Add ("time", 1);
-		args2.Add ("loopType", "pingPong");
-		args2.Add ("delay", .1f);
-		args2.Add ("easetype", "linear");
+		colorArgs = new Hashtable ();
+		colorArgs.Add ("color", col1);
+		colorArgs.Add ("time", 1);
+		colorArgs.Add ("loopType", "pingPong");
+		colorArgs.Add ("delay", .1f);
+		colorArgs.Add ("easetype", "linear");
 		Invoke ("tweenIT", 5);
 	}
 	
 	void tweenIT ()
 	{
-		iTween.ScaleTo (this.gameObject, args);
-		iTween.ColorTo (this.gameObject, args2);
+		iTween.ScaleTo (this.gameObject, scaleArgs);
+		iTween.ColorTo (this.gameObject, colorArgs);
 	}
 	
 	/// <summary>
