@@ -42,12 +42,12 @@ public class parseScoreLoaderScript : MonoBehaviour
 	{
 		
 		#if !NIT_BUILD
-		List<string> nIds = new List<string> ();
-		nIds.Add (FB.UserId);
+		List<string> userIds = new List<string> ();
+		userIds.Add (FB.UserId);
 		foreach (string fId in MainMenu.AppFriendIds) {
-			nIds.Add (fId);
+			userIds.Add (fId);
 		}
-		AppFriendsIDAry = nIds.ToArray ();
+		AppFriendsIDAry = userIds.ToArray ();
 		Debug.Log ("jdoe found ParseFB frnds Count=" + AppFriendsIDAry.Length);
 		GetPlayersIDWithLevel ();
 		#endif
@@ -68,9 +68,9 @@ public class parseScoreLoaderScript : MonoBehaviour
 		#if !NIT_BUILD
 		Debug.Log ("--- Getting Current Level FB Frnds Pos--- ");
 		if (AppFriendsIDAry != null && AppFriendsIDAry.Length > 0) {
-			ParseQuery<ParseUser> queryr = ParseUser.Query.WhereContainedIn ("FBUserID", AppFriendsIDAry).WhereExists ("unLockedLevelsCount");
+			ParseQuery<ParseUser> query = ParseUser.Query.WhereContainedIn ("FBUserID", AppFriendsIDAry).WhereExists ("unLockedLevelsCount");
 			
-			queryr.FindAsync ().ContinueWith (t => {
+			query.FindAsync ().ContinueWith (t => {
 				addingAppPlayers (t.Result);
 				});
 		}
@@ -158,11 +158,11 @@ public class parseScoreLoaderScript : MonoBehaviour
 	{
 		print ("---- createSlider-------");
 		print ("creating sliderController:::" + noOfItems);
-			SliderControlHorizontal gameObjAlph=GameObject.Find ("LevelSlider").GetComponent<SliderControlHorizontal>() as SliderControlHorizontal;
-			gameObjAlph.totalButtons = noOfItems;
-			gameObjAlph.levelNumber = LevelNo;
-			gameObjAlph.usersList = results;
-			gameObjAlph.createStoredLevels ();
+			SliderControlHorizontal slider=GameObject.Find ("LevelSlider").GetComponent<SliderControlHorizontal>();
+			slider.totalButtons = noOfItems;
+			slider.levelNumber = LevelNo;
+			slider.usersList = results;
+			slider.createStoredLevels ();
 	}
 }
 
