@@ -43,11 +43,11 @@ public class AITriggerCheck : MonoBehaviour
 
     }
 
-    void OnTriggerEnter(Collider cold)
+    void OnTriggerEnter(Collider col)
     {
         if (isFront)
         {
-            if (cold.tag == "SlideObstacle")
+            if (col.tag == "SlideObstacle")
             {
                 // The probe must sit exactly two levels below the object that holds
                 // AIPlayerController.
@@ -57,7 +57,7 @@ public class AITriggerCheck : MonoBehaviour
 
             }
             else
-                if (cold.tag == "Obstacle")
+                if (col.tag == "Obstacle")
                 {
                     transform.parent.parent.GetComponent<AIPlayerController>().Jump();
                     print("pls jump obstacle in front");
@@ -72,14 +72,14 @@ public class AITriggerCheck : MonoBehaviour
         else
             if (isRight)
             {
-                if (cold.tag == "SlideObstacle")
+                if (col.tag == "SlideObstacle")
                 {
                     print("isRight pls scroll");
                     isRightTriggerFine = false;
 
                 }
                 else
-                    if (cold.tag == "Obstacle")
+                    if (col.tag == "Obstacle")
                     {
                         isRightTriggerFine = false;
                         // This is the side probe's own canMoveForward, which only the front
@@ -99,7 +99,7 @@ public class AITriggerCheck : MonoBehaviour
             else
                 if (isLeft)
                 {
-                    if (cold.tag == "SlideObstacle")
+                    if (col.tag == "SlideObstacle")
                     {
                         isLeftTriggerFine = false;
                         print("IsLeft pls scroll ");
@@ -107,7 +107,7 @@ public class AITriggerCheck : MonoBehaviour
 
                     }
                     else
-                        if (cold.tag == "Obstacle")
+                        if (col.tag == "Obstacle")
                         {
                            isLeftTriggerFine = false;
                             if (canMoveForward)
@@ -123,7 +123,7 @@ public class AITriggerCheck : MonoBehaviour
                 }
     }
 
-    void OnTriggerExit(Collider cold)
+    void OnTriggerExit(Collider col)
     {
 
         
