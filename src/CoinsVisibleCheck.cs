@@ -6,8 +6,8 @@ using UnityEngine;
 public class coinsVisibleCheck : MonoBehaviour {
 
 	GameObject coinSet;
-	float PlayerXpos;
-	int tempNum;
+	float restoreZ;
+	int roll;
 	bool temp;
 	void Start () {
 
@@ -17,12 +17,12 @@ public class coinsVisibleCheck : MonoBehaviour {
 
 	void Update () {
 		if (LoopTrackCs.looptrackCs.Player) {
-			PlayerXpos = LoopTrackCs.looptrackCs.Player.transform.position.z - 150;
-			if (PlayerXpos > this.transform.position.z) {
+			restoreZ = LoopTrackCs.looptrackCs.Player.transform.position.z - 150;
+			if (restoreZ > this.transform.position.z) {
 				// Each frame past that point has a one-in-two chance, so children come back within
 				// a few frames.
-				tempNum = Random.Range (0, 2);
-				if (tempNum == 1) {
+				roll = Random.Range (0, 2);
+				if (roll == 1) {
 					restoreCoins ();
 				}
 			}
