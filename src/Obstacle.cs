@@ -3,10 +3,10 @@ using System.Collections;
 public class Obstacle : MonoBehaviour {
 
     Transform player;
-    float PlayerXpos;
+    float recycleZ;
 
-    int[] coinPos = new int[3] { 10, 0, -10 };
-    int RandomX;
+    int[] laneX = new int[3] { 10, 0, -10 };
+    int laneIndex;
     float RandomZ;
 
     void Start() {
@@ -19,12 +19,12 @@ public class Obstacle : MonoBehaviour {
 
         if (player) {
             // The recycle line sits 100 units behind the player on z.
-            PlayerXpos = player.transform.position.z - 100;
-            if (PlayerXpos > transform.position.z) {
+            recycleZ = player.transform.position.z - 100;
+            if (recycleZ > transform.position.z) {
                 // Random.Range on ints excludes the top, giving a lane index of 0 to 2; the float
                 // z offset lies between 500 and 1000.
-                RandomX = Random.Range(0, 3); RandomZ = Random.Range(500, 1000);
-                transform.position = new Vector3(coinPos[RandomX], transform.position.y, PlayerXpos + RandomZ);
+                laneIndex = Random.Range(0, 3); RandomZ = Random.Range(500, 1000);
+                transform.position = new Vector3(laneX[laneIndex], transform.position.y, recycleZ + RandomZ);
 
 
 
