@@ -62,19 +62,19 @@ public class LevelsManager : MonoBehaviour {
 				
 				DisplayedLevels.Add(ShowAppFriends[i].CurrentLevel);
  
-				GameObject rail = Instantiate(FriendPrefab) as GameObject;
+				GameObject friendIcon = Instantiate(FriendPrefab) as GameObject;
 				
-				rail.transform.parent = levelsArray[ShowAppFriends[i].CurrentLevel-1].transform;
+				friendIcon.transform.parent = levelsArray[ShowAppFriends[i].CurrentLevel-1].transform;
 				
-				rail.transform.localPosition = new Vector3(0.45f, 0.4f, -0.4f);
+				friendIcon.transform.localPosition = new Vector3(0.45f, 0.4f, -0.4f);
 				
-				rail.transform.localRotation = Quaternion.Euler(new Vector3(20f, 0f, 90f));
+				friendIcon.transform.localRotation = Quaternion.Euler(new Vector3(20f, 0f, 90f));
 				
 
 				if(ShowAppFriends[i].FBProfilePic != null)
 				{
 				
-					rail.renderer.material.mainTexture = ShowAppFriends[i].FBProfilePic;
+					friendIcon.renderer.material.mainTexture = ShowAppFriends[i].FBProfilePic;
 					
 				}else{
 
@@ -136,15 +136,15 @@ public class LevelsManager : MonoBehaviour {
 			PlayerPrefsX.SetIntArray(GameEnums.missionStars,stars);
 		}else{
 			
-			int[] karray=PlayerPrefsX.GetIntArray(GameEnums.missionStars);
+			int[] oldStars=PlayerPrefsX.GetIntArray(GameEnums.missionStars);
 
-			if(stars.Length>karray.Length)
+			if(stars.Length>oldStars.Length)
 			{
 				for(int i=0;i<stars.Length;i++)
 				{
 					
-					if(i<karray.Length){
-						stars[i]=karray[i];
+					if(i<oldStars.Length){
+						stars[i]=oldStars[i];
 						
 					}else{
 						
@@ -158,11 +158,11 @@ public class LevelsManager : MonoBehaviour {
 		}
 
 
-		int[] lsarray=PlayerPrefsX.GetIntArray(GameEnums.missionStars);
+		int[] savedStars=PlayerPrefsX.GetIntArray(GameEnums.missionStars);
 		
 		for(int i=0;i<totalLevels;i++){
 
-			stars[i]=lsarray[i];
+			stars[i]=savedStars[i];
 
 		}
 
