@@ -29,7 +29,7 @@ public class MenuPage : Prime31.MonoBehaviourGUI {
     public GameObject settingsPatch;
 	public GUIStyle buyProSkin ;
     public static bool isSinglePlayer = true;
-    float _dealy = 4;
+    float _delay = 4;
     public GameObject[] allElements;
 	// Use this for initialization
 	void Awake () 
@@ -77,8 +77,8 @@ public class MenuPage : Prime31.MonoBehaviourGUI {
         foreach (GameObject go in allElements)
         {
 			if(!go){break;}
-            _dealy += 0.15f;
-            iTween.ScaleFrom(go, iTween.Hash("x", 0, "y", 0, "z", 0, "time", 1, "delay", _dealy));
+            _delay += 0.15f;
+            iTween.ScaleFrom(go, iTween.Hash("x", 0, "y", 0, "z", 0, "time", 1, "delay", _delay));
         }
     }
 
@@ -90,8 +90,8 @@ public class MenuPage : Prime31.MonoBehaviourGUI {
         iTween.FadeFrom(title4.gameObject, iTween.Hash("a", 0, "time", 2, "delay", 4, "easetype", "easeincubic"));
 				
 	}
-	void show(bool boo){
-		if(boo){
+	void show(bool visible){
+		if(visible){
 			iTween.FadeTo(audioBtn.gameObject,iTween.Hash("alpha",1,"time",0.5f));
 			iTween.FadeTo(MgBtn.gameObject,iTween.Hash("alpha",1,"time",0.5f));
             iTween.ScaleTo(audioBtn, iTween.Hash("x", 0.5f, "y", 0.5f, "z",1  , "time", 1f));
