@@ -6,7 +6,7 @@ public class gameModeSelection : MonoBehaviour {
 	public GameObject[] allElements;
 	public GameObject bg1;
 	public AudioClip popsSound;
-		private float _dealy=1;
+		private float _delay=1;
 	private AndroidJavaClass jo;
 	
 	void Start()
@@ -34,14 +34,14 @@ public class gameModeSelection : MonoBehaviour {
 	
 	void animateAllButtons()
 	{
-		foreach(GameObject _g in allElements)
+		foreach(GameObject go in allElements)
 		{
-			if(!_g)
+			if(!go)
 			{
 			return;
 			}
-			_dealy+=0.15f;
-			iTween.ScaleFrom(_g,iTween.Hash("x",0,"y",0,"z",0,"time",1,"delay",_dealy));
+			_delay+=0.15f;
+			iTween.ScaleFrom(go,iTween.Hash("x",0,"y",0,"z",0,"time",1,"delay",_delay));
 		}
 		return;
 	}
