@@ -2,7 +2,7 @@
  * Runs the game-over screen. On load it hides popups, starts a Parse score fetch, reads the
  * character unlock flags, plays the background music, arranges the play buttons, raises the stored
  * best distance and sends it to Parse, then runs this page's configured actions. Once the run has
- * stopped, OnGUI does one pass of bookkeeping guarded by tempBool: it adds the run's coins to the
+ * stopped, OnGUI does one pass of bookkeeping guarded by runSaved: it adds the run's coins to the
  * saved total, works out the best distance, submits it to the leaderboard and unlocks achievements
  * by threshold. Update turns taps into scene changes or Play Game Services calls, and copies the
  * totals into the text meshes every frame.
@@ -45,9 +45,9 @@ public class levelFail : MonoBehaviour {
 	/// Set after the end-of-run bookkeeping. OnGUI can run several times per frame, so this flag
 	/// makes sure coins are added and scores are submitted only once per screen.
 	/// </summary>
-	bool tempBool;
+	bool runSaved;
 	
-	float _dealy=1;
+	float _delay=1;
 	public GUIStyle replayStyle;
 	public GUIStyle menuStyle;
 	public GUIStyle MgamesStyle;
@@ -146,8 +146,8 @@ public class levelFail : MonoBehaviour {
 			if (!elem) {
 				return;
 			}
-			_dealy+=0.15f;
-			iTween.ScaleFrom(elem,iTween.Hash("x",0,"y",0,"z",0,"time",1,"delay",_dealy));
+			_delay+=0.15f;
+			iTween.ScaleFrom(elem,iTween.Hash("x",0,"y",0,"z",0,"time",1,"delay",_delay));
 		}
 	}
 	
@@ -161,7 +161,7 @@ public class levelFail : MonoBehaviour {
 		textStyle2.fontSize=Screen.width/20;
 	
 		if (PlyerMStright.playerStraight.StopRun) {
-			if (tempBool == false) {
+			if (runSaved == false) {
 				// Adds this run's coins to the saved total. For example, 500 saved plus 120
 				// collected stores 620, and that total drives the coin achievements below.
 				TotalCoins = PlayerPrefs.GetInt (GameEnums.Coins) + Gui_PlayArea.gui.Coins;
@@ -262,7 +262,7 @@ public class levelFail : MonoBehaviour {
 					if (TotalCoins > 900000) {
 						PlayGameServices.unlockAchievement (GSConfig.ACH_20, true);
 					}
-				tempBool = true;
+				runSaved = true;
 			}
 		}
 	}
