@@ -62,7 +62,7 @@ public class characterSelTween : MonoBehaviourGUI
 	public GameObject charLoader;
 	public static string realCharSelected=string.Empty;
 	public GameObject[] allElements;
-	float _dealy=0.3f;
+	float _delay=0.3f;
 	public static bool iamOponent;
 	bool goToGameCharact = true;
 	void Awake()
@@ -327,9 +327,9 @@ public class characterSelTween : MonoBehaviourGUI
 	/// "left" assumes index was just raised: index - 1 leaves to the left and index comes in.
 	/// Otherwise index + 1 leaves to the right.
 	/// </summary>
-	void ChangeChars(string str)
+	void ChangeChars(string direction)
 	{
-		if (str == "left")
+		if (direction == "left")
 		{
 			// At index 0 (or TOTAL for the other branch) this reads outside MainChars.
 			iTween.Stop(MainChars[index-1]);
@@ -459,8 +459,8 @@ public class characterSelTween : MonoBehaviourGUI
 		{
 			if(!go)
 				return ;
-			_dealy+=0.3f;
-			iTween.ScaleFrom(go,iTween.Hash("x",0,"y",0,"z",0,"time",1,"delay",_dealy));
+			_delay+=0.3f;
+			iTween.ScaleFrom(go,iTween.Hash("x",0,"y",0,"z",0,"time",1,"delay",_delay));
 		}
 	}
 }
