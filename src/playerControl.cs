@@ -45,27 +45,26 @@ public class playerControl : MonoBehaviour {
 		}
 	}
 
-	private void MoveRope(string str)
+	private void MoveRope(string direction)
 	{
-		if (str == "Left") {
+		if (direction == "Left") {
 			rigidbody.AddForce(new Vector3(-force, 0, 0));
 		}
-		if (str == "Right") {
+		if (direction == "Right") {
 			rigidbody.AddForce(new Vector3(force, 0, 0));
 		}
 	}
 	
-	void OnTriggerEnter(Collider colid){
+	void OnTriggerEnter(Collider col){
 		
-		if (colid.tag == "Finish") {
+		if (col.tag == "Finish") {
 		
 		}
 	}
 	
 	void OnGUI()
 	{
-		string temp = Input.acceleration.x.ToString();
-		GUI.Label(new Rect(0, 0, 100, 100), "AccX: "+temp);
+		GUI.Label(new Rect(0, 0, 100, 100), "AccX: "+Input.acceleration.x.ToString());
 		
 		//Button Mode
 		if (isTiltMode) {
