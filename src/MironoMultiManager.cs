@@ -72,7 +72,7 @@ public class MironoMultiManager : MonoBehaviour {
 	
 	public static GPGMultiplayerParticipant currentTempPlayer = new GPGMultiplayerParticipant();
 
-	private string[] tempsstrr;
+	private string[] msgParts;
 	private int tempcounter;
 
 	/// <summary>
@@ -91,7 +91,7 @@ public class MironoMultiManager : MonoBehaviour {
 
 
 	private string msgStr = string.Empty;
-	private byte[] bytee = Encoding.UTF8.GetBytes("Balagame");
+	private byte[] msgBytes = Encoding.UTF8.GetBytes("Balagame");
 	private byte[] rejoinpacket = new byte[1];
 	private int levelNoMulti;
 	public static string bikeToLoad = string.Empty;
@@ -141,14 +141,14 @@ public class MironoMultiManager : MonoBehaviour {
 		   {
 				printMy.printMyResult("jalteria got character 2 ="+ msgStr);
 				printMy.printMyResult("hi jalteria how 2 : "+ MyGameState);
-				tempsstrr = msgStr.Split('_');
-				Debug.Log ("balatm got oppchar =" + tempsstrr[1]);
+				msgParts = msgStr.Split('_');
+				Debug.Log ("balatm got oppchar =" + msgParts[1]);
 				
-				if(tempsstrr.Length > 3)
+				if(msgParts.Length > 3)
 				{
-					  printMy.printMyResult("arj temp "+ tempsstrr[3]);
+					  printMy.printMyResult("arj temp "+ msgParts[3]);
 					  int parsedRequired;
-					  if(int.TryParse(tempsstrr[3], out parsedRequired))
+					  if(int.TryParse(msgParts[3], out parsedRequired))
 					  {
 						  requiredPlayerstoStart = parsedRequired;
 					  }
@@ -157,21 +157,21 @@ public class MironoMultiManager : MonoBehaviour {
 				printMy.printMyResult("hi jalteria how 1 : "+ MyGameState);
 				// Character names of two characters or fewer are ignored, and no names are taken
 				// once the race is running.
-				if(MyGameState != GameState.Playing && tempsstrr[1].Length > 2)
+				if(MyGameState != GameState.Playing && msgParts[1].Length > 2)
 				{
-				  addCharNames(senderParticipantId, tempsstrr[1]);
+				  addCharNames(senderParticipantId, msgParts[1]);
 				  printMy.printMyResult("jalteria test is 1");
 				}
 				
 				int parsedLevel;
 				// The level is kept both as a number and as the theme string, so 3 gives a
 				// currentThemename of 3.
-				if(tempsstrr.Length > 2 && int.TryParse(tempsstrr[2], out parsedLevel))
+				if(msgParts.Length > 2 && int.TryParse(msgParts[2], out parsedLevel))
 				{
 					levelNoMulti = parsedLevel;
-					currentThemename = tempsstrr[2];
+					currentThemename = msgParts[2];
 					printMy.printMyResult("mirono you levelNoMulti is : "+levelNoMulti + "  currentThemename : "+currentThemename);
-					printMy.printMyResult("balatm gotLevelNo = " + tempsstrr[2]+ levelNoMulti);
+					printMy.printMyResult("balatm gotLevelNo = " + msgParts[2]+ levelNoMulti);
 				}
 				
 		   }
@@ -202,11 +202,11 @@ public class MironoMultiManager : MonoBehaviour {
 		   }
 		   else if(msgStr.Contains("sync_") && gameReady )
 		   {
-			  tempsstrr = msgStr.Split('_');
+			  msgParts = msgStr.Split('_');
 			  int syncIndex;
-			  if(tempsstrr.Length > 2 && allPlayersDict.ContainsKey(senderParticipantId) && int.TryParse(tempsstrr[2], out syncIndex))
+			  if(msgParts.Length > 2 && allPlayersDict.ContainsKey(senderParticipantId) && int.TryParse(msgParts[2], out syncIndex))
 			  {
-			   allPlayersDict[senderParticipantId].transform.position = MironoUtils.getVector3(tempsstrr[1]);
+			   allPlayersDict[senderParticipantId].transform.position = MironoUtils.getVector3(msgParts[1]);
 			  
 			   allPlayersDict[senderParticipantId].currentIndex = syncIndex;
 			   Debug.Log("balatm got sync opponent.currentIndex=" + allPlayersDict[senderParticipantId].currentIndex);
@@ -215,20 +215,20 @@ public class MironoMultiManager : MonoBehaviour {
 		   else if(msgStr.Contains("end_") && MyGameState != GameState.InRankingPage)
 		   {
 			 gameReady = false;
-			tempsstrr = msgStr.Split('_');
+			msgParts = msgStr.Split('_');
 			
-			foreach(String idd in allPlayersDict.Keys)
+			foreach(String id in allPlayersDict.Keys)
 			{
-			  allPlayersDict[idd].StopRun = true;
-			  allPlayersDict[idd].finishGameNew();
+			  allPlayersDict[id].StopRun = true;
+			  allPlayersDict[id].finishGameNew();
 			}
 			
 			mee.tellToAll("end_" + allPlayersDict[GPGMultiplayer.getCurrentPlayerParticipantId()].transform.position.ToString() ) ;
 			 
 			if(!mGotFinalScore.Contains(senderParticipantId))
 			{
-			  tempsstrr = msgStr.Split('_');
-			  checkIsGameEnd(senderParticipantId, tempsstrr[1]);
+			  msgParts = msgStr.Split('_');
+			  checkIsGameEnd(senderParticipantId, msgParts[1]);
 			  
 			   if(GPGMultiplayer.getCurrentPlayerParticipantId() != null)
 			   {
@@ -238,12 +238,12 @@ public class MironoMultiManager : MonoBehaviour {
 		   }
 		   else if(msgStr.Contains("rank_"))
 		   {
-			 tempsstrr = msgStr.Split('_');
-			int tempintt;
-			if(tempsstrr.Length > 1 && int.TryParse(tempsstrr[1], out tempintt) && tempintt >= 1 && tempintt <= SmoothFollowCs.mee.rankspos.Count())
+			 msgParts = msgStr.Split('_');
+			int rank;
+			if(msgParts.Length > 1 && int.TryParse(msgParts[1], out rank) && rank >= 1 && rank <= SmoothFollowCs.mee.rankspos.Count())
 			{
-			  allRanks[getMyParticipant(senderParticipantId).displayName] = tempintt;
-			  changePosBasedOnRank(tempintt, senderParticipantId);
+			  allRanks[getMyParticipant(senderParticipantId).displayName] = rank;
+			  changePosBasedOnRank(rank, senderParticipantId);
 			}
 		   } 
 	}
@@ -253,19 +253,19 @@ public class MironoMultiManager : MonoBehaviour {
 	/// Moves the matching racer and its myplayer one unit above podium slot rank minus one, so rank
 	/// 2 uses rankspos[1].
 	/// </summary>
-	private void changePosBasedOnRank(int tempintt, string senderParticipantId)
+	private void changePosBasedOnRank(int rank, string senderParticipantId)
 	{
-		 if(tempintt < 1 || tempintt > SmoothFollowCs.mee.rankspos.Count())
+		 if(rank < 1 || rank > SmoothFollowCs.mee.rankspos.Count())
 		 {
 			 return;
 		 }
-		 foreach(String idd in allPlayersDict.Keys)
+		 foreach(String id in allPlayersDict.Keys)
 		{
-		  if(idd == senderParticipantId)
+		  if(id == senderParticipantId)
 		  {
 			 MonoBehaviour.print("balutm setting AI player Pos");
-			 allPlayersDict[idd].transform.position = SmoothFollowCs.mee.rankspos[tempintt - 1].transform.position + new Vector3(0,1f,0);
-			 allPlayersDict[idd].myplayer.transform.position = SmoothFollowCs.mee.rankspos[tempintt - 1].transform.position + new Vector3(0,1f,0);
+			 allPlayersDict[id].transform.position = SmoothFollowCs.mee.rankspos[rank - 1].transform.position + new Vector3(0,1f,0);
+			 allPlayersDict[id].myplayer.transform.position = SmoothFollowCs.mee.rankspos[rank - 1].transform.position + new Vector3(0,1f,0);
 			 mute.mute1 = true;
 		  }
 		}
@@ -276,12 +276,12 @@ public class MironoMultiManager : MonoBehaviour {
 	/// also ends the race locally and stops every racer. Each record reranks through UpdateMyRank,
 	/// which publishes results once all expected finishers are in.
 	/// </summary>
-	public void checkIsGameEnd(string senderParticipantId, string scorefinal)
+	public void checkIsGameEnd(string senderParticipantId, string finalPosition)
 	{
 		
 		if(!mGotFinalScore.Contains(senderParticipantId))
 		{
-		   mRacerScore[senderParticipantId] = MironoUtils.getVector3(scorefinal);
+		   mRacerScore[senderParticipantId] = MironoUtils.getVector3(finalPosition);
 		   Debug.Log(getMyParticipant(senderParticipantId).displayName+"balatm stored final score from="+mRacerScore[senderParticipantId].x);
 		   
 		   mGotFinalScore.Add(senderParticipantId);
@@ -293,10 +293,10 @@ public class MironoMultiManager : MonoBehaviour {
 		   if(MyGameState == GameState.Playing)
 		   {
 			   MyGameState = GameState.Finished;
-			   foreach(String idd in allPlayersDict.Keys)
+			   foreach(String id in allPlayersDict.Keys)
 			   {
-				 allPlayersDict[idd].StopRun = true;
-				 allPlayersDict[idd].finishGameNew();
+				 allPlayersDict[id].StopRun = true;
+				 allPlayersDict[id].finishGameNew();
 
 			   }
 			   UpdateMyRank();
@@ -318,12 +318,12 @@ public class MironoMultiManager : MonoBehaviour {
 	/// </summary>
 	public bool checkIsAllReady()
 	{	
-		bool isall = true;
+		bool allReady = true;
 		
 		printMy.printMyResult("balatm checkIsAllReady= " + readyStatusDict.Count + " requiredplayers" + requiredPlayerstoStart);
 
 		if(readyStatusDict.Count < requiredPlayerstoStart)
-			isall = false;
+			allReady = false;
 		
 		foreach(String key in readyStatusDict.Keys)
 		{
@@ -333,10 +333,10 @@ public class MironoMultiManager : MonoBehaviour {
 		if(GameConfigs2015.isAIActivated)
 		{
 			MonoBehaviour.print("balutm checking all are isAIActivated true adn ready= truee");
-			isall = true;
+			allReady = true;
 		}
 	
-		return isall;	
+		return allReady;	
 	}	
 	
 	
@@ -344,14 +344,14 @@ public class MironoMultiManager : MonoBehaviour {
 	/// Stores or overwrites a participant's character and starts the race once enough characters
 	/// are known; it returns true only in that case.
 	/// </summary>
-	public bool addCharNames(string tothePerson, string str)
+	public bool addCharNames(string participantId, string charName)
 	{
-		allPlayersCharNamesDict[tothePerson] = str;
-		Debug.Log("balatm addCharName s " + str);
+		allPlayersCharNamesDict[participantId] = charName;
+		Debug.Log("balatm addCharName s " + charName);
 
 	    if(checkIsAllCharNamesAreReady())
 		{
-			printMy.printMyResult("balatm got all characters="+str);
+			printMy.printMyResult("balatm got all characters="+charName);
 			
 			  PopupManager.mee.waitingPop.SetActive(false);
 	          PopupManager.mee.waitingPopClose.SetActive(false);
@@ -371,28 +371,28 @@ public class MironoMultiManager : MonoBehaviour {
   /// </summary>
   private bool checkIsAllCharNamesAreReady()
 	{	
-		bool isall = true;
+		bool allReady = true;
 		
 		if(allPlayersCharNamesDict.Count < requiredPlayerstoStart)
-			isall = false;
+			allReady = false;
 		
 		foreach(String key in allPlayersCharNamesDict.Keys)
 		{
 			if(allPlayersCharNamesDict[key] != null && allPlayersCharNamesDict[key].Length > 3)
 			{
-				foreach(GPGMultiplayerParticipant kk in GPGMultiplayer.getParticipants())
+				foreach(GPGMultiplayerParticipant participant in GPGMultiplayer.getParticipants())
 				{
-					if(kk.participantId == key)
+					if(participant.participantId == key)
 					{
-						 Debug.Log("balatm MYNAME="+kk.displayName  + " myChar=" + allPlayersCharNamesDict[key]);
-						 printMy.printMyResult("balatm MYNAME="+kk.displayName  + " myChar=" + allPlayersCharNamesDict[key]);
+						 Debug.Log("balatm MYNAME="+participant.displayName  + " myChar=" + allPlayersCharNamesDict[key]);
+						 printMy.printMyResult("balatm MYNAME="+participant.displayName  + " myChar=" + allPlayersCharNamesDict[key]);
 					}
 				}
 			}
 		}
-		Debug.Log("balatm checkIsAllCharNamesAreReady="+isall + " gotnamesNo=" + allPlayersCharNamesDict.Count + " roomNo=" + GPGMultiplayer.getParticipants().Count);
+		Debug.Log("balatm checkIsAllCharNamesAreReady="+allReady + " gotnamesNo=" + allPlayersCharNamesDict.Count + " roomNo=" + GPGMultiplayer.getParticipants().Count);
 
-		return isall;	
+		return allReady;	
 	}		
 	
 	
@@ -400,12 +400,12 @@ public class MironoMultiManager : MonoBehaviour {
 	/// Searches the room's participants one by one. An unknown id gets currentTempPlayer, which
 	/// onConnectedToRoomEvent fills with the local player's name and avatar.
 	/// </summary>
-	public static GPGMultiplayerParticipant getMyParticipant(string idd)
+	public static GPGMultiplayerParticipant getMyParticipant(string participantId)
 	{
-		foreach(GPGMultiplayerParticipant kk in GPGMultiplayer.getParticipants())
+		foreach(GPGMultiplayerParticipant participant in GPGMultiplayer.getParticipants())
 		{
-			if(kk.participantId == idd)
-				return kk;
+			if(participant.participantId == participantId)
+				return participant;
 		}
 		return currentTempPlayer;
 	}	
@@ -466,10 +466,10 @@ public class MironoMultiManager : MonoBehaviour {
 		
 		if(GameConfigs2015.isAIActivated)
 		{
-			foreach(String idd in allPlayersDict.Keys)
+			foreach(String id in allPlayersDict.Keys)
 			{
-			  allPlayersDict[idd].StopRun = true;
-			  allPlayersDict[idd].finishGameNew();
+			  allPlayersDict[id].StopRun = true;
+			  allPlayersDict[id].finishGameNew();
 			
 			}
 			
@@ -489,9 +489,9 @@ public class MironoMultiManager : MonoBehaviour {
 		
 		printMy.printMyResult("balatmn final score sentToAll="+ allPlayersDict[GPGMultiplayer.getCurrentPlayerParticipantId()].transform.position.ToString() );
 		
-		foreach(String idd in allPlayersDict.Keys)
+		foreach(String id in allPlayersDict.Keys)
 		{
-		  allPlayersDict[idd].StopRun = true;
+		  allPlayersDict[id].StopRun = true;
 		}
 	}
 	
@@ -505,23 +505,23 @@ public class MironoMultiManager : MonoBehaviour {
 		MonoBehaviour.print("balutm UpdateMyRank");
 
 		// The expected number of finishers is the participants reported as connected, plus one.
-		int realamtPlayers = 0;
+		int expectedFinishers = 0;
 			
 		foreach(GPGMultiplayerParticipant participant in GPGMultiplayer.getParticipants()) 
 		{
 		  if(participant.isConnectedToRoom)
 		  {
 			 printMy.printMyResult("jalteria status Player connected..::" + participant.displayName);
-			 realamtPlayers ++;
+			 expectedFinishers ++;
 		  }
 		  else
 		  {
 			 printMy.printMyResult("jalteria status Player NOT connected..::" + participant.displayName); 
 		  }
 		}
-		realamtPlayers++;
+		expectedFinishers++;
 
-		if(mGotFinalScore.Count < realamtPlayers) mFinishRank = 0;
+		if(mGotFinalScore.Count < expectedFinishers) mFinishRank = 0;
 		
 		float myprogress = GetRacerPosDistance(GPGMultiplayer.getCurrentPlayerParticipantId());
 			
@@ -539,7 +539,7 @@ public class MironoMultiManager : MonoBehaviour {
 		
 		// Runs only once, because entering InRankingPage keeps later calls from broadcasting or
 		// placing racers again.
-		if(mGotFinalScore.Count >= realamtPlayers && MyGameState != GameState.InRankingPage)
+		if(mGotFinalScore.Count >= expectedFinishers && MyGameState != GameState.InRankingPage)
 		{
 		
 		   MyGameState = GameState.InRankingPage;
@@ -550,7 +550,7 @@ public class MironoMultiManager : MonoBehaviour {
 		   // opponent takes 2 when the player ranks first and 1 otherwise.
 		   if(!GameConfigs2015.isAIActivated)
 		   {
-			 printMy.printMyResult(getMyParticipant(GPGMultiplayer.getCurrentPlayerParticipantId()).displayName + " ....balatm checking all ranks=" + mGotFinalScore.Count + " >=" + realamtPlayers);
+			 printMy.printMyResult(getMyParticipant(GPGMultiplayer.getCurrentPlayerParticipantId()).displayName + " ....balatm checking all ranks=" + mGotFinalScore.Count + " >=" + expectedFinishers);
 				
 			 tellToAll("rank_" + mFinishRank);
 			 printMy.printMyResult("balatm "+ getMyParticipant(GPGMultiplayer.getCurrentPlayerParticipantId()).displayName + " mGotFinalScore senttoall my rank="+ mFinishRank);
@@ -633,8 +633,8 @@ public class MironoMultiManager : MonoBehaviour {
    /// </summary>
    public void tellToAll(string message)
    {
-	  bytee = Encoding.UTF8.GetBytes(message);
-	   GPGMultiplayer.sendReliableRealtimeMessageToAll( bytee);
+	  msgBytes = Encoding.UTF8.GetBytes(message);
+	   GPGMultiplayer.sendReliableRealtimeMessageToAll( msgBytes);
    }
    
 	/// <summary>
@@ -746,7 +746,7 @@ public class MironoMultiManager : MonoBehaviour {
 	  
 	  PopupManager.mee.showLoadingAnim();
 	  
-	  if((object)GPGMultiplayer.getRoom() != null)
+	  if(GPGMultiplayer.getRoom() != null)
       {
 	    GPGMultiplayer.leaveRoom();
       }
