@@ -18,8 +18,7 @@ public class GravityGUI : MonoBehaviour {
 		// Reset reloads the current scene to restore the demo.
 		if(GUI.Button(new Rect(10,10,100,20),"Reset"))
 		{
-			string currenLevelName = Application.loadedLevelName;
-			Application.LoadLevel(currenLevelName);
+			Application.LoadLevel(Application.loadedLevelName);
 		}
 		if(GUI.Button(new Rect(110,10,200,20),"Gravity Type :: " + BlackHoleGravity.gravityType.ToString()))
 		{
