@@ -28,8 +28,7 @@ public class ProjectileController : MonoBehaviour {
 	void Update () {
 
 		if(Input.GetMouseButtonDown(0)){
-			Vector3 v3 = Input.mousePosition;
-			Ray ray = Camera.main.ScreenPointToRay(v3);
+			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit;
 			if(Physics.Raycast(ray,out hit, 1000)){
 				Vector3 loc = hit.point;
