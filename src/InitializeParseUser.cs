@@ -86,11 +86,11 @@ public class InitializeParseUser :MonoBehaviour {
 		});
 	}
 
-	public void saveReferrer(string refff){
+	public void saveReferrer(string referrer){
 		print ("parse saving referrer data to server... pushTag length : "+PushNotificationsAndroid.myPushTag.Length);
-		if(refff.Length>2){
+		if(referrer.Length>2){
 
-			saveUserDataToParse("myreferrer",refff.ToString());
+			saveUserDataToParse("myreferrer",referrer.ToString());
 
 		}
 		if(PushNotificationsAndroid.myPushTag.Length>2){
@@ -102,9 +102,9 @@ public class InitializeParseUser :MonoBehaviour {
 
 	}
 
-	public void saveGeoLocation(ParseGeoPoint ppp){
+	public void saveGeoLocation(ParseGeoPoint geoPoint){
 		print ("parse saving geo location to server...");
-		saveUserDataToParse("location",ppp);
+		saveUserDataToParse("location",geoPoint);
 	}
 	// Update is called once per frame
 	void Update () {
@@ -121,25 +121,25 @@ public class InitializeParseUser :MonoBehaviour {
 
 	private void SetUnlockedLevels()
 	{
-		int LocalKey=PlayerPrefs.GetInt(GameEnums.missionsUnlocked,1);
-		Debug.Log("Set unlocked : "+LocalKey);
+		int localUnlocked=PlayerPrefs.GetInt(GameEnums.missionsUnlocked,1);
+		Debug.Log("Set unlocked : "+localUnlocked);
 		if(ParseUser.CurrentUser.ContainsKey("unLockedLevelsCount"))
 		{
 			
-			int parseKey=ParseUser.CurrentUser.Get<int>("unLockedLevelsCount");
-			Debug.Log("Set unlocked : "+parseKey);
-			if(parseKey>LocalKey)
+			int parseUnlocked=ParseUser.CurrentUser.Get<int>("unLockedLevelsCount");
+			Debug.Log("Set unlocked : "+parseUnlocked);
+			if(parseUnlocked>localUnlocked)
 			{
 				
 				
 				
-				PlayerPrefs.SetInt(GameEnums.missionsUnlocked,parseKey);
-				missionsScript.missionsUnlocked=parseKey;
+				PlayerPrefs.SetInt(GameEnums.missionsUnlocked,parseUnlocked);
+				missionsScript.missionsUnlocked=parseUnlocked;
 			}
 			
 		}else{
 
-			saveUserDataToParse(GameEnums.missionsUnlocked,LocalKey);
+			saveUserDataToParse(GameEnums.missionsUnlocked,localUnlocked);
 		}
 
 		//same for keys..
@@ -257,14 +257,14 @@ public class InitializeParseUser :MonoBehaviour {
 			
 		}else{
 			Debug.Log("xml error from amazon levels "+www.error);
-			forlocalXML();
+			loadLocalXML();
 
 		}
 			
 	
 	}
 
-	void forlocalXML(){
+	void loadLocalXML(){
 		TextAsset ta=(TextAsset)Resources.Load("RunRun2LevelData");
 
 		xmlText=ta.text;
