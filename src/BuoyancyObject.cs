@@ -51,11 +51,7 @@ public class BuoyancyObject : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider col)
 	{
-		string tagg;
-		
-		tagg = col.tag;
-		
-		if (tagg == "Fluid")
+		if (col.tag == "Fluid")
 		{
 			try{
 			bFluid		= (BuoyancyFluid)col.GetComponent(typeof(BuoyancyFluid));
@@ -78,11 +74,7 @@ public class BuoyancyObject : MonoBehaviour {
 	
 	void OnTriggerExit(Collider col)
 	{
-		string  str;
-		
-		str = col.tag;
-		
-		if (str != "Fluid") 
+		if (col.tag != "Fluid") 
 		{
 			return;
 		}
@@ -96,12 +88,12 @@ public class BuoyancyObject : MonoBehaviour {
 	
 	void Uplift()
 	{
-		Vector3 jump;
+		Vector3 force;
 		
 		// Force is -2g·m·ρV/(m+ρV); with m=1, ρ=1, V=1 and g=-9.81 it is 9.81 upward.
-		jump = -2.0f * Physics.gravity * mass * DensityOfFluid * VolumeOfObject / (mass + DensityOfFluid * VolumeOfObject);
+		force = -2.0f * Physics.gravity * mass * DensityOfFluid * VolumeOfObject / (mass + DensityOfFluid * VolumeOfObject);
 		
-		rigidbody.AddForceAtPosition(jump,myTransform.position);
+		rigidbody.AddForceAtPosition(force,myTransform.position);
 
 	}
 	public float VolumeOfObject 
@@ -114,13 +106,13 @@ public class BuoyancyObject : MonoBehaviour {
 	void Volume ()
 	{
 		MeshFilter meshF;
-		Mesh mask;
+		Mesh mesh;
 		
 		meshF = GetComponent<MeshFilter> ();
 		
-		mask = meshF.sharedMesh;
+		mesh = meshF.sharedMesh;
 		
-		_VolumeOfObject = VolumeOfMesh (mask);
+		_VolumeOfObject = VolumeOfMesh (mesh);
 	}
 	
 	/// <summary>
