@@ -14,7 +14,7 @@ public class StoreDrag : MonoBehaviour
 	bool ishold;
 	public float diff;
 	float ydiff;
-	float initx;
+	float lastMouseY;
 
 	float offset;
 	
@@ -41,7 +41,7 @@ public class StoreDrag : MonoBehaviour
 		if(Input.GetMouseButtonDown(0))
 		{
 			// Holds the last mouse y; it is reset every frame, so ydiff is a per-frame delta.
-			initx=Input.mousePosition.y;
+			lastMouseY=Input.mousePosition.y;
 			onpress=true;
 		}
 		if(Input.GetMouseButtonUp(0))
@@ -51,8 +51,8 @@ public class StoreDrag : MonoBehaviour
 		
 		if(onpress)
 		{
-			ydiff=Input.mousePosition.y-initx;
-			initx=Input.mousePosition.y;
+			ydiff=Input.mousePosition.y-lastMouseY;
+			lastMouseY=Input.mousePosition.y;
 			
 			// A 100-pixel move gives offset 0.53, which is applied doubled as 1.06 units.
 			offset=ydiff*0.0053f;
