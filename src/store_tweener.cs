@@ -6,7 +6,7 @@ public class store_tweener : MonoBehaviour
 {
 	GUITexture touch;
 	Vector2 currentPos;
-	float YY;
+	float dragY;
 	public GameObject TargetObject;
 	// Use this for initialization
 	void Start ()
@@ -43,15 +43,15 @@ public class store_tweener : MonoBehaviour
 		if (Input.GetMouseButton (0)) {
 			
 			if (touch.HitTest (Input.mousePosition)) {
-				YY = Input.mousePosition.y - currentPos.y;
-				if (YY > 0) {
+				dragY = Input.mousePosition.y - currentPos.y;
+				if (dragY > 0) {
 					if (TargetObject.gameObject.transform.position.y < 6.5f) {
 						TargetObject.gameObject.transform.position = new Vector3 (TargetObject.gameObject.transform.position.x, TargetObject.gameObject.transform.position.y + 0.25f, TargetObject.gameObject.transform.position.z);
 					}
 				}
-				if (YY < 0) {
+				if (dragY < 0) {
 					if(TargetObject.gameObject.transform.position.y> -6.5f){
-						print(TargetObject.gameObject.transform.position.y+"  ::  "+YY);
+						print(TargetObject.gameObject.transform.position.y+"  ::  "+dragY);
 				TargetObject.gameObject.transform.position = new Vector3 (TargetObject.gameObject.transform.position.x, TargetObject.gameObject.transform.position.y - 0.25f, TargetObject.gameObject.transform.position.z);
 					}
 				}
