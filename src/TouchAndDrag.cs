@@ -29,9 +29,7 @@ public class TouchAndDrag : MonoBehaviour {
 				Ray ray = camera.ScreenPointToRay(v2);
 				// Because the distance is fixed at pick-up, the object moves on a sphere around
 				// the camera.
-				Vector3 temp = ray.GetPoint(distance);
-				
-				SelectedGameObject.position = temp;
+				SelectedGameObject.position = ray.GetPoint(distance);
 			}
 		}
 		else if(Input.GetMouseButtonDown(0)){
