@@ -108,11 +108,11 @@ public class TabSelector : MonoBehaviour
             int allImagesCount = imgs.Length;
             // Up to 12 friend entries fit without scrolling, and each extra one adds 0.5 to the
             // bound. For example, 20 entries give 8 * 0.5 = 4.
-            int totalShowingImages = allImagesCount - 12;
+            int extraImages = allImagesCount - 12;
 
-            if (totalShowingImages > 0)
+            if (extraImages > 0)
             {
-                BoundsInY.y = totalShowingImages * 0.5f;
+                BoundsInY.y = extraImages * 0.5f;
             }
             else
             {
@@ -125,11 +125,11 @@ public class TabSelector : MonoBehaviour
 
             int allImagesCount = imgs.Length;
             // Here 5 requests fit, and each extra adds 1.5, so 7 requests give 2 * 1.5 = 3.
-            int totalShowingImages = allImagesCount - 5;
+            int extraImages = allImagesCount - 5;
 
-            if (totalShowingImages > 0)
+            if (extraImages > 0)
             {
-                BoundsInY.y = totalShowingImages * 1.5f;
+                BoundsInY.y = extraImages * 1.5f;
             }
             else
             {
