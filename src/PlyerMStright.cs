@@ -31,10 +31,10 @@ public class PlyerMStright : BasePlayerForMulti
 	public float PlayerVelocity;
 	bool feltDown;
 	public ParticleEmitter waterPartcls;
-	float XX;
-	float YY;
-	float tempx;
-	float tempy;
+	float dragX;
+	float dragY;
+	float absDragX;
+	float absDragY;
 	bool canPlayerMove;
 	float currentTime;
 	float syncTime;
@@ -237,22 +237,22 @@ public class PlyerMStright : BasePlayerForMulti
 					return;
 				}
 
-				XX=Input.mousePosition.x-currentPos.x;
-				YY=Input.mousePosition.y-currentPos.y;
+				dragX=Input.mousePosition.x-currentPos.x;
+				dragY=Input.mousePosition.y-currentPos.y;
 				
 
 
 
-				if (XX < 0)
-				tempx = -1 * XX;
+				if (dragX < 0)
+				absDragX = -1 * dragX;
 				else 
-					tempx = XX;
+					absDragX = dragX;
 
 
-				if (YY < 0)
-				tempy = -1 * YY;
+				if (dragY < 0)
+				absDragY = -1 * dragY;
 				else 
-					tempy = YY;
+					absDragY = dragY;
 				
 				
 				
@@ -261,13 +261,13 @@ public class PlyerMStright : BasePlayerForMulti
 				if (canPlayerMove)  {
 					
 					//added new for new input controlls
-					printMy.printMyResult("tempx="+tempx+" tempy="+tempy);
+					printMy.printMyResult("tempx="+absDragX+" tempy="+absDragY);
 					// The larger axis of the drag decides the gesture; a drag of 40 pixels across
 					// and 30 up counts as horizontal.
-					if (tempx > tempy)   {
-						if (tempx > minimumDrag) { 
+					if (absDragX > absDragY)   {
+						if (absDragX > minimumDrag) { 
 							
-							if (XX < 0)             //If user Drag Left
+							if (dragX < 0)             //If user Drag Left
 							{
 								
 								
@@ -410,9 +410,9 @@ public class PlyerMStright : BasePlayerForMulti
 					}
 					else 
 					{
-						if (tempy > minimumDrag)  {
+						if (absDragY > minimumDrag)  {
 							
-							if (YY < 0)
+							if (dragY < 0)
 							{
 								if(HelpTriggerScript.showRollHelp==true)
 								{
@@ -960,10 +960,10 @@ public class PlyerMStright : BasePlayerForMulti
 	
 	bool coinDoubler;
 	
-	void OnTriggerEnter(Collider cold)
+	void OnTriggerEnter(Collider other)
 	{
 		
-		if (cold.tag == "alpha")
+		if (other.tag == "alpha")
 		{
 			LoopTrackCs.looptrackCs.NewCheck();
 			
@@ -975,9 +975,9 @@ public class PlyerMStright : BasePlayerForMulti
 			}
 		}
 		
-		if (cold.tag == "Coin")
+		if (other.tag == "Coin")
 		{
-			cold.gameObject.SetActive(false);
+			other.gameObject.SetActive(false);
 			// The coin sound is skipped while playlooptrack is set.
 			if(!playlooptrack)
 			{
@@ -1006,12 +1006,12 @@ public class PlyerMStright : BasePlayerForMulti
 			}
 			// The collected item counts toward the mission only when its tag matches the current
 			// mission's power-up name; missionNumber counts from 1.
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == cold.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
 		}
-		if (cold.tag == "Obstacle" && !boosterEnabled && !shieldEnabled)
+		if (other.tag == "Obstacle" && !boosterEnabled && !shieldEnabled)
 		{
 			Fall();
 			SoundManager.Instance.PlayAudioClip(Gui_PlayArea.gui.HitSound);
@@ -1021,7 +1021,7 @@ public class PlyerMStright : BasePlayerForMulti
 		
 		
 		//potter Race collider calling winner Function
-		if ( cold.tag == "TheEnd" && MironoMultiManager.MyGameState == MironoMultiManager.GameState.Playing )
+		if ( other.tag == "TheEnd" && MironoMultiManager.MyGameState == MironoMultiManager.GameState.Playing )
 		{
 			finishGameNew();
 			
@@ -1031,14 +1031,14 @@ public class PlyerMStright : BasePlayerForMulti
 			
 		}
 		
-		if (cold.tag == "Magnet")
+		if (other.tag == "Magnet")
 		{
 			
 			magnetEnabled = true;
 			StartCoroutine(magnetDelay());
 			// Used pickups are moved 200 units back rather than disabled, which takes them out of
 			// reach.
-			cold.transform.position-=new Vector3(0,0,200);
+			other.transform.position-=new Vector3(0,0,200);
 			
 			if(Gui_PlayArea.gui.powerUpSound)
 			{
@@ -1049,24 +1049,24 @@ public class PlyerMStright : BasePlayerForMulti
 			{
 				return;
 			}
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == cold.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
 			
 		}
 		
-		if(cold.gameObject.name == "camNormalTrigger")
+		if(other.gameObject.name == "camNormalTrigger")
 		{
 			StartCoroutine(getCameraDown());
 		}
 		
 		
-		if (cold.tag == "Key")
+		if (other.tag == "Key")
 		{
-			int a = PlayerPrefs.GetInt(GameEnums.Keys);
-			a++;
-			PlayerPrefs.SetInt(GameEnums.Keys,a);
+			int valKey = PlayerPrefs.GetInt(GameEnums.Keys);
+			valKey++;
+			PlayerPrefs.SetInt(GameEnums.Keys,valKey);
 			
 			if(Gui_PlayArea.gui.powerUpSound)
 			{
@@ -1074,7 +1074,7 @@ public class PlyerMStright : BasePlayerForMulti
 				
 			}
 			
-			cold.transform.position-=new Vector3(0,0,200);
+			other.transform.position-=new Vector3(0,0,200);
 			if(!missionsScript.missionsEnabled)
 			{
 				return;
@@ -1082,44 +1082,44 @@ public class PlyerMStright : BasePlayerForMulti
 			
 			printMy.printMyResult("hits key.. "+missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name);
 			
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == cold.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
 		}
 		
-		if (cold.tag == "Ramp")
+		if (other.tag == "Ramp")
 		{
 			SmoothFollowCs.mee.runOnGround = false;
 			playerY = myplayer.transform.position.y;
 		}
-		if (cold.tag == "SlideObstacle" && !boosterEnabled && !shieldEnabled && !anim.GetBool("Roll"))
+		if (other.tag == "SlideObstacle" && !boosterEnabled && !shieldEnabled && !anim.GetBool("Roll"))
 		{
 			Fall();
 		}
 		// Each startPoint passed becomes the checkpoint; its x picks the lane, greater than 1
 		// right, less than -1 left, near 0 middle. An x of exactly 1 or -1 leaves restoreIndex
 		// unchanged.
-		if(cold.tag == "startPoint")
+		if(other.tag == "startPoint")
 		{
-			playerRestore=cold.transform.position;
+			playerRestore=other.transform.position;
 			playerRestore2=myplayer.transform.position;
-			if(cold.transform.position.x>1)
+			if(other.transform.position.x>1)
 			{
 				restoreIndex=2;
 			}
-			else if(cold.transform.position.x<1 && cold.transform.position.x>-1)
+			else if(other.transform.position.x<1 && other.transform.position.x>-1)
 			{
 				restoreIndex=1;
 			}
-			else if(cold.transform.position.x<-1)
+			else if(other.transform.position.x<-1)
 			{
 				restoreIndex=0;
 			}
 			
 			
 		}
-		if (cold.tag == "Booster")
+		if (other.tag == "Booster")
 		{
 			// A second booster while one is active is ignored, so speed is only doubled once and
 			// BoosterEnd halves it back.
@@ -1151,9 +1151,7 @@ public class PlyerMStright : BasePlayerForMulti
 				
 				iTween.MoveTo(myplayer,iTween.Hash("y",57,"time",2,"delay",0,"isLocal",true));
 				
-				Vector3 tempPosMon=new Vector3(gameObject.transform.position.x,-2,gameObject.transform.position.z);
-				
-				gameObject.transform.position=tempPosMon;
+				gameObject.transform.position=new Vector3(gameObject.transform.position.x,-2,gameObject.transform.position.z);
 				
 				
 				
@@ -1186,7 +1184,7 @@ public class PlyerMStright : BasePlayerForMulti
 			printMy.printMyResult("decrease mission Count");
 			
 			
-			cold.transform.position-=new Vector3(0,0,200);
+			other.transform.position-=new Vector3(0,0,200);
 			
 			
 			LoopTrackCs.looptrackCs.isSpecialTheme=true;
@@ -1201,14 +1199,14 @@ public class PlyerMStright : BasePlayerForMulti
 				return;
 			}
 			
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == cold.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
 		}
-		if(cold.tag == "CoinDoubler")
+		if(other.tag == "CoinDoubler")
 		{
-			cold.transform.position-=new Vector3(0,0,200);
+			other.transform.position-=new Vector3(0,0,200);
 			
 			coinDoubler=true;
 		
@@ -1230,12 +1228,12 @@ public class PlyerMStright : BasePlayerForMulti
 
 		}
 		
-		if (cold.tag == "Mysterybox")
+		if (other.tag == "Mysterybox")
 		{
 			
 			Gui_PlayArea.gui.Coins+=1000;
 			
-			cold.transform.position-=new Vector3(0,0,200);
+			other.transform.position-=new Vector3(0,0,200);
 			SoundManager.Instance.PlayAudioClip(Gui_PlayArea.gui.powerUpSound);
 			
 			if(!missionsScript.missionsEnabled)
@@ -1243,7 +1241,7 @@ public class PlyerMStright : BasePlayerForMulti
 				return;
 			}
 			
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == cold.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
@@ -1253,40 +1251,40 @@ public class PlyerMStright : BasePlayerForMulti
 			PlayerPrefs.SetInt(GameEnums.MysteryBoxes,mysteryBox);
 			
 		}
-		if (cold.tag == "Hat")
+		if (other.tag == "Hat")
 		{
 			
-			cold.transform.position-=new Vector3(0,0,200);
+			other.transform.position-=new Vector3(0,0,200);
 			SoundManager.Instance.PlayAudioClip(Gui_PlayArea.gui.powerUpSound);
 			if(!missionsScript.missionsEnabled)
 			{
 				return;
 			}
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == cold.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
-			int val1=PlayerPrefs.GetInt(GameEnums.Hats,0);
-			val1++;
-			PlayerPrefs.SetInt(GameEnums.Hats,val1);
+			int valHat=PlayerPrefs.GetInt(GameEnums.Hats,0);
+			valHat++;
+			PlayerPrefs.SetInt(GameEnums.Hats,valHat);
 		}
 		
 		
 		
 		
 		
-		if (cold.tag == "Fruit")
+		if (other.tag == "Fruit")
 		{
-			cold.transform.position-=new Vector3(0,0,200);
+			other.transform.position-=new Vector3(0,0,200);
 			SoundManager.Instance.PlayAudioClip(Gui_PlayArea.gui.FruitSound);
 			if(!missionsScript.missionsEnabled)
 			{
 				return;
 			}
 			print ("mis Name "+missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name+
-			       " coldName "+cold.tag);
+			       " coldName "+other.tag);
 			
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == cold.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 				print ("now decrease");
@@ -1303,15 +1301,15 @@ public class PlyerMStright : BasePlayerForMulti
 		
 		
 		
-		if (cold.tag == "Ball")
+		if (other.tag == "Ball")
 		{
-			cold.transform.position-=new Vector3(0,0,200);
+			other.transform.position-=new Vector3(0,0,200);
 			SoundManager.Instance.PlayAudioClip(Gui_PlayArea.gui.powerUpSound);
 			if(!missionsScript.missionsEnabled)
 			{
 				return;
 			}
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == cold.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
@@ -1321,15 +1319,15 @@ public class PlyerMStright : BasePlayerForMulti
 			valBall++;
 			PlayerPrefs.SetInt(GameEnums.Balls,valBall);
 		}
-		if (cold.tag == "Dice")
+		if (other.tag == "Dice")
 		{
-			cold.transform.position-=new Vector3(0,0,200);
+			other.transform.position-=new Vector3(0,0,200);
 			SoundManager.Instance.PlayAudioClip(Gui_PlayArea.gui.powerUpSound);
 			if(!missionsScript.missionsEnabled)
 			{
 				return;
 			}
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == cold.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
@@ -1338,15 +1336,15 @@ public class PlyerMStright : BasePlayerForMulti
 			valDice++;
 			PlayerPrefs.SetInt(GameEnums.Dice,valDice);
 		}
-		if (cold.tag == "Trophy")
+		if (other.tag == "Trophy")
 		{
-			cold.transform.position-=new Vector3(0,0,200);
+			other.transform.position-=new Vector3(0,0,200);
 			SoundManager.Instance.PlayAudioClip(Gui_PlayArea.gui.powerUpSound);
 			if(!missionsScript.missionsEnabled)
 			{
 				return;
 			}
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == cold.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
@@ -1356,15 +1354,15 @@ public class PlyerMStright : BasePlayerForMulti
 			PlayerPrefs.SetInt(GameEnums.Trophies,valTrophy);
 		}
 		
-		if (cold.tag == "Umbrella")
+		if (other.tag == "Umbrella")
 		{
-			cold.transform.position-=new Vector3(0,0,200);
+			other.transform.position-=new Vector3(0,0,200);
 			SoundManager.Instance.PlayAudioClip(Gui_PlayArea.gui.powerUpSound);
 			if(!missionsScript.missionsEnabled)
 			{
 				return;
 			}
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == cold.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
@@ -1375,15 +1373,15 @@ public class PlyerMStright : BasePlayerForMulti
 		}
 		
 		
-		if (cold.tag == "Star")
+		if (other.tag == "Star")
 		{
-			cold.transform.position-=new Vector3(0,0,200);
+			other.transform.position-=new Vector3(0,0,200);
 			SoundManager.Instance.PlayAudioClip(Gui_PlayArea.gui.powerUpSound);
 			if(!missionsScript.missionsEnabled)
 			{
 				return;
 			}
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == cold.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
@@ -1395,7 +1393,7 @@ public class PlyerMStright : BasePlayerForMulti
 		}
 		// Entering water is skipped while rolling; otherwise speed drops to 40 and the roll pose
 		// is held for swimming.
-		if(cold.name == "Swim")
+		if(other.name == "Swim")
 		{
 			if(anim.GetBool("Roll"))
 			{
@@ -1408,7 +1406,7 @@ public class PlyerMStright : BasePlayerForMulti
 			
 			PlayerVelocity=40;
 			
-			cold.transform.position-=new Vector3(0,0,200);
+			other.transform.position-=new Vector3(0,0,200);
 			
 			
 			anim.SetBool("Roll",true);
@@ -1418,7 +1416,7 @@ public class PlyerMStright : BasePlayerForMulti
 			                                   "isLocal",true));
 			
 			
-			if(missionsScript.missionsEnabled && missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == cold.tag)
+			if(missionsScript.missionsEnabled && missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
@@ -1426,10 +1424,10 @@ public class PlyerMStright : BasePlayerForMulti
 			
 			
 		}
-		if(cold.name =="SwimTrigger")
+		if(other.name =="SwimTrigger")
 		{
 			
-			cold.transform.position-=new Vector3(0,0,200);
+			other.transform.position-=new Vector3(0,0,200);
 			
 			
 			
