@@ -147,7 +147,7 @@ public class Gui_PlayArea : MonoBehaviour {
 		LifesPop.SetActive(false);
 		print ("boosterEnabled " + PlyerMStright.boosterEnabled);
 		if (InitializeParseUser.mee){
-			InitializeParseUser.mee.saveUserDataToParse(GameEnums.Keys , (object)PlayerPrefs.GetInt(GameEnums.Keys));
+			InitializeParseUser.mee.saveUserDataToParse(GameEnums.Keys , PlayerPrefs.GetInt(GameEnums.Keys));
 		}
 	}
 	
