@@ -36,13 +36,13 @@ public class PlanetaryGravity : MonoBehaviour {
 			if(col.rigidbody && col.rigidbody != rigidbody)
 			{
 				Rigidbody otherRigidBody = col.rigidbody;
-				Transform plannetTrans = col.transform;
+				Transform otherTransform = col.transform;
 				// The direction is not normalized, so force goes as G·m1·m2·r/r², i.e. it falls
 				// off as 1/r, not 1/r².
-				float magSquared = (myTransform.position - plannetTrans.position).sqrMagnitude;
-				Vector3 normalized = (myTransform.position - plannetTrans.position);
+				float magSquared = (myTransform.position - otherTransform.position).sqrMagnitude;
+				Vector3 direction = (myTransform.position - otherTransform.position);
 				// A body exactly at this position gives magSquared 0 and an infinite force.
-				Vector3 force =  G * otherRigidBody.mass * Mass * normalized / magSquared;
+				Vector3 force =  G * otherRigidBody.mass * Mass * direction / magSquared;
 				if(gravityType == GravityType.AntiGravity)
 					force = -force;
 				otherRigidBody.AddForce(force);
