@@ -62,8 +62,8 @@ public class SmoothFollowCs : MonoBehaviour {
 		endParticle.SetActive(false);
 	}
 	Vector3 requiredPos;
-	bool tempBool;
-	float tempTval;
+	bool airHeightHeld;
+	float airHeight;
 	
 	public GameObject EndCamPos;
 	public Transform[] rankspos;
@@ -92,7 +92,7 @@ public class SmoothFollowCs : MonoBehaviour {
 					
 					if(PlyerMStright.playerStraight.isGround && !PlyerMStright.boosterEnabled)
 					{
-						tempBool=false;
+						airHeightHeld=false;
 						// On the ground the camera aims 0.5 below its own height and 4.5 behind
 						// wantedPosition, at four times the follow damping.
 						requiredPos= Vector3.Lerp(transform.position,new Vector3(transform.position.x,transform.position.y -0.5f,wantedPosition.z-4.5f),Time.deltaTime * damping *4);
@@ -105,13 +105,13 @@ public class SmoothFollowCs : MonoBehaviour {
 					else
 					{
 						// In the air the height is captured once when leaving the ground and then
-						// held; tempBool resets on landing.
-						if(!tempBool)
+						// held; airHeightHeld resets on landing.
+						if(!airHeightHeld)
 						{
-							tempTval=transform.position.y-0.5f;
-							tempBool=true;
+							airHeight=transform.position.y-0.5f;
+							airHeightHeld=true;
 						}
-						requiredPos= Vector3.Lerp(transform.position,new Vector3(transform.position.x,tempTval,wantedPosition.z-4.5f),Time.deltaTime * damping *4);
+						requiredPos= Vector3.Lerp(transform.position,new Vector3(transform.position.x,airHeight,wantedPosition.z-4.5f),Time.deltaTime * damping *4);
 					}
 					
 					transform.position=requiredPos;
