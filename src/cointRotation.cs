@@ -10,7 +10,7 @@ public class cointRotation : MonoBehaviour {
 	float rotVal;
 	public static bool magnetEnabled;
 	Transform player;
-	float range;
+	float playerDistance;
 	Vector3 oldPos;
 	int magDelay;
 	public AudioClip ac;
@@ -29,9 +29,9 @@ public class cointRotation : MonoBehaviour {
 		// player is set only two seconds after Start, so there is no pull before then.
 		if (PlyerMStright.magnetEnabled && player) {
 			SmoothFollowCs.mee.magnetIcon.transform.position=player.position+new Vector3(0,6,0);
-			range = Vector3.Distance (player.position, this.transform.position);
+			playerDistance = Vector3.Distance (player.position, this.transform.position);
 			// Only coins within 30 units are pulled, at 200 units per second.
-			if (range < 30) {
+			if (playerDistance < 30) {
 							this.transform.position = Vector3.MoveTowards (
 				this.transform.position, new Vector3 (player.position.x, player.position.y, player.position.z), Time.deltaTime * 200);
 			}
@@ -42,9 +42,9 @@ public class cointRotation : MonoBehaviour {
 	{
 	}
 	
-	void OnTriggerEnter(Collider cold)
+	void OnTriggerEnter(Collider other)
 	{
-		if (cold.tag == "Player") {
+		if (other.tag == "Player") {
 			// Restores the local position saved in Start, undoing any magnet pull.
 			this.transform.localPosition=oldPos;
 		}
