@@ -7,8 +7,8 @@ public class blinkEffect : MonoBehaviour {
 	public Color targetColor = Color.cyan;
 public float tweenDuration = 3.0f;
 public int delayForTween = 2;
-	Hashtable args;
-	Hashtable args2;
+	Hashtable scaleArgs;
+	Hashtable colorArgs;
 	public Color col1;
 	public Color col2;
 	void Start () {
@@ -18,22 +18,22 @@ public int delayForTween = 2;
 	
 	void Awake()
 	{
-		args = new Hashtable();
-		args.Add("x",gameObject.transform.localScale.x*1.1f);
-		args.Add("y",gameObject.transform.localScale.y*1.1f);
-		args.Add("z",gameObject.transform.localScale.z*1.1f);
-		args.Add("time",1);	
-		args.Add("loopType", "pingPong");
-		args.Add("delay",0.1f);
-		args.Add("easetype", "linear");
+		scaleArgs = new Hashtable();
+		scaleArgs.Add("x",gameObject.transform.localScale.x*1.1f);
+		scaleArgs.Add("y",gameObject.transform.localScale.y*1.1f);
+		scaleArgs.Add("z",gameObject.transform.localScale.z*1.1f);
+		scaleArgs.Add("time",1);	
+		scaleArgs.Add("loopType", "pingPong");
+		scaleArgs.Add("delay",0.1f);
+		scaleArgs.Add("easetype", "linear");
 		
 		
-		args2 = new Hashtable();		
-		args2.Add("color",col1);
-		args2.Add("time",1);	
-		args2.Add("loopType", "pingPong");
-		args2.Add("delay",0.1f);
-		args2.Add("easetype", "linear");
+		colorArgs = new Hashtable();		
+		colorArgs.Add("color",col1);
+		colorArgs.Add("time",1);	
+		colorArgs.Add("loopType", "pingPong");
+		colorArgs.Add("delay",0.1f);
+		colorArgs.Add("easetype", "linear");
 		
 		
 		Invoke("tweenIT",delayForTween);
@@ -41,7 +41,7 @@ public int delayForTween = 2;
 	
 	void tweenIT()
 	{
-		iTween.ScaleTo(gameObject,args);
-		iTween.ColorTo(this.gameObject,args2);
+		iTween.ScaleTo(gameObject,scaleArgs);
+		iTween.ColorTo(this.gameObject,colorArgs);
 	}
 }
