@@ -36,7 +36,7 @@ public class missionsScript : MonoBehaviour
 	private string[] powerCountArray;
 	private string[] powerListArray;
 	public string[] collectWordsArray;
-	private int _index = 0 , _index2=0;
+	private int _powerIndex = 0 , _countIndex=0;
 	public GameObject letterCollectEffect;
 	public GameObject missionBg;
 	public GameObject nextMissionImg;
@@ -88,11 +88,11 @@ public class missionsScript : MonoBehaviour
 	void animatePowerUp ()
 	{
 		missionPopShowing = true;
-			float yPOs = this.gameObject.transform.position.y;
+			float startY = this.gameObject.transform.position.y;
 			iTween.MoveTo (this.gameObject, iTween.Hash ("y", -50f, "time", 0, "delay", 0f));
 			iTween.ScaleFrom (this.gameObject, iTween.Hash ("x", 1.3, "y", 1.3, "time", 1, "delay", 2.0f));
-			iTween.MoveTo (this.gameObject, iTween.Hash ("y", yPOs - 3, "time", 0.5f, "delay", 0.5f));
-			iTween.MoveTo (this.gameObject, iTween.Hash ("y", yPOs, "time", 0.5, "delay", 2.0f));
+			iTween.MoveTo (this.gameObject, iTween.Hash ("y", startY - 3, "time", 0.5f, "delay", 0.5f));
+			iTween.MoveTo (this.gameObject, iTween.Hash ("y", startY, "time", 0.5, "delay", 2.0f));
 		
 	}
 	
@@ -159,16 +159,16 @@ public class missionsScript : MonoBehaviour
 		printMy.printMyResult ("_____powerList " + powerList.Length);
 		powerUpIndexes = new int[powerList.Length];
 		foreach (string str in powerListArray) {
-			powerUpIndexes [_index] = int.Parse (str);
-			_index++;
+			powerUpIndexes [_powerIndex] = int.Parse (str);
+			_powerIndex++;
 		}
 		printMy.printMyResult (powerUpIndexes + "-------");
 		
 		powerCountArray = powersCount.Split (',');
 		achievmentsNumber = new int[powersCount.Length];
 		foreach (string str in powerCountArray) {
-			achievmentsNumber [_index2] = int.Parse (str);
-			_index2++;
+			achievmentsNumber [_countIndex] = int.Parse (str);
+			_countIndex++;
 		}
 		
 		collectWordsArray = collectWords.Split (',');
@@ -262,17 +262,17 @@ public class missionsScript : MonoBehaviour
 	
 	void starsUpdate ()
 	{
-		int[] myArr = PlayerPrefsX.GetIntArray (GameEnums.missionStars);
-		if (LoopTrackCs.looptrackCs.starsToGive > myArr [missionNumber - 1]) {
-			myArr [missionNumber - 1] = LoopTrackCs.looptrackCs.starsToGive;
+		int[] stars = PlayerPrefsX.GetIntArray (GameEnums.missionStars);
+		if (LoopTrackCs.looptrackCs.starsToGive > stars [missionNumber - 1]) {
+			stars [missionNumber - 1] = LoopTrackCs.looptrackCs.starsToGive;
 			print ("starsToGive " + LoopTrackCs.looptrackCs.starsToGive + " for mission " + missionNumber);
-			PlayerPrefsX.SetIntArray (GameEnums.missionStars, myArr);
+			PlayerPrefsX.SetIntArray (GameEnums.missionStars, stars);
 		}
-		int temp = Gui_PlayArea.gui.Coins - CoinsBefore + LoopTrackCs.looptrackCs.starsToGive * 100;
+		int levelScore = Gui_PlayArea.gui.Coins - CoinsBefore + LoopTrackCs.looptrackCs.starsToGive * 100;
 		CoinsBefore = Gui_PlayArea.gui.Coins;
 		if (InitializeParseUser.mee != null) {
 			#if !NIT_BUILD
-			InitializeParseUser.mee.saveUserDataToParse ("level" + missionNumber, temp);
+			InitializeParseUser.mee.saveUserDataToParse ("level" + missionNumber, levelScore);
 			#endif
 		}
 	}
