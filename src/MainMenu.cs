@@ -1108,18 +1108,18 @@ public class MainMenu : MonoBehaviour {
     /// component exists. For example, 10 saved keys and 3 gifts store 13. A count of 0 does nothing
     /// and leaves the popup open.
     /// </summary>
-    void acceptLife(int i)
+    void acceptLife(int giftCount)
     {
-        Util.Log(i + " keys added");
-        if (i > 0)
+        Util.Log(giftCount + " keys added");
+        if (giftCount > 0)
         {
-            int oldLives = PlayerPrefs.GetInt(GameEnums.Keys);
-            oldLives += i;
+            int keys = PlayerPrefs.GetInt(GameEnums.Keys);
+            keys += giftCount;
 
-				AlertPopUp.mee.AlertTxt.text = i+" Keys added Successfully";
+				AlertPopUp.mee.AlertTxt.text = giftCount+" Keys added Successfully";
 				AlertPopUp.mee.showStoreAletPop();
 
-            PlayerPrefs.SetInt(GameEnums.Keys, oldLives);
+            PlayerPrefs.SetInt(GameEnums.Keys, keys);
             if (InitializeParseUser.mee)
                 InitializeParseUser.mee.saveUserDataToParse(GameEnums.Keys, PlayerPrefs.GetInt(GameEnums.Keys));
 
