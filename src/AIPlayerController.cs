@@ -303,43 +303,43 @@ public class AIPlayerController : BasePlayerForMulti {
 		yield return new WaitForSeconds(0.2f);
 		playlooptrack = false;
 	}
-	void OnTriggerEnter(Collider cold) {
-		if (cold.tag == "Obstacle" &&!boosterEnabled) {
+	void OnTriggerEnter(Collider col) {
+		if (col.tag == "Obstacle" &&!boosterEnabled) {
 			Fall();
 		}
 		
-		if (cold.tag == "TheEnd" &&MironoMultiManager.MyGameState == MironoMultiManager.GameState.Playing)  {
+		if (col.tag == "TheEnd" &&MironoMultiManager.MyGameState == MironoMultiManager.GameState.Playing)  {
 			finishGameNew();
 			MironoMultiManager.mee.FinishRace();
 			print("mirono Hits with end tag"+transform.name);
 		}
-		if(cold.gameObject.name=="camNormalTrigger")
+		if(col.gameObject.name=="camNormalTrigger")
 		{
 			StartCoroutine(getCameraDown());
 		}
 		
-		if (cold.tag == "Ramp") {
+		if (col.tag == "Ramp") {
 			SmoothFollowCs.mee.runOnGround = false;
 			playerY = myplayer.transform.position.y;
 		}
 		
 		// A slide obstacle is passed only while the Roll flag is set. SlideDown clears that flag
 		// after 0.8 s, so a roll that starts too early still falls.
-		if (cold.tag == "SlideObstacle" &&!boosterEnabled && !anim.GetBool("Roll")) {
+		if (col.tag == "SlideObstacle" &&!boosterEnabled && !anim.GetBool("Roll")) {
 			Fall();
 		}
 		
-		if(cold.tag == "startPoint"){
+		if(col.tag == "startPoint"){
 			playerRestore = transform.position;
 			playerRestore2 = myplayer.transform.position;
 			
 			// The lane is chosen from the checkpoint's x using ±5 as the bounds. A checkpoint at
 			// exactly 5 or -5 matches no branch, so restoreIndex keeps its previous value.
-			if(cold.transform.position.x > 5){
+			if(col.transform.position.x > 5){
 				restoreIndex = 2;
-			}else if(cold.transform.position.x <5 && cold.transform.position.x >-5){
+			}else if(col.transform.position.x <5 && col.transform.position.x >-5){
 				restoreIndex = 1;
-			}else if(cold.transform.position.x < -5){
+			}else if(col.transform.position.x < -5){
 				restoreIndex = 0;
 			}
 		}
@@ -351,18 +351,18 @@ public class AIPlayerController : BasePlayerForMulti {
 		SmoothFollowCs.mee.magnetIcon.transform.position = Vector3.zero;
 	}
 	
-	void  OnCollisionEnter ( Collision cols   ){ 
+	void  OnCollisionEnter ( Collision collision   ){ 
 		
-		if(cols.gameObject.name == "Box005" &&!boosterEnabled){	
+		if(collision.gameObject.name == "Box005" &&!boosterEnabled){	
 			audio.clip = fallClip;	
 			audio.Play();
 			Fall();
 		}
 		
-		if(cols.gameObject.tag == "MainPlayer"){	
+		if(collision.gameObject.tag == "MainPlayer"){	
 		}
 		
-		if(cols.gameObject.name == "ground"){	
+		if(collision.gameObject.name == "ground"){	
 		}
 	}
 	

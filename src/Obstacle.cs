@@ -39,12 +39,12 @@ public class Obstacle : MonoBehaviour {
     /// While overlapping another obstacle or wood it keeps stepping forward each physics step until
     /// clear.
     /// </summary>
-    void OnTriggerStay(Collider cols) {
+    void OnTriggerStay(Collider col) {
 
-        if (cols.tag == "Obstacle") {
+        if (col.tag == "Obstacle") {
             transform.position = transform.position + new Vector3(0, 0, 30);
         }
-        if (cols.tag == "Wood") {
+        if (col.tag == "Wood") {
             transform.position = transform.position + new Vector3(0, 0, 40);
 
         }

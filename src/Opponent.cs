@@ -347,11 +347,11 @@ public class Opponent : BasePlayerForMulti {
 	
 	
 	
-	void OnTriggerEnter(Collider cold) {
+	void OnTriggerEnter(Collider col) {
 		
 		
 		
-		if (cold.tag == "Obstacle") {
+		if (col.tag == "Obstacle") {
 			if (!MenuPage.isSinglePlayer) {
 				if (!boosterEnabled) {
 					Fall();
@@ -361,35 +361,35 @@ public class Opponent : BasePlayerForMulti {
 		}
 		
 		
-		if (cold.gameObject.name == "camNormalTrigger") {
+		if (col.gameObject.name == "camNormalTrigger") {
 			StartCoroutine(getCameraDown());
 		}
 		
-		if (cold.tag == "Ramp") {
+		if (col.tag == "Ramp") {
 			SmoothFollowCs.mee.runOnGround = false;
 			playerY = myplayer.transform.position.y;
 		}
 		
-		if (cold.tag == "SlideObstacle") {
+		if (col.tag == "SlideObstacle") {
 			if (!MenuPage.isSinglePlayer) {
 				if (!anim.GetBool("Roll")) {
 					Fall();
 				}
 			}
 		}
-		if (cold.tag == "startPoint") {
-			playerRestore = cold.transform.position;
+		if (col.tag == "startPoint") {
+			playerRestore = col.transform.position;
 			playerRestore2 = myplayer.transform.position;
 			// Checkpoint x picks the lane: above 1 is right, between -1 and 1 middle, below -1
 			// left; exactly ±1 leaves restoreIndex as it was.
-			if (cold.transform.position.x > 1) {
+			if (col.transform.position.x > 1) {
 				restoreIndex = 2;
 				
-			} else if (cold.transform.position.x > -1 && cold.transform.position.x < 1) {
+			} else if (col.transform.position.x > -1 && col.transform.position.x < 1) {
 				
 				restoreIndex = 1;
 				
-			} else if (cold.transform.position.x < -1) {
+			} else if (col.transform.position.x < -1) {
 				restoreIndex = 0;
 				
 			}
@@ -416,37 +416,37 @@ public class Opponent : BasePlayerForMulti {
 		SmoothFollowCs.mee.magnetIcon.transform.position = Vector3.zero;
 	}
 	
-	void OnCollisionEnter(Collision cols)
+	void OnCollisionEnter(Collision collision)
 	{
 		
 		
-		if( cols.gameObject.name == "Box005") {
+		if( collision.gameObject.name == "Box005") {
 			if (!boosterEnabled)
 				Fall();
 		}
 		
 		
-		if (cols.gameObject.tag == "MainPlayer") {
+		if (collision.gameObject.tag == "MainPlayer") {
 			print("Ignore Collision coz its player");
 		}
 		
-		if (cols.gameObject.name == "ground") {
+		if (collision.gameObject.name == "ground") {
 			
 		}
 		
-		if (cols.gameObject.name == "waterroad" || cols.gameObject.name == "waterroad_small" || cols.gameObject.name == "waterroad_wood" || cols.gameObject.name == "waterroad4") {
+		if (collision.gameObject.name == "waterroad" || collision.gameObject.name == "waterroad_small" || collision.gameObject.name == "waterroad_wood" || collision.gameObject.name == "waterroad4") {
 			
 			SmoothFollowCs.mee.runOnGround = true;
 			SmoothFollowCs.mee.runOnballs = false;
 		}
 		
-		if (cols.gameObject.name == "ramp") {
+		if (collision.gameObject.name == "ramp") {
 			
 			SmoothFollowCs.mee.runOnGround = false;
 			SmoothFollowCs.mee.runOnballs = false;
 			playerY = myplayer.transform.position.y;
 		}
-		if (cols.gameObject.name == "ramp2") {
+		if (collision.gameObject.name == "ramp2") {
 			
 			SmoothFollowCs.mee.runOnGround = false;
 			SmoothFollowCs.mee.runOnballs = true;

@@ -960,10 +960,10 @@ public class PlyerMStright : BasePlayerForMulti
 	
 	bool coinDoubler;
 	
-	void OnTriggerEnter(Collider other)
+	void OnTriggerEnter(Collider col)
 	{
 		
-		if (other.tag == "alpha")
+		if (col.tag == "alpha")
 		{
 			LoopTrackCs.looptrackCs.NewCheck();
 			
@@ -975,9 +975,9 @@ public class PlyerMStright : BasePlayerForMulti
 			}
 		}
 		
-		if (other.tag == "Coin")
+		if (col.tag == "Coin")
 		{
-			other.gameObject.SetActive(false);
+			col.gameObject.SetActive(false);
 			// The coin sound is skipped while playlooptrack is set.
 			if(!playlooptrack)
 			{
@@ -1006,12 +1006,12 @@ public class PlyerMStright : BasePlayerForMulti
 			}
 			// The collected item counts toward the mission only when its tag matches the current
 			// mission's power-up name; missionNumber counts from 1.
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == col.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
 		}
-		if (other.tag == "Obstacle" && !boosterEnabled && !shieldEnabled)
+		if (col.tag == "Obstacle" && !boosterEnabled && !shieldEnabled)
 		{
 			Fall();
 			SoundManager.Instance.PlayAudioClip(Gui_PlayArea.gui.HitSound);
@@ -1021,7 +1021,7 @@ public class PlyerMStright : BasePlayerForMulti
 		
 		
 		//potter Race collider calling winner Function
-		if ( other.tag == "TheEnd" && MironoMultiManager.MyGameState == MironoMultiManager.GameState.Playing )
+		if ( col.tag == "TheEnd" && MironoMultiManager.MyGameState == MironoMultiManager.GameState.Playing )
 		{
 			finishGameNew();
 			
@@ -1031,14 +1031,14 @@ public class PlyerMStright : BasePlayerForMulti
 			
 		}
 		
-		if (other.tag == "Magnet")
+		if (col.tag == "Magnet")
 		{
 			
 			magnetEnabled = true;
 			StartCoroutine(magnetDelay());
 			// Used pickups are moved 200 units back rather than disabled, which takes them out of
 			// reach.
-			other.transform.position-=new Vector3(0,0,200);
+			col.transform.position-=new Vector3(0,0,200);
 			
 			if(Gui_PlayArea.gui.powerUpSound)
 			{
@@ -1049,20 +1049,20 @@ public class PlyerMStright : BasePlayerForMulti
 			{
 				return;
 			}
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == col.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
 			
 		}
 		
-		if(other.gameObject.name == "camNormalTrigger")
+		if(col.gameObject.name == "camNormalTrigger")
 		{
 			StartCoroutine(getCameraDown());
 		}
 		
 		
-		if (other.tag == "Key")
+		if (col.tag == "Key")
 		{
 			int valKey = PlayerPrefs.GetInt(GameEnums.Keys);
 			valKey++;
@@ -1074,7 +1074,7 @@ public class PlyerMStright : BasePlayerForMulti
 				
 			}
 			
-			other.transform.position-=new Vector3(0,0,200);
+			col.transform.position-=new Vector3(0,0,200);
 			if(!missionsScript.missionsEnabled)
 			{
 				return;
@@ -1082,44 +1082,44 @@ public class PlyerMStright : BasePlayerForMulti
 			
 			printMy.printMyResult("hits key.. "+missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name);
 			
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == col.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
 		}
 		
-		if (other.tag == "Ramp")
+		if (col.tag == "Ramp")
 		{
 			SmoothFollowCs.mee.runOnGround = false;
 			playerY = myplayer.transform.position.y;
 		}
-		if (other.tag == "SlideObstacle" && !boosterEnabled && !shieldEnabled && !anim.GetBool("Roll"))
+		if (col.tag == "SlideObstacle" && !boosterEnabled && !shieldEnabled && !anim.GetBool("Roll"))
 		{
 			Fall();
 		}
 		// Each startPoint passed becomes the checkpoint; its x picks the lane, greater than 1
 		// right, less than -1 left, near 0 middle. An x of exactly 1 or -1 leaves restoreIndex
 		// unchanged.
-		if(other.tag == "startPoint")
+		if(col.tag == "startPoint")
 		{
-			playerRestore=other.transform.position;
+			playerRestore=col.transform.position;
 			playerRestore2=myplayer.transform.position;
-			if(other.transform.position.x>1)
+			if(col.transform.position.x>1)
 			{
 				restoreIndex=2;
 			}
-			else if(other.transform.position.x<1 && other.transform.position.x>-1)
+			else if(col.transform.position.x<1 && col.transform.position.x>-1)
 			{
 				restoreIndex=1;
 			}
-			else if(other.transform.position.x<-1)
+			else if(col.transform.position.x<-1)
 			{
 				restoreIndex=0;
 			}
 			
 			
 		}
-		if (other.tag == "Booster")
+		if (col.tag == "Booster")
 		{
 			// A second booster while one is active is ignored, so speed is only doubled once and
 			// BoosterEnd halves it back.
@@ -1184,7 +1184,7 @@ public class PlyerMStright : BasePlayerForMulti
 			printMy.printMyResult("decrease mission Count");
 			
 			
-			other.transform.position-=new Vector3(0,0,200);
+			col.transform.position-=new Vector3(0,0,200);
 			
 			
 			LoopTrackCs.looptrackCs.isSpecialTheme=true;
@@ -1199,14 +1199,14 @@ public class PlyerMStright : BasePlayerForMulti
 				return;
 			}
 			
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == col.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
 		}
-		if(other.tag == "CoinDoubler")
+		if(col.tag == "CoinDoubler")
 		{
-			other.transform.position-=new Vector3(0,0,200);
+			col.transform.position-=new Vector3(0,0,200);
 			
 			coinDoubler=true;
 		
@@ -1228,12 +1228,12 @@ public class PlyerMStright : BasePlayerForMulti
 
 		}
 		
-		if (other.tag == "Mysterybox")
+		if (col.tag == "Mysterybox")
 		{
 			
 			Gui_PlayArea.gui.Coins+=1000;
 			
-			other.transform.position-=new Vector3(0,0,200);
+			col.transform.position-=new Vector3(0,0,200);
 			SoundManager.Instance.PlayAudioClip(Gui_PlayArea.gui.powerUpSound);
 			
 			if(!missionsScript.missionsEnabled)
@@ -1241,7 +1241,7 @@ public class PlyerMStright : BasePlayerForMulti
 				return;
 			}
 			
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == col.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
@@ -1251,16 +1251,16 @@ public class PlyerMStright : BasePlayerForMulti
 			PlayerPrefs.SetInt(GameEnums.MysteryBoxes,mysteryBox);
 			
 		}
-		if (other.tag == "Hat")
+		if (col.tag == "Hat")
 		{
 			
-			other.transform.position-=new Vector3(0,0,200);
+			col.transform.position-=new Vector3(0,0,200);
 			SoundManager.Instance.PlayAudioClip(Gui_PlayArea.gui.powerUpSound);
 			if(!missionsScript.missionsEnabled)
 			{
 				return;
 			}
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == col.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
@@ -1273,18 +1273,18 @@ public class PlyerMStright : BasePlayerForMulti
 		
 		
 		
-		if (other.tag == "Fruit")
+		if (col.tag == "Fruit")
 		{
-			other.transform.position-=new Vector3(0,0,200);
+			col.transform.position-=new Vector3(0,0,200);
 			SoundManager.Instance.PlayAudioClip(Gui_PlayArea.gui.FruitSound);
 			if(!missionsScript.missionsEnabled)
 			{
 				return;
 			}
 			print ("mis Name "+missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name+
-			       " coldName "+other.tag);
+			       " coldName "+col.tag);
 			
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == col.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 				print ("now decrease");
@@ -1301,15 +1301,15 @@ public class PlyerMStright : BasePlayerForMulti
 		
 		
 		
-		if (other.tag == "Ball")
+		if (col.tag == "Ball")
 		{
-			other.transform.position-=new Vector3(0,0,200);
+			col.transform.position-=new Vector3(0,0,200);
 			SoundManager.Instance.PlayAudioClip(Gui_PlayArea.gui.powerUpSound);
 			if(!missionsScript.missionsEnabled)
 			{
 				return;
 			}
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == col.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
@@ -1319,15 +1319,15 @@ public class PlyerMStright : BasePlayerForMulti
 			valBall++;
 			PlayerPrefs.SetInt(GameEnums.Balls,valBall);
 		}
-		if (other.tag == "Dice")
+		if (col.tag == "Dice")
 		{
-			other.transform.position-=new Vector3(0,0,200);
+			col.transform.position-=new Vector3(0,0,200);
 			SoundManager.Instance.PlayAudioClip(Gui_PlayArea.gui.powerUpSound);
 			if(!missionsScript.missionsEnabled)
 			{
 				return;
 			}
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == col.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
@@ -1336,15 +1336,15 @@ public class PlyerMStright : BasePlayerForMulti
 			valDice++;
 			PlayerPrefs.SetInt(GameEnums.Dice,valDice);
 		}
-		if (other.tag == "Trophy")
+		if (col.tag == "Trophy")
 		{
-			other.transform.position-=new Vector3(0,0,200);
+			col.transform.position-=new Vector3(0,0,200);
 			SoundManager.Instance.PlayAudioClip(Gui_PlayArea.gui.powerUpSound);
 			if(!missionsScript.missionsEnabled)
 			{
 				return;
 			}
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == col.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
@@ -1354,15 +1354,15 @@ public class PlyerMStright : BasePlayerForMulti
 			PlayerPrefs.SetInt(GameEnums.Trophies,valTrophy);
 		}
 		
-		if (other.tag == "Umbrella")
+		if (col.tag == "Umbrella")
 		{
-			other.transform.position-=new Vector3(0,0,200);
+			col.transform.position-=new Vector3(0,0,200);
 			SoundManager.Instance.PlayAudioClip(Gui_PlayArea.gui.powerUpSound);
 			if(!missionsScript.missionsEnabled)
 			{
 				return;
 			}
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == col.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
@@ -1373,15 +1373,15 @@ public class PlyerMStright : BasePlayerForMulti
 		}
 		
 		
-		if (other.tag == "Star")
+		if (col.tag == "Star")
 		{
-			other.transform.position-=new Vector3(0,0,200);
+			col.transform.position-=new Vector3(0,0,200);
 			SoundManager.Instance.PlayAudioClip(Gui_PlayArea.gui.powerUpSound);
 			if(!missionsScript.missionsEnabled)
 			{
 				return;
 			}
-			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
+			if(missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == col.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
@@ -1393,7 +1393,7 @@ public class PlyerMStright : BasePlayerForMulti
 		}
 		// Entering water is skipped while rolling; otherwise speed drops to 40 and the roll pose
 		// is held for swimming.
-		if(other.name == "Swim")
+		if(col.name == "Swim")
 		{
 			if(anim.GetBool("Roll"))
 			{
@@ -1406,7 +1406,7 @@ public class PlyerMStright : BasePlayerForMulti
 			
 			PlayerVelocity=40;
 			
-			other.transform.position-=new Vector3(0,0,200);
+			col.transform.position-=new Vector3(0,0,200);
 			
 			
 			anim.SetBool("Roll",true);
@@ -1416,7 +1416,7 @@ public class PlyerMStright : BasePlayerForMulti
 			                                   "isLocal",true));
 			
 			
-			if(missionsScript.missionsEnabled && missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == other.tag)
+			if(missionsScript.missionsEnabled && missionsScript.mee.powerUps[missionsScript.powerUpIndexes[missionsScript.missionNumber-1]].name == col.tag)
 			{
 				missionsScript.mee.currentCount-=1;
 			}
@@ -1424,10 +1424,10 @@ public class PlyerMStright : BasePlayerForMulti
 			
 			
 		}
-		if(other.name =="SwimTrigger")
+		if(col.name =="SwimTrigger")
 		{
 			
-			other.transform.position-=new Vector3(0,0,200);
+			col.transform.position-=new Vector3(0,0,200);
 			
 			
 			
@@ -1537,9 +1537,9 @@ public class PlyerMStright : BasePlayerForMulti
 		
 	}
 	
-	void OnCollisionEnter(Collision cols)
+	void OnCollisionEnter(Collision collision)
 	{
-		if(cols.gameObject.name == "Box005" && !boosterEnabled)
+		if(collision.gameObject.name == "Box005" && !boosterEnabled)
 		{
 			
 			Fall();
@@ -1547,7 +1547,7 @@ public class PlyerMStright : BasePlayerForMulti
 		}
 		
 		
-		if(cols.gameObject.name =="ramp")
+		if(collision.gameObject.name =="ramp")
 		{
 			SmoothFollowCs.mee.runOnGround = false;
 			SmoothFollowCs.mee.runOnballs=false;
@@ -1555,7 +1555,7 @@ public class PlyerMStright : BasePlayerForMulti
 			playerY = myplayer.transform.position.y;
 		}
 		
-		if(cols.gameObject.name =="ramp2")
+		if(collision.gameObject.name =="ramp2")
 		{
 			SmoothFollowCs.mee.runOnGround = false;
 			SmoothFollowCs.mee.runOnballs=true;

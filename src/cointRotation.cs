@@ -42,9 +42,9 @@ public class cointRotation : MonoBehaviour {
 	{
 	}
 	
-	void OnTriggerEnter(Collider other)
+	void OnTriggerEnter(Collider col)
 	{
-		if (other.tag == "Player") {
+		if (col.tag == "Player") {
 			// Restores the local position saved in Start, undoing any magnet pull.
 			this.transform.localPosition=oldPos;
 		}
