@@ -22,7 +22,7 @@ public class LevelsManager : MonoBehaviour {
 		mee=this;
 		BGSoundManager.Instance.StopPlaying();	//STOP THE MANINMENU AUDIO
 		missionsScript.missionsEnabled=true;
-		audio.mute=mute.mute1;
+		audio.mute=mute.isMuted;
 		DisplayedLevels=new List<int>();
 
 		Invoke("CREATELEVELS",1);

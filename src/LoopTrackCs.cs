@@ -118,7 +118,7 @@ public SpriteRenderer dummyLetter;
 	Collider dumCollider;
 	void Awake()
 	{
-        mute.mute1 = bool.Parse(PlayerPrefs.GetString(GameEnums.isMuted,"false"));
+        mute.isMuted = bool.Parse(PlayerPrefs.GetString(GameEnums.isMuted,"false"));
 		looptrackCs = this;
 	}
 	

@@ -38,7 +38,7 @@ public class MenuPage : Prime31.MonoBehaviourGUI {
         // reloads.
         showedtimes++;
         animateAllButtons();
-		audio.mute = mute.mute1;
+		audio.mute = mute.isMuted;
 		 
 		BGSoundManager.Instance.PlayAudioClip (Menu_BG);   
 		if(PopupManager.mee){

@@ -266,7 +266,7 @@ public class MironoMultiManager : MonoBehaviour {
 			 MonoBehaviour.print("balutm setting AI player Pos");
 			 allPlayersDict[id].transform.position = SmoothFollowCs.mee.rankspos[rank - 1].transform.position + new Vector3(0,1f,0);
 			 allPlayersDict[id].myplayer.transform.position = SmoothFollowCs.mee.rankspos[rank - 1].transform.position + new Vector3(0,1f,0);
-			 mute.mute1 = true;
+			 mute.isMuted = true;
 		  }
 		}
 	}

@@ -5,30 +5,30 @@
 using UnityEngine;
 
 public class mute : MonoBehaviour {
-	public static bool mute1=false;
+	public static bool isMuted=false;
 	public Sprite muteTex;
 	public Sprite unMuteTex;
 	// Use this for initialization
 	void Awake () {
-		mute1=bool.Parse(PlayerPrefs.GetString(GameEnums.isMuted,"false"));
-		SetMuteTexture();		Debug.Log("SetMuteTexture "+mute1);
+		isMuted=bool.Parse(PlayerPrefs.GetString(GameEnums.isMuted,"false"));
+		SetMuteTexture();		Debug.Log("SetMuteTexture "+isMuted);
 	}
 	
 	void OnMouseDown(){
-		mute1=!mute1;
+		isMuted=!isMuted;
 		// The flag is saved as the string "True" or "False", which bool.Parse reads back.
-		PlayerPrefs.SetString(GameEnums.isMuted,mute1+"");
+		PlayerPrefs.SetString(GameEnums.isMuted,isMuted+"");
 		SetMuteTexture();
 	}
 	
 	void SetMuteTexture(){
-		if (mute1) {
+		if (isMuted) {
 				transform.GetComponent<SpriteRenderer>().sprite=muteTex;
 		}else{
 			transform.GetComponent<SpriteRenderer>().sprite=unMuteTex;
 		}
 		
-			SoundManager.Instance.IsMute=mute1;
-			BGSoundManager.Instance.IsMute=mute1;
+			SoundManager.Instance.IsMute=isMuted;
+			BGSoundManager.Instance.IsMute=isMuted;
 	}
 }

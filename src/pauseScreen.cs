@@ -1,6 +1,6 @@
 /*
  * Pause overlay. While enabled it mutes sound effects, and when disabled it restores them from
- * mute.mute1. While Gui_PlayArea.gamePause is set, taps cast through the play area's UI camera
+ * mute.isMuted. While Gui_PlayArea.gamePause is set, taps cast through the play area's UI camera
  * pick reset, home or close. Each choice sets Time.timeScale back to 1 before reloading the level,
  * going to the menu or resuming.
  */
@@ -30,7 +30,7 @@ public class pauseScreen : MonoBehaviour {
 	
 	void OnDisable(){
 		print("OnDisable "+AudioListener.volume);
-		SoundManager.Instance.IsMute=mute.mute1;
+		SoundManager.Instance.IsMute=mute.isMuted;
 	}
 	
 	public Color selectedOverColor;
@@ -73,12 +73,12 @@ public class pauseScreen : MonoBehaviour {
 	
 	void contineGame(){
 		// SetActive(false) calls OnDisable right away, so the effects mute is restored from
-		// mute.mute1 before the flag is cleared below.
+		// mute.isMuted before the flag is cleared below.
 		gameObject.SetActive (false);
 		Time.timeScale = 1;
 		Gui_PlayArea.gamePause=false;
-		if (mute.mute1) {
-			mute.mute1=false;
+		if (mute.isMuted) {
+			mute.isMuted=false;
 		}
 	}
 	
@@ -87,8 +87,8 @@ public class pauseScreen : MonoBehaviour {
 		Time.timeScale = 1;
 		Gui_PlayArea.gamePause=false;
 		Application.LoadLevel(Application.loadedLevelName);
-		if (mute.mute1) {
-			mute.mute1=false;
+		if (mute.isMuted) {
+			mute.isMuted=false;
 		}
 	}
 }

@@ -12,7 +12,7 @@ public class starLoader : MonoBehaviour
 
 	void Start ()
 	{
-		mute.mute1 = bool.Parse(PlayerPrefs.GetString(GameEnums.isMuted,"false"));
+		mute.isMuted = bool.Parse(PlayerPrefs.GetString(GameEnums.isMuted,"false"));
 		iTween.ScaleTo (loadingBar, iTween.Hash ("x", 0, "time", 5, "easetype", "linear"));
 	}
 	

@@ -83,7 +83,7 @@ public class MenuTests : GameTest
 		});
 		Host.LoadScene("Splash");
 		Host.Run(0.2f);
-		Assert.True(mute.mute1);
+		Assert.True(mute.isMuted);
 		Assert.InRange(Find("loadingBar").transform.localScale.x, 0.9f, 0.99f);
 		Host.Run(0.2f);
 		Assert.Equal("MainMenu", Level);
