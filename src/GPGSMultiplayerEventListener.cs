@@ -81,11 +81,11 @@ public class GPGSMultiplayerEventListener : MonoBehaviour {
 	
 	private void onInvitationReceivedEvent (string invitationId)
 	{
-		// Opening the inbox sets myWorkIs to "invitations", which replaces any earlier mode value.
+		// Opening the inbox sets multiplayerMode to "invitations", which replaces any earlier mode value.
 		if (! alreadyCheckingInvitation) {
 			Debug.Log("balamulti onInvitationReceivedEvent: " + invitationId);
 			print ("balamulti jalteria u got invitation");
-			MultiSetup.myWorkIs = "invitations";
+			MultiSetup.multiplayerMode = "invitations";
 			GPGMultiplayer.showInvitationInbox ();
 		}
 	}
@@ -189,7 +189,7 @@ public class GPGSMultiplayerEventListener : MonoBehaviour {
 		}
 		Debug.Log ("balamulti onRoomCreatedEvent. room: " + room + ", statusCode: " + statusCode);
 		
-		if (MultiSetup.myWorkIs == "quickRun") {
+		if (MultiSetup.multiplayerMode == "quickRun") {
 			// if 10 sec passed and still only one player , AI bot is active 
 			print ("balutm started Time for 10 sec only.. bcoz quick race");
 			// If no other peer joins within 10 seconds, setAIPlayerNow leaves the room and

@@ -62,7 +62,7 @@ public class GSConfig : MonoBehaviour {
 
 		// Resumes a race request made before sign-in, but only while still on the mode-select
 		// scene.
-		if (MultiSetup.myWorkIs == "quickRun" || MultiSetup.myWorkIs == "runWithFriends") {
+		if (MultiSetup.multiplayerMode == "quickRun" || MultiSetup.multiplayerMode == "runWithFriends") {
 			if (Application.loadedLevelName == "selectYourGameMode") {
 				Debug.Log ("balutm your prev action is quickrace || runWithFriends");
 				MultiSetup.runwithFrndsFun();

@@ -645,7 +645,7 @@ public class MironoMultiManager : MonoBehaviour {
 	private void onPeerConnectedEvent (string participantId) 
 	{
 		
-		if(MultiSetup.myWorkIs == "quickRun") 
+		if(MultiSetup.multiplayerMode == "quickRun") 
 		{
 		   levelNoMulti = 3;
 		   currentThemename = levelNoMulti.ToString();
@@ -694,7 +694,7 @@ public class MironoMultiManager : MonoBehaviour {
 		  else
 		  {
 				   printMy.printMyResult("balafinal creatorId" + GPGMultiplayer.getRoom().creatorId + "==" + GPGMultiplayer.getCurrentPlayerParticipantId());
-				   if(MultiSetup.myWorkIs != "quickRun")
+				   if(MultiSetup.multiplayerMode != "quickRun")
 				   {
 					  levelNoMulti = UnityEngine.Random.Range(1, 5);
 					  currentThemename = levelNoMulti.ToString();

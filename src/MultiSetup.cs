@@ -9,12 +9,12 @@ public class MultiSetup : Prime31.MonoBehaviourGUI
 	/// <summary>
 	/// Read elsewhere to tell which multiplayer flow started; Start resets it to "invitations".
 	/// </summary>
-	public static string myWorkIs;
+	public static string multiplayerMode;
 	RaycastHit		hit;
 	Ray				ray;
 	void Start()
 	{
-		myWorkIs = "invitations";
+		multiplayerMode = "invitations";
 		PlayGameServices.enableDebugLog( false );
 		MironoMultiManager.mee.allPagesStart ();
 		PopupManager.mee.hideAllPopups ();
@@ -62,7 +62,7 @@ public class MultiSetup : Prime31.MonoBehaviourGUI
 						else
 						{
 							GPGSMultiplayerEventListener.alreadyCheckingInvitation = true;
-							myWorkIs = "invitations";
+							multiplayerMode = "invitations";
 							MenuPage.isSinglePlayer = false;
 							PopupManager.mee.showLoadAnimBlur();
 							GPGMultiplayer.showInvitationInbox();
@@ -70,7 +70,7 @@ public class MultiSetup : Prime31.MonoBehaviourGUI
 			}
 			if(hit.transform.name == "runWithFriends" && PopupManager.mee.blurBoard.activeInHierarchy == false)
 			{
-					myWorkIs = "runWithFriends";
+					multiplayerMode = "runWithFriends";
 						MironoMultiManager.requiredPlayerstoStart = 2;
 						if( ! PlayGameServices.isSignedIn() )
 						{
@@ -87,7 +87,7 @@ public class MultiSetup : Prime31.MonoBehaviourGUI
 
 			if(hit.transform.name == "runWithFriends4" && PopupManager.mee.blurBoard.activeInHierarchy == false)
 			{
-					myWorkIs = "runWithFriends";
+					multiplayerMode = "runWithFriends";
 					MenuPage.isSinglePlayer = false;
 						MironoMultiManager.requiredPlayerstoStart = 4;
 						if( ! PlayGameServices.isSignedIn() )
@@ -107,7 +107,7 @@ public class MultiSetup : Prime31.MonoBehaviourGUI
 			if(hit.transform.name == "quickRun")
 			{
 				MenuPage.isSinglePlayer = false;
-				myWorkIs = "quickRun";
+				multiplayerMode = "quickRun";
 					if( ! PlayGameServices.isSignedIn() )
 					{
 						PlayGameServices.authenticate();

@@ -392,10 +392,10 @@ public class characterSelTween : MonoBehaviourGUI
 	void checkMsgs()
 	{
 		if (!MenuPage.isSinglePlayer) {
-			if (MultiSetup.myWorkIs == "runWithFriends") {
+			if (MultiSetup.multiplayerMode == "runWithFriends") {
 				PopupManager.mee.showLoadAnimBlur ();
 				GPGMultiplayer.showPlayerSelector (1, 4, 1);
-			} else if (MultiSetup.myWorkIs == "quickRun") {		
+			} else if (MultiSetup.multiplayerMode == "quickRun") {		
 				PopupManager.mee.waitingPop.SetActive (true);
 				PopupManager.mee.waitingPopClose.SetActive (true);
 				PopupManager.mee.blurBoard.SetActive (true);
@@ -404,7 +404,7 @@ public class characterSelTween : MonoBehaviourGUI
 				GPGMultiplayer.startQuickMatch (1, 1, 0L, 1);	//auto match
 				
 			} 
-			else if(MultiSetup.myWorkIs == "invitations") {
+			else if(MultiSetup.multiplayerMode == "invitations") {
 				realCharSelected = charSelected;
 				print("balatm telling to sender charSelected="+charSelected);
 				MironoMultiManager.mee.tellToAll("oppchar_"+charSelected);

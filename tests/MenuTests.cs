@@ -110,7 +110,7 @@ public class MenuTests : GameTest
 		// Signed out, quick race signs in and then resumes; its wait can be closed.
 		Tap("quickRun");
 		Assert.Equal("characterSelection", Level);
-		Assert.Equal("quickRun", MultiSetup.myWorkIs);
+		Assert.Equal("quickRun", MultiSetup.multiplayerMode);
 		Assert.False(MenuPage.isSinglePlayer);
 		Tap("playOrBuys");
 		Assert.NotNull(GPGMultiplayer.getRoom());
@@ -119,7 +119,7 @@ public class MenuTests : GameTest
 		Assert.Equal("selectYourGameMode", Level);
 		Tap("runWithFriends4");
 		Assert.Equal("characterSelection", Level);
-		Assert.Equal("runWithFriends", MultiSetup.myWorkIs);
+		Assert.Equal("runWithFriends", MultiSetup.multiplayerMode);
 		Assert.Equal(4, MironoMultiManager.requiredPlayerstoStart);
 		Tap("home");
 		Assert.Equal("selectYourGameMode", Level);
