@@ -58,7 +58,7 @@ public class AIPlayerController : BasePlayerForMulti {
 	
 	Vector3 tempPoss;
 	Vector3 fallPos;
-	public static float inuputNumber;
+	public static float inputNumber;
 	
 	private byte[] readyPacket		    = new byte[1];
 	private byte[] mPosPacket		    = new byte[1];

@@ -973,7 +973,7 @@ public class MainMenu : MonoBehaviour {
         RequestPopup = (GameObject)GameObject.Instantiate (RequestListPopupPrefab);
         RequestPopup.transform.localPosition = new Vector3 (0f, 30f, 0f);
         TabSelector popup = RequestPopup.GetComponentInChildren<TabSelector> ();
-        float currentLocalY = 0f, accetReqY = 0f;
+        float currentLocalY = 0f, acceptReqY = 0f;
         Vector3 tempLocalPosition = new Vector3 (0f, 0f, 5f);
         if (requestsDetails != null)
         {
@@ -1025,7 +1025,7 @@ public class MainMenu : MonoBehaviour {
                         askFor = "Gave you a life";
                     } else
                         continue;
-                    tempLocalPosition.y = accetReqY;
+                    tempLocalPosition.y = acceptReqY;
                     GameObject FriendRequest = (GameObject)GameObject.Instantiate (FriendRequestPrefab);
                     FriendRequest.transform.parent = popup.ScrollAreas [1].transform;
                     FriendRequest.transform.localPosition = tempLocalPosition;
@@ -1042,7 +1042,7 @@ public class MainMenu : MonoBehaviour {
                 if (friendImages.TryGetValue (currentObject.SenderID, out outputTexture)) {
                     friendRequestScript.ProfilePic.material.mainTexture = outputTexture;
                 }
-                accetReqY -= 1.05f;
+                acceptReqY -= 1.05f;
             }
             // The event is raised only after both tabs are filled; without parsed requests no
             // event is raised.

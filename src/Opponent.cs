@@ -47,7 +47,7 @@ public class Opponent : BasePlayerForMulti {
 	public static bool gototry=false;
 	
 	Vector3 fallPos;
-	public static float inuputNumber;
+	public static float inputNumber;
 	public static bool runningfirst;
 	
 	bool activeInput = false;

@@ -43,7 +43,7 @@ public class PlyerMStright : BasePlayerForMulti
 	public GameObject playerTube;
 	public static bool IsStarted;
 	Vector3 fallPos;
-	public static float inuputNumber;
+	public static float inputNumber;
 	public static bool runningfirst;
 	public bool justRestarted;
 	bool activeInput;
@@ -282,7 +282,7 @@ public class PlyerMStright : BasePlayerForMulti
 									{
 										// The action code is stored and sent to the other players
 										// as a one-byte packet before the move runs locally.
-										inuputNumber=1;
+										inputNumber=1;
 										
 										
 										mPosPacket[0]=49;
@@ -322,7 +322,7 @@ public class PlyerMStright : BasePlayerForMulti
 										if (HelpController.isHelpOn==false)
 										{
 											
-											inuputNumber=1;
+											inputNumber=1;
 											
 											
 											mPosPacket[0]=49;
@@ -338,7 +338,7 @@ public class PlyerMStright : BasePlayerForMulti
 								{
 									if (HelpController.isHelpOn==false)
 									{
-										inuputNumber=1;
+										inputNumber=1;
 										
 										
 										mPosPacket[0]=49;
@@ -356,7 +356,7 @@ public class PlyerMStright : BasePlayerForMulti
 									{
 										
 										canPlayerMove = false;
-										inuputNumber=2;
+										inputNumber=2;
 										
 										
 										mPosPacket[0]=50;
@@ -380,7 +380,7 @@ public class PlyerMStright : BasePlayerForMulti
 										{
 											
 											canPlayerMove = false;
-											inuputNumber=2;
+											inputNumber=2;
 											
 											
 											mPosPacket[0]=50;
@@ -396,7 +396,7 @@ public class PlyerMStright : BasePlayerForMulti
 									{
 										
 										canPlayerMove = false;
-										inuputNumber=2;
+										inputNumber=2;
 										
 										
 										mPosPacket[0]=50;
@@ -420,7 +420,7 @@ public class PlyerMStright : BasePlayerForMulti
 									{
 										
 										
-										inuputNumber=4;
+										inputNumber=4;
 										
 										
 										mPosPacket[0]=52;
@@ -445,7 +445,7 @@ public class PlyerMStright : BasePlayerForMulti
 										{
 											
 											
-											inuputNumber=4;
+											inputNumber=4;
 											
 											
 											mPosPacket[0]=52;
@@ -463,7 +463,7 @@ public class PlyerMStright : BasePlayerForMulti
 									{
 										
 										
-										inuputNumber=4;
+										inputNumber=4;
 										
 										
 										mPosPacket[0]=52;
@@ -482,7 +482,7 @@ public class PlyerMStright : BasePlayerForMulti
 									if (HelpController.isHelpOn==true)
 									{
 										
-										inuputNumber=3;
+										inputNumber=3;
 										
 										
 										mPosPacket[0]=51;
@@ -506,7 +506,7 @@ public class PlyerMStright : BasePlayerForMulti
 										if (HelpController.isHelpOn==false)
 										{
 											
-											inuputNumber=3;
+											inputNumber=3;
 											
 											
 											mPosPacket[0]=51;
@@ -523,7 +523,7 @@ public class PlyerMStright : BasePlayerForMulti
 									if (HelpController.isHelpOn==false)
 									{
 										
-										inuputNumber=3;
+										inputNumber=3;
 										
 										
 										mPosPacket[0]=51;

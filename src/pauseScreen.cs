@@ -56,7 +56,7 @@ public class pauseScreen : MonoBehaviour {
 				}
 				if(hit.transform.name=="closebutton"){
 					Time.timeScale=1;
-					contineGame();
+					continueGame();
 					BGSoundManager.Instance.PlayAudioClip(Gui_PlayArea.gui.GameBgSound);
 				}
 			
@@ -71,7 +71,7 @@ public class pauseScreen : MonoBehaviour {
 		Application.LoadLevel(name);
 	}
 	
-	void contineGame(){
+	void continueGame(){
 		// SetActive(false) calls OnDisable right away, so the effects mute is restored from
 		// mute.isMuted before the flag is cleared below.
 		gameObject.SetActive (false);
